@@ -1,0 +1,14 @@
+namespace DorteRen.MPLibrary.Enums
+{
+    /// <summary>
+    /// Stored in SuperProperties by member name, so renaming a member changes the tracked value.
+    /// </summary>
+    public enum AccessType
+    {
+        Commercial,
+        Trial,
+        NoAccess,
+        Starter,
+        Student
+    }
+}
