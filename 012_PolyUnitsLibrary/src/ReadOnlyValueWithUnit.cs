@@ -26,7 +26,7 @@ namespace PolyUnits.Library
             _unitConverter.OnUnitsChanged += UnitConverter_OnUnitsChanged;
         }
 
-        public double Value => _unitConverter.GetDisplayDouble(_siValue, default(int?));
+        public double Value => _unitConverter.GetDisplayDouble(_siValue);
 
         #region Public Methods
 

@@ -41,6 +41,9 @@ namespace EvmeLia.Migradoc.Standard.Library.Extensions
             // See links for more information: http://www.pdfsharp.net/wiki/CodePagesSample.ashx?AspxAutoDetectCookieSupport=1
             //                              or http://www.pdfsharp.net/wiki/PDFsharpFAQ.ashx#CodePageNotRegisteredX
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            // PDFsharp 6 finds no fonts by itself; on Windows it is pointed at the installed ones.
+            if (OperatingSystem.IsWindows())
+                PdfSharp.Fonts.GlobalFontSettings.UseWindowsFontsUnderWindows = true;
 
             MigraDoc.Rendering.PdfDocumentRenderer renderer = new(true);
             renderer.Document = document;

@@ -22,7 +22,7 @@ namespace EvmeLia.Migradoc.Standard.Library.Factories
 
             if (styles==null)
             {
-                new Styles().SetStyles(document);
+                new Models.Styles().SetStyles(document);
             }
             else
             {
