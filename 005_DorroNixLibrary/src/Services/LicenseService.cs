@@ -276,7 +276,7 @@ namespace DorroNix.Library.Services
             }
             catch (Exception ex)
             {
-                ex.ToExceptionless();
+                ex.ToExceptionless().Submit();
                 License = null;
             }
         }

@@ -1,0 +1,63 @@
+// Stand-in for the Exceptionless error-report client: the event builder behind ToExceptionless().
+using Exceptionless.Models;
+
+namespace Exceptionless
+{
+    public class EventBuilder
+    {
+        private readonly ExceptionlessClient _client;
+
+        public EventBuilder(Event target, ExceptionlessClient client)
+        {
+            Target = target;
+            _client = client;
+        }
+
+        public Event Target { get; }
+
+        /// <summary>
+        /// Attaches the process context (process, start time, working set, command line) under
+        /// "@system_log".
+        /// </summary>
+        public EventBuilder SetSystemLogContext()
+        {
+            using var process = System.Diagnostics.Process.GetCurrentProcess();
+            Target.AddObject(new Dictionary<string, object?>
+            {
+                ["ProcessName"] = process.ProcessName,
+                ["ProcessId"] = process.Id,
+                ["StartTime"] = process.StartTime,
+                ["WorkingSet"] = process.WorkingSet64,
+                ["CommandLine"] = Environment.CommandLine,
+            }, "@system_log");
+            return this;
+        }
+
+        public void Submit()
+        {
+            _client.SubmitEvent(Target);
+        }
+    }
+
+    public static class ExceptionExtensions
+    {
+        /// <summary>
+        /// An error event holding the exception's type, message and stack trace, and those of its
+        /// inner exceptions.
+        /// </summary>
+        public static EventBuilder ToExceptionless(this Exception exception, ExceptionlessClient? client = null)
+        {
+            var ev = new Event { Type = Event.KnownTypes.Error, Message = exception.Message };
+            ev.Data["@error"] = ErrorOf(exception);
+            return new EventBuilder(ev, client ?? ExceptionlessClient.Default);
+        }
+
+        private static Dictionary<string, object?> ErrorOf(Exception exception) => new()
+        {
+            ["Type"] = exception.GetType().FullName,
+            ["Message"] = exception.Message,
+            ["StackTrace"] = exception.StackTrace,
+            ["Inner"] = exception.InnerException == null ? null : ErrorOf(exception.InnerException),
+        };
+    }
+}
