@@ -15,16 +15,10 @@ namespace DorroNix.Library.Models
         public string? UniversityEmailExtension { get; set; }
 
         /// <summary>
-        /// Valid when an address at the extension is a valid e-mail address, so an empty extension,
-        /// one holding '@' or one without a dot is refused.
+        /// Valid when an address at the extension is a valid e-mail address.
         /// </summary>
         public bool IsEmailExtensionValid()
         {
-            if (string.IsNullOrWhiteSpace(UniversityEmailExtension) || UniversityEmailExtension.Contains('@'))
-            {
-                return false;
-            }
-
             IEmailHelper emailHelper = new EmailHelper();
             return emailHelper.IsValidEmail("user@" + UniversityEmailExtension);
         }
