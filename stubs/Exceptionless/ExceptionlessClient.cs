@@ -25,8 +25,8 @@ namespace Exceptionless
         }
 
         /// <summary>
-        /// Raises SubmittingEvent, adds the environment the configuration allows, then posts the
-        /// event as JSON in the background; a failed post is dropped.
+        /// Raises SubmittingEvent, then adds the environment the configuration allows and posts the
+        /// event as JSON in the background; a failure there is dropped.
         /// </summary>
         public void SubmitEvent(Event ev)
         {
@@ -35,7 +35,6 @@ namespace Exceptionless
             if (string.IsNullOrEmpty(Configuration.ApiKey))
                 return;
 
-            ev.Data["@environment"] = EnvironmentInfo();
             _ = PostAsync(ev);
         }
 
@@ -59,6 +58,7 @@ namespace Exceptionless
         {
             try
             {
+                ev.Data["@environment"] = EnvironmentInfo();
                 using var request = new HttpRequestMessage(HttpMethod.Post, Configuration.ServerUrl.TrimEnd('/') + "/api/v2/events")
                 {
                     Content = JsonContent.Create(ev)
