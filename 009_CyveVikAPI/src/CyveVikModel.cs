@@ -25,8 +25,8 @@ namespace CyveVikAPI
     public class CyveVikModel : IVisible_Methods
     {
         /// <summary>
-        /// Unset values are NaN, so named floating-point literals are allowed; the *Arr and other
-        /// read-only views are left out of the file.
+        /// Unset values are NaN, so named floating-point literals are allowed; read-only views are
+        /// left out of the file.
         /// </summary>
         private static readonly JsonSerializerOptions jsonOptions = new()
         {
@@ -215,7 +215,7 @@ namespace CyveVikAPI
             }
 
             group.ShearLimit = parseOrNaN(shearLimit);
-            APIMessages += $"Shear field limit group = {groupNo} is set -> shear limit = {group.ShearLimitString}." + "\n";
+            APIMessages += $"Shear field limit group = {groupNo} is set -> shear limit = {(shearLimit == "" ? "auto" : group.ShearLimitString)}." + "\n";
         }
 
         public void AddShearFieldToLimitGroup(double x1, double x2, double y1, double y2, int groupNo = 1)

@@ -1,6 +1,7 @@
 using CyveVikAPI.COMVisibleInterfaces;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Text.Json.Serialization;
 
 namespace CyveVikAPI.Models
 {
@@ -13,7 +14,9 @@ namespace CyveVikAPI.Models
         public string Name { get; set; } = "";
         public List<APINodeLoadModel> NodeLoads { get; set; } = new();
         public List<APIStringerLoadModel> StringerLoads { get; set; } = new();
+        [JsonIgnore]
         public APINodeLoadModel[] NodeLoadsArr => NodeLoads.ToArray();
+        [JsonIgnore]
         public APIStringerLoadModel[] StringerLoadsArr => StringerLoads.ToArray();
     }
 }

@@ -1,6 +1,7 @@
 using CyveVikAPI.COMVisibleInterfaces;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Text.Json.Serialization;
 
 namespace CyveVikAPI.Models
 {
@@ -16,7 +17,9 @@ namespace CyveVikAPI.Models
         public bool FyFixed { get; set; }
         public List<APICustomReactionModel> CustomFxReactions { get; set; } = new();
         public List<APICustomReactionModel> CustomFyReactions { get; set; } = new();
+        [JsonIgnore]
         public APICustomReactionModel[] CustomFxReactionsArr => CustomFxReactions.ToArray();
+        [JsonIgnore]
         public APICustomReactionModel[] CustomFyReactionsArr => CustomFyReactions.ToArray();
     }
 }

@@ -1,6 +1,7 @@
 using CyveVikAPI.COMVisibleInterfaces;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Text.Json.Serialization;
 
 namespace CyveVikAPI.Models
 {
@@ -8,6 +9,7 @@ namespace CyveVikAPI.Models
     public class APIShearFieldLimitGroupModel : IAPIShearFieldLimitGroupModel
     {
         public List<APIShearFieldModel> ShearFields { get; set; } = new();
+        [JsonIgnore]
         public APIShearFieldModel[] ShearFieldsArr => ShearFields.ToArray();
         public int GroupNo { get; set; }
         /// <summary>

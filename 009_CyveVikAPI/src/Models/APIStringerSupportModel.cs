@@ -1,6 +1,7 @@
 using CyveVikAPI.COMVisibleInterfaces;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Text.Json.Serialization;
 
 namespace CyveVikAPI.Models
 {
@@ -16,6 +17,7 @@ namespace CyveVikAPI.Models
         public double Y2 { get; set; }
         public bool Fixed { get; set; }
         public List<APICustomReactionModel> CustomReactions { get; set; } = new();
+        [JsonIgnore]
         public APICustomReactionModel[] CustomReactionsArr => CustomReactions.ToArray();
     }
 }

@@ -1,6 +1,7 @@
 using CyveVikAPI.COMVisibleInterfaces.Reinforcement;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Text.Json.Serialization;
 
 namespace CyveVikAPI.Models.Reinforcement
 {
@@ -11,6 +12,7 @@ namespace CyveVikAPI.Models.Reinforcement
     public class APIShearReinforcementGroupModel : IAPIShearReinforcementGroupModel
     {
         public List<APIShearFieldModel> ShearFields { get; set; } = new();
+        [JsonIgnore]
         public APIShearFieldModel[] ShearFieldsArr => ShearFields.ToArray();
         public int GroupNo { get; set; }
         public int nLayers { get; set; }

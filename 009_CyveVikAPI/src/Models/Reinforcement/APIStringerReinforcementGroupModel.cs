@@ -1,6 +1,7 @@
 using CyveVikAPI.COMVisibleInterfaces.Reinforcement;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Text.Json.Serialization;
 
 namespace CyveVikAPI.Models.Reinforcement
 {
@@ -16,6 +17,7 @@ namespace CyveVikAPI.Models.Reinforcement
         public double ø { get; set; } = double.NaN;
         public bool AutoØ => double.IsNaN(ø);
         public List<APIStringerModel> Stringers { get; set; } = new();
+        [JsonIgnore]
         public APIStringerModel[] StringersArr => Stringers.ToArray();
     }
 }
