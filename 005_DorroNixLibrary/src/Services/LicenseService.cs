@@ -294,7 +294,7 @@ namespace DorroNix.Library.Services
         /// The old handler is removed before the new timer is created, so one Elapsed does not fire
         /// two refreshes. 600000 ms is 10 minutes.
         /// </summary>
-        private void StartAutoRenewLicense()
+        protected void StartAutoRenewLicense()
         {
             if (_timer != null)
             {
