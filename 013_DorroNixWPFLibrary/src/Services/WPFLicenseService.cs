@@ -110,11 +110,21 @@ namespace DorroNix.WPFLibrary.Services
             return request;
         }
 
+        /// <summary>
+        /// Without the file cache, sign-in still works but lasts only until the program ends.
+        /// </summary>
         private async Task RegisterTokenCache(string folder)
         {
-            var storage = new StorageCreationPropertiesBuilder("msal.cache", folder).Build();
-            var cacheHelper = await MsalCacheHelper.CreateAsync(storage);
-            cacheHelper.RegisterCache(PublicClientApp.UserTokenCache);
+            try
+            {
+                var storage = new StorageCreationPropertiesBuilder("msal.cache", folder).Build();
+                var cacheHelper = await MsalCacheHelper.CreateAsync(storage);
+                cacheHelper.RegisterCache(PublicClientApp.UserTokenCache);
+            }
+            catch (Exception ex)
+            {
+                ex.ToExceptionless().Submit();
+            }
         }
 
         /// <summary>
