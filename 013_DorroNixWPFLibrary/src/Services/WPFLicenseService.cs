@@ -85,8 +85,9 @@ namespace DorroNix.WPFLibrary.Services
             if (kept == null || result == null)
                 return;
 
-            // The kept license is set while no user is signed in, so it gives no access and the
-            // license handlers see no user; RefreshLicense needs it set and the user signed in.
+            // RefreshLicense posts License and needs a signed-in user. The kept license is set
+            // first, while SignedIn is still false, so the license handlers it wakes see no user
+            // and grant nothing before the server has answered.
             License = kept;
             ConfigureUser(result);
             await RefreshLicense();
