@@ -1,5 +1,3 @@
-using CyveVik.Tool.Wall.Library.Services;
-
 namespace CyveVik.Tool.Wall.Library.Models
 {
     /// <summary>

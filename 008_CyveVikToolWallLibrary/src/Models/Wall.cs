@@ -1,6 +1,5 @@
 using CyveVik.Tool.Wall.Library.Builders;
 using CyveVik.Tool.Wall.Library.Exceptions;
-using CyveVik.Tool.Wall.Library.Validators;
 using CyveVikAPI;
 using System;
 using System.Collections.Generic;

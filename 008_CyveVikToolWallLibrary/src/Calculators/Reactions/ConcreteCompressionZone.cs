@@ -30,9 +30,8 @@ namespace CyveVik.Tool.Wall.Library.Calculators.Reactions
                 {
 					PossibleCompressionZones.Add(new ConcreteCompressionZone(xStart, opening.CoordinateStart.X));
 				}
-				// Overlapping openings can move xStart backwards. The check before it skips a zone
-				// that would otherwise come out negative.
-				xStart = opening.CoordinateEnd.X;
+				// An opening that ends inside an earlier, overlapping one does not move xStart back.
+				xStart = Math.Max(xStart, opening.CoordinateEnd.X);
 			}
 			PossibleCompressionZones.Add(new ConcreteCompressionZone(xStart, wallGeometry.CoordinateEnd.X));
 			PossibleCompressionZones = PossibleCompressionZones.Where(item => item.xEnd - item.xStart > 0).ToList();

@@ -1,6 +1,5 @@
 using CyveVik.Tool.Wall.Library.Exceptions;
 using CyveVik.Tool.Wall.Library.Models;
-using CyveVik.Tool.Wall.Library.Validators;
 using System;
 using System.Collections.Generic;
 using System.Linq;

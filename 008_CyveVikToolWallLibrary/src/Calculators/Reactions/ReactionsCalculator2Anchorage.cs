@@ -1,6 +1,5 @@
 using CyveVik.Tool.Wall.Library.Factories;
 using CyveVik.Tool.Wall.Library.Models;
-using CyveVik.Tool.Wall.Library.Models.Concrete;
 
 namespace CyveVik.Tool.Wall.Library.Calculators.Reactions;
 /// <summary>

@@ -1,6 +1,5 @@
 using CyveVik.Tool.Wall.Library.Exceptions;
 using CyveVik.Tool.Wall.Library.Models;
-using CyveVik.Tool.Wall.Library.Models.Concrete;
 
 namespace CyveVik.Tool.Wall.Library.Calculators.Reactions;
 internal class ReactionsCalculatorWithAnchorage
@@ -75,8 +74,8 @@ internal class ReactionsCalculatorWithAnchorage
             {
                 break;
             }
-            // Moment still remains after the last zone, so compression capacity is exhausted.
-            if (zones.Last() == zone)
+            // Moment still remains after the last feasible zone, so compression capacity is exhausted.
+            if (feasibleZones.Last() == zone)
             {
                 throw new ModelUnstableException(loadCombination.Name + " - Max compression requirement cannot be fulfilled");
             }
@@ -100,7 +99,7 @@ internal class ReactionsCalculatorWithAnchorage
 
         var stringerLoads = GetStringerReactions(LoadsOnWall.SumForceFx, Py + LoadsOnWall.SumForceFy, reactions, loadCombination);
 
-        WallReactions wallReactions = new WallReactions(reactions, stringerLoads, new() { pointReactions });
+        WallReactions wallReactions = new WallReactions(reactions, stringerLoads, new List<PointLoad> { pointReactions });
         return wallReactions;
     }
 
@@ -158,7 +157,7 @@ internal class ReactionsCalculatorWithAnchorage
             {
                 break;
             }
-            if (zones.Last() == zone)
+            if (feasibleZones.Last() == zone)
             {
                 throw new ModelUnstableException(loadCombination.Name + " - Max compression requirement cannot be fulfilled");
             }
@@ -177,7 +176,7 @@ internal class ReactionsCalculatorWithAnchorage
 
         var stringerLoads = GetStringerReactions(LoadsOnWall.SumForceFx, Py + LoadsOnWall.SumForceFy, reactions, loadCombination);
 
-        WallReactions wallReactions = new(reactions, stringerLoads, new() { pointReaction });
+        WallReactions wallReactions = new(reactions, stringerLoads, new List<PointLoad> { pointReaction });
         return wallReactions;
     }
 
