@@ -35,35 +35,35 @@ namespace CyveVik.Tool.Wall.Documentation.Library.Content
             // Row 0 is the header row the factory already creates, so it is filled in place rather
             // than added; the coordinate headers use the axes unit, the offsets below use the
             // stringer offset unit.
-            openingTable.Rows[_firstRow].Cells[0].Add(new CustomParagraph(input: $"x_{{1}} [{pdfUnitService.AxesConverter.DisplayUnit}]").Paragraph);
-            openingTable.Rows[_firstRow].Cells[1].Add(new CustomParagraph(input: $"x_{{2}} [{pdfUnitService.AxesConverter.DisplayUnit}]").Paragraph);
-            openingTable.Rows[_firstRow].Cells[2].Add(new CustomParagraph(input: $"y_{{1}} [{pdfUnitService.AxesConverter.DisplayUnit}]").Paragraph);
-            openingTable.Rows[_firstRow].Cells[3].Add(new CustomParagraph(input: $"y_{{2}} [{pdfUnitService.AxesConverter.DisplayUnit}]").Paragraph);
-            openingTable.Rows[_firstRow].Cells[4].Add(new CustomParagraph(input: $"Left Stringer offset [{pdfUnitService.StringersOffsetConverter.DisplayUnit}]").Paragraph);
-            openingTable.Rows[_firstRow].Cells[5].Add(new CustomParagraph(input: $"Top Stringer offset [{pdfUnitService.StringersOffsetConverter.DisplayUnit}]").Paragraph);
-            openingTable.Rows[_firstRow].Cells[6].Add(new CustomParagraph(input: $"Right Stringer offset [{pdfUnitService.StringersOffsetConverter.DisplayUnit}]").Paragraph);
-            openingTable.Rows[_firstRow].Cells[7].Add(new CustomParagraph(input: $"Bottom Stringer offset [{pdfUnitService.StringersOffsetConverter.DisplayUnit}]").Paragraph);
+            openingTable.Rows[_firstRow].Cells[0].Add(new CustomParagraph(paragraphText: $"x_{{1}} [{pdfUnitService.AxesConverter.DisplayUnit}]").Paragraph);
+            openingTable.Rows[_firstRow].Cells[1].Add(new CustomParagraph(paragraphText: $"x_{{2}} [{pdfUnitService.AxesConverter.DisplayUnit}]").Paragraph);
+            openingTable.Rows[_firstRow].Cells[2].Add(new CustomParagraph(paragraphText: $"y_{{1}} [{pdfUnitService.AxesConverter.DisplayUnit}]").Paragraph);
+            openingTable.Rows[_firstRow].Cells[3].Add(new CustomParagraph(paragraphText: $"y_{{2}} [{pdfUnitService.AxesConverter.DisplayUnit}]").Paragraph);
+            openingTable.Rows[_firstRow].Cells[4].Add(new CustomParagraph(paragraphText: $"Left Stringer offset [{pdfUnitService.StringersOffsetConverter.DisplayUnit}]").Paragraph);
+            openingTable.Rows[_firstRow].Cells[5].Add(new CustomParagraph(paragraphText: $"Top Stringer offset [{pdfUnitService.StringersOffsetConverter.DisplayUnit}]").Paragraph);
+            openingTable.Rows[_firstRow].Cells[6].Add(new CustomParagraph(paragraphText: $"Right Stringer offset [{pdfUnitService.StringersOffsetConverter.DisplayUnit}]").Paragraph);
+            openingTable.Rows[_firstRow].Cells[7].Add(new CustomParagraph(paragraphText: $"Bottom Stringer offset [{pdfUnitService.StringersOffsetConverter.DisplayUnit}]").Paragraph);
 
             foreach (var opening in input.Openings)
             {
                 // Rows are added in the order of the input list, so the table follows whatever
                 // order the openings arrive in.
                 var row = openingTable.AddRow();
-                row.Cells[0].AddParagraph(pdfUnitService.AxesConverter.GetDisplayString(parameter: opening.X1));
+                row.Cells[0].AddParagraph(pdfUnitService.AxesConverter.GetDisplayString(opening.X1, showUnits: false));
                 row.Cells[0].Format.Alignment = ParagraphAlignment.Center;
-                row.Cells[1].AddParagraph(pdfUnitService.AxesConverter.GetDisplayString(parameter: opening.X2));
+                row.Cells[1].AddParagraph(pdfUnitService.AxesConverter.GetDisplayString(opening.X2, showUnits: false));
                 row.Cells[1].Format.Alignment = ParagraphAlignment.Center;
-                row.Cells[2].AddParagraph(pdfUnitService.AxesConverter.GetDisplayString(parameter: opening.Y1));
+                row.Cells[2].AddParagraph(pdfUnitService.AxesConverter.GetDisplayString(opening.Y1, showUnits: false));
                 row.Cells[2].Format.Alignment = ParagraphAlignment.Center;
-                row.Cells[3].AddParagraph(pdfUnitService.AxesConverter.GetDisplayString(parameter: opening.Y2));
+                row.Cells[3].AddParagraph(pdfUnitService.AxesConverter.GetDisplayString(opening.Y2, showUnits: false));
                 row.Cells[3].Format.Alignment = ParagraphAlignment.Center;
-                row.Cells[4].AddParagraph(pdfUnitService.StringersOffsetConverter.GetDisplayString(parameter: opening.StringerDistanceLeft));
+                row.Cells[4].AddParagraph(pdfUnitService.StringersOffsetConverter.GetDisplayString(opening.StringerDistanceLeft, showUnits: false));
                 row.Cells[4].Format.Alignment = ParagraphAlignment.Center;
-                row.Cells[5].AddParagraph(pdfUnitService.StringersOffsetConverter.GetDisplayString(parameter: opening.StringerDistanceTop));
+                row.Cells[5].AddParagraph(pdfUnitService.StringersOffsetConverter.GetDisplayString(opening.StringerDistanceTop, showUnits: false));
                 row.Cells[5].Format.Alignment = ParagraphAlignment.Center;
-                row.Cells[6].AddParagraph(pdfUnitService.StringersOffsetConverter.GetDisplayString(parameter: opening.StringerDistanceRight));
+                row.Cells[6].AddParagraph(pdfUnitService.StringersOffsetConverter.GetDisplayString(opening.StringerDistanceRight, showUnits: false));
                 row.Cells[6].Format.Alignment = ParagraphAlignment.Center;
-                row.Cells[7].AddParagraph(pdfUnitService.StringersOffsetConverter.GetDisplayString(parameter: opening.StringerDistanceBottom));
+                row.Cells[7].AddParagraph(pdfUnitService.StringersOffsetConverter.GetDisplayString(opening.StringerDistanceBottom, showUnits: false));
                 row.Cells[7].Format.Alignment = ParagraphAlignment.Center;
             }
             // The table is only attached after every row is filled, so it lands after the
