@@ -58,7 +58,7 @@ public abstract class SupportShape : Shape
         _ => throw new Exception($"Unknown positionType - {positionType}")
     };
 
-    protected SupportShape(Coordinate referenceCoordinate, double size, double rotation)
+    protected SupportShape(Coordinate referenceCoordinate, double size, double rotation = 0)
     {
         ReferenceCoordinate = referenceCoordinate;
         Size = size;

@@ -1,4 +1,3 @@
-using DaldaVo.Graphics.Library.Models.Supports.Shapes.ForceSupports;
 using TorsaRo.WPF.Library.Helpers;
 using TorsaRo.WPF.Library.Models;
 using TorsaRo.WPF.Library.Shapes.Supports;

@@ -1,4 +1,3 @@
-using DaldaVo.Graphics.Library.Models.Supports.Shapes.ForceSupports;
 using TorsaRo.WPF.Library.Enums;
 using TorsaRo.WPF.Library.Helpers;
 using TorsaRo.WPF.Library.Models;
