@@ -25,7 +25,7 @@ public partial class DeactivatableTextBoxWithUnit : UserControl
 
     public static readonly DependencyProperty IsActiveProperty = DependencyProperty.Register(
         "IsActive", typeof(bool), typeof(DeactivatableTextBoxWithUnit),
-        new UIPropertyMetadata(null));
+        new UIPropertyMetadata(false));
 
     public DeactivatableTextBoxWithUnit()
     {

@@ -17,6 +17,13 @@ public class PolyDataGrid : System.Windows.Controls.DataGrid
 		HeadersVisibility = DataGridHeadersVisibility.Column;
 		SelectionUnit = DataGridSelectionUnit.Cell;
 		Loaded += PolyDataGrid_Loaded;
+		CommandBindings.Add(new CommandBinding(ApplicationCommands.Paste, (_, _) => PasteFromClipboard()));
+	}
+
+	protected override void OnExecutedCopy(ExecutedRoutedEventArgs args)
+	{
+		CopyDataGridToClipboard();
+		args.Handled = true;
 	}
 
 	public event RoutedEventHandler? DeleteButtonClick;
