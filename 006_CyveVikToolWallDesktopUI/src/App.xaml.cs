@@ -14,7 +14,6 @@ using System.Windows;
 using System.Windows.Threading;
 using Microsoft.Win32;
 using CyveVik.Tool.Wall.DesktopUI.Services;
-using CyveVik.Tool.Wall.DesktopUI.Views;
 using Exceptionless;
 using DorteRen.MPLibrary.Models;
 using CyveVik.Tool.Wall.DesktopUI.Models;
@@ -54,6 +53,7 @@ namespace CyveVik.Tool.Wall.DesktopUI
         private async void Application_Startup(object sender, StartupEventArgs e)
         {
             // Do things before rendering UI here...
+            Current.DispatcherUnhandledException += Current_DispatcherUnhandledException;
             var loadingWindow = new LoadingWindow("Loading CyveVik Shearwall...");
             loadingWindow.Show();
 
@@ -67,8 +67,8 @@ namespace CyveVik.Tool.Wall.DesktopUI
             if (!_licenseService.FileExists())
             {
                 // Without a licence file, no routine check is run and the user is asked to
-                // activate instead.
-                mainWindow.ViewModel.ShowActivationWindow();
+                // activate, that is to sign in and request a licence.
+                await _licenseService.SignIn();
             }
             else
             {
@@ -90,13 +90,14 @@ namespace CyveVik.Tool.Wall.DesktopUI
                 }
             }
 
+            // The model recalculated after the licence check becomes the saved starting point.
             _stateService.SaveModelState();
-            _stateService.ModelState("");
 
             // The main window is shown before the loading window closes, so at least one window
             // stays open and the default shutdown on last window close is not triggered.
             mainWindow.Show();
             loadingWindow.Close();
+            UpdateService.GetInstance().Start();
         }
 
         /// <summary>

@@ -39,7 +39,11 @@ namespace CyveVik.Tool.Wall.DesktopUI
 
         private readonly LicenseService _licenseService = LicenseService.GetInstance();
 
-        private readonly CyveVikShearWallTrackingService _trackingService = CyveVikShearWallTrackingService.GetInstance();
+        /// <summary>
+        /// Read at each use, because the tracking instance is built only once a licence change
+        /// names the user, after this window exists.
+        /// </summary>
+        private CyveVikShearWallTrackingService? _trackingService => CyveVikShearWallTrackingService.GetInstance();
 
         public MainWindow()
         {

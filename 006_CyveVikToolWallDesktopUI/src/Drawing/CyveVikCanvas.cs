@@ -4,7 +4,7 @@ using TorsaRo.WPF.Library.Shapes.Text;
 using CyveVik.Tool.Wall.DesktopUI.Drawing.Factory;
 using CyveVik.Tool.Wall.DesktopUI.Models.Results;
 using CyveVik.Tool.Wall.DesktopUI.Models.V2;
-using CyveVik.Tool.Wall.DesktopUI.Services.UnitService;
+using CyveVik.Tool.Wall.DesktopUI.Services;
 using CyveVik.Tool.Wall.DesktopUI.Drawing.Shapes;
 using System.Windows;
 using System.Windows.Controls;
@@ -250,7 +250,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
                         // The text is placed above the span's midpoint at the height of the shape.
                         // The force is negated so the reaction is shown acting against the applied
                         // load.
-                        Children.Add(_textBlockFactory.DrawOnTopText(new Coordinate(strCoord1.X + ((strCoord2.X - strCoord1.X)/2), strCoord1.Y - shape.GetHeight()), UnitService.ForceConverter.GetDisplayString(-item.Force)));
+                        Children.Add(_textBlockFactory.DrawOnTopText(new Coordinate(strCoord1.X + ((strCoord2.X - strCoord1.X)/2), strCoord1.Y - shape.GetHeight()), UnitService.ForceConverter.GetDisplayString(-item.Force, true)));
                     }
                 }
             }
@@ -273,7 +273,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
                         Children.Add(shape);
                         // The text sits below the anchorage symbol and is negated like the other
                         // reactions.
-                        Children.Add(_textBlockFactory.DrawBelowText(new Coordinate(coordinate.X , coordinate.Y + shape.GetHeight()), UnitService.ForceConverter.GetDisplayString(-item.Force)));
+                        Children.Add(_textBlockFactory.DrawBelowText(new Coordinate(coordinate.X , coordinate.Y + shape.GetHeight()), UnitService.ForceConverter.GetDisplayString(-item.Force, true)));
                     }
                 }
             }
@@ -330,7 +330,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
                     foreach (LoadShape shape in shapes)
                     {
                         Children.Add(shape);
-                        Children.Add(_textBlockFactory.DrawBelowText(new Coordinate(coord1.X + ((coord2.X - coord1.X) / 2), coord1.Y +  shape.GetHeight()), UnitService.ForceConverter.GetDisplayString(item.Force)));
+                        Children.Add(_textBlockFactory.DrawBelowText(new Coordinate(coord1.X + ((coord2.X - coord1.X) / 2), coord1.Y +  shape.GetHeight()), UnitService.ForceConverter.GetDisplayString(item.Force, true)));
                     }
                 }
             }
@@ -358,11 +358,11 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
                         // the others go to the left, keeping the text outside the wall.
                         if (item.X > Wall.Width/2)
                         {
-                            Children.Add(_textBlockFactory.DrawRightText(new Coordinate(coord2.X + shape.GetHeight(), coord2.Y - (coord2.Y - coord1.Y)/2), UnitService.ForceConverter.GetDisplayString(item.Force)));
+                            Children.Add(_textBlockFactory.DrawRightText(new Coordinate(coord2.X + shape.GetHeight(), coord2.Y - (coord2.Y - coord1.Y)/2), UnitService.ForceConverter.GetDisplayString(item.Force, true)));
                         }
                         else
                         {
-                            Children.Add(_textBlockFactory.DrawLeftText(new Coordinate(coord2.X - shape.GetHeight(), coord2.Y - (coord2.Y - coord1.Y)/2), UnitService.ForceConverter.GetDisplayString(item.Force)));
+                            Children.Add(_textBlockFactory.DrawLeftText(new Coordinate(coord2.X - shape.GetHeight(), coord2.Y - (coord2.Y - coord1.Y)/2), UnitService.ForceConverter.GetDisplayString(item.Force, true)));
                         }
                     }
                 }
@@ -382,12 +382,12 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
 // ! Draw X Axes Points
                 foreach (var item in Wall.GetValidOpenings().Select(item => item.X1).Concat(Wall.GetValidOpenings().Select(item => item.X2)).Concat(new List<double>(){0, Wall.Width}).Concat(LoadCombinationResult?.AnchorageForces?.Select(Anch => Anch.X) ?? new List<double>()).Distinct())
                 {   
-                    DrawXAxesPointLine(XCoordinateToCanvasCoordinate(item), YCoordinateToCanvasCoordinate(0)+margin, UnitService.AxesConverter.GetDisplayString(item));
+                    DrawXAxesPointLine(XCoordinateToCanvasCoordinate(item), YCoordinateToCanvasCoordinate(0)+margin, UnitService.AxesConverter.GetDisplayString(item, true));
                 }
 // ! Draw Y Axes Points 
                 foreach (var item in Wall.GetValidOpenings().Select(item => item.Y1).Concat(Wall.GetValidOpenings().Select(item => item.Y2)).Concat(new List<double>(){0, Wall.Height}).Distinct())
                 {   
-                    DrawYAxesPointLine(XCoordinateToCanvasCoordinate(0)-margin, YCoordinateToCanvasCoordinate(item), UnitService.AxesConverter.GetDisplayString(item));
+                    DrawYAxesPointLine(XCoordinateToCanvasCoordinate(0)-margin, YCoordinateToCanvasCoordinate(item), UnitService.AxesConverter.GetDisplayString(item, true));
                 }
             }
         }
@@ -426,7 +426,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
                     var distance = item.item2 - item.item1;
                     // The label shows the span's length at its midpoint. For example, X1 = 2 and
                     // X2 = 5 give 3, placed at 3.5.
-                    Children.Add(_textBlockFactory.DrawBelowText(new Coordinate(XCoordinateToCanvasCoordinate(item.item1 + distance / 2), YCoordinateToCanvasCoordinate(0) +  margin), UnitService.AxesConverter.GetDisplayString(distance)));
+                    Children.Add(_textBlockFactory.DrawBelowText(new Coordinate(XCoordinateToCanvasCoordinate(item.item1 + distance / 2), YCoordinateToCanvasCoordinate(0) +  margin), UnitService.AxesConverter.GetDisplayString(distance, true)));
                 }   
             }
         }

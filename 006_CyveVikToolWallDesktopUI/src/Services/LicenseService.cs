@@ -119,6 +119,19 @@ internal class LicenseService
         await _licenseService.SignInAndRequestLicense();
     }
 
+    /// <summary>
+    /// Whether a licence file was kept from an earlier start.
+    /// </summary>
+    internal bool FileExists() => _licenseService.FileExists();
+
+    /// <summary>
+    /// Reads the kept licence file and checks that licence with the server.
+    /// </summary>
+    internal async Task RoutineCheck()
+    {
+        await _licenseService.RoutineCheck();
+    }
+
     internal async Task ReleaseLicense()
     {
         await _licenseService.ReleaseLicense();

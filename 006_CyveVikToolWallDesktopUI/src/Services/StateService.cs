@@ -273,6 +273,11 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
             _fileLockService.LockFile(path);
         }
 
+        /// <summary>
+        /// Makes the current model the saved starting point, so undo cannot go back past it
+        /// </summary>
+        internal void SaveModelState() => _undoRedoService.ClearStack();
+
         internal bool IsSaved()
         {
             // Saved means no undo step exists. New, load and save all clear the history, so the

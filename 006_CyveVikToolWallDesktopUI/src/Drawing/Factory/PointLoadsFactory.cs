@@ -136,14 +136,14 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
             shape.Fill = Brushes.Blue;
         }
         /// <summary>
-        /// Returns 0 when there are no reactions, so the shared maximum still works when only point
-        /// loads are present.
+        /// Returns the largest absolute reaction, or 0 when there are no reactions, so the shared
+        /// maximum still works when only point loads are present.
         /// </summary>
         private double GetMaxForceOr0(System.Collections.Generic.IEnumerable<AnchorageForceReaktion> anchorageForces)
         {
             if (anchorageForces == null || anchorageForces.Count() == 0)
                 return 0;
-            else return anchorageForces.Max(item => item.Force);
+            else return anchorageForces.Max(item => Math.Abs(item.Force));
         }
     }
 }

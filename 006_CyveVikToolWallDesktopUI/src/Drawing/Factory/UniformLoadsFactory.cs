@@ -3,7 +3,7 @@ using TorsaRo.WPF.Library.Shapes.Loads;
 using TorsaRo.WPF.Library.Shapes.Text;
 using CyveVik.Tool.Wall.DesktopUI.Models.Results;
 using CyveVik.Tool.Wall.DesktopUI.Models.V2;
-using CyveVik.Tool.Wall.DesktopUI.Services.UnitService;
+using static CyveVik.Tool.Wall.DesktopUI.Services.UnitService;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,7 +50,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
                                 start.X + (end.X - start.X) / 2, 
                                 start.Y
                                 ), 
-                            DistributedForceConverter.GetDisplayString(uniformLoad.Force)
+                            DistributedForceConverter.GetDisplayString(uniformLoad.Force, true)
                             )
                         );
                 }
@@ -62,7 +62,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
                                 start.X + (end.X - start.X) / 2,
                                 start.Y - newShape.GetHeight()
                                 ),
-                            DistributedForceConverter.GetDisplayString(uniformLoad.Force)
+                            DistributedForceConverter.GetDisplayString(uniformLoad.Force, true)
                             )
                         );
                 }
@@ -95,7 +95,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
                                 start.X + (end.X - start.X) / 2,
                                 start.Y
                                 ),
-                            DistributedForceConverter.GetDisplayString(-reaction.Force)
+                            DistributedForceConverter.GetDisplayString(-reaction.Force, true)
                             )
                         );
                 }
@@ -107,7 +107,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
                                 start.X + (end.X - start.X) / 2,
                                 start.Y + newShape.GetHeight()
                                 ),
-                            DistributedForceConverter.GetDisplayString(-reaction.Force)
+                            DistributedForceConverter.GetDisplayString(-reaction.Force, true)
                             )
                         );
                 }

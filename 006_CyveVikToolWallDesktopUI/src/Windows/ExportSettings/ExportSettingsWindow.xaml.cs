@@ -11,7 +11,7 @@ using DorteRen;
 using CyveVik.Tool.Wall.Documentation.Library;
 using CyveVik.Tool.Wall.Documentation.Library.Models;
 using CyveVik.Tool.Wall.DesktopUI.Services.UndoRedo;
-using CyveVik.Tool.Wall.DesktopUI.Services.UnitService;
+using static CyveVik.Tool.Wall.DesktopUI.Services.UnitService;
 using CyveVik.Tool.Wall.DesktopUI.ViewModels;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@
 using CyveVik.Tool.Wall.DesktopUI.Enums;
 using CyveVik.Tool.Wall.DesktopUI.Models.V2;
 using CyveVik.Tool.Wall.DesktopUI.Services;
-using CyveVik.Tool.Wall.DesktopUI.Utils;
 using CyveVik.Tool.Wall.DesktopUI.ViewModels;
 using System;
 using System.ComponentModel;
@@ -54,7 +53,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
             {
                 // The caption is visible only when a licence exists and it equals License.Pro;
                 // every other licence collapses it.
-                if (this._licenseService.GetLicense() == null || this._licenseService.GetLicense() != License.Pro)
+                if (this._licenseService.GetLicense() == null || this._licenseService.GetLicense() != Enums.License.Pro)
                 {
                     return Visibility.Collapsed;
                 }

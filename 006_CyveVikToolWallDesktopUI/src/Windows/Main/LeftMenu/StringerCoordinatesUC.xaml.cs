@@ -19,7 +19,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
         /// </summary>
         public List<DataPointViewModel> UserXValues { get; set; } = [];
         public List<DataPointViewModel> UserYValues { get; set; } = [];
-        public StringerSettings Model { get; set; } = new();
+        public Models.V2.StringerSettings Model { get; set; } = new();
 
         public event EventHandler<EventArgs>? PropertiesChangedEvent = null;
 
@@ -49,10 +49,10 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
         /// Set stringer coordinates to be displayed
         /// </summary>
         /// <param name="stringerCoordinates"></param>
-        internal void SetStringerCoordinates(StringerSettings stringerCoordinates, Models.V2.Wall wall)
+        internal void SetStringerCoordinates(Models.V2.StringerSettings stringerCoordinates, Models.V2.Wall wall)
         {
             // A null argument gives empty settings, so both lists start empty.
-            Model = stringerCoordinates ?? new StringerSettings();
+            Model = stringerCoordinates ?? new Models.V2.StringerSettings();
             UserXValues = [];
             UserYValues = [];
             WallHeight = wall.Height;

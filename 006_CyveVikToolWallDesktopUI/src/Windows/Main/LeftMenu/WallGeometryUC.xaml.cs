@@ -7,7 +7,6 @@
  */
 using CyveVik.Tool.Wall.DesktopUI.Models.V2;
 using CyveVik.Tool.Wall.DesktopUI.Services;
-using CyveVik.Tool.Wall.DesktopUI.Services.Analytics;
 using CyveVik.Tool.Wall.DesktopUI.ViewModels;
 using CyveVik.Tool.Wall.DesktopUI.Windows.StringerSettings;
 using System.ComponentModel;
@@ -32,6 +31,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
             InitializeComponent();
             UnitService.AxesConverter.OnUnitsChanged += AxesConverter_OnUnitsChanged;
             UnitService.StringersOffsetConverter.OnUnitsChanged += StringersOffsetConverter_OnUnitsChanged;
+            UnitService.DistributedForceConverter.OnUnitsChanged += (_, _) => ResetBinding();
             // Bindings get real data before SetWallGeometry is ever called, using the shared
             // model's documentation settings.
             WallGeometry = new(
@@ -107,14 +107,16 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
 
         #region Private Methods
         /// <summary>
-        /// Raises change notices only for WallGeometry and AxesUnit; other bound properties are not
-        /// re-read here.
+        /// Raises change notices for WallGeometry and the three unit labels, so a unit change shows
+        /// in every label.
         /// </summary>
         private void ResetBinding()
         {
             // Force binding update for the new data model
             OnPropertyChanged(nameof(WallGeometry));
             OnPropertyChanged(nameof(AxesUnit));
+            OnPropertyChanged(nameof(StringerUnit));
+            OnPropertyChanged(nameof(DistributedForceUnit));
         }
 
         #region Events Methods
