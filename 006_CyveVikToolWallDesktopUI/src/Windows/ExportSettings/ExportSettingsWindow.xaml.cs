@@ -145,9 +145,13 @@ public partial class ExportSettingsWindow : Window, INotifyPropertyChanged, IUnd
 
     private void Save_Click(object sender, RoutedEventArgs e)
     {
-        // The edited model replaces the one in the shared state, and DialogResult true lets the
-        // caller know it was saved.
-        _stateService.Model.DocumentationSettings = Model;
+        // The edited model goes into a new wall in the shared state, so the change is recorded in
+        // the history and marks the model unsaved; DialogResult true lets the caller know it was
+        // saved.
+        var wall = _stateService.Model;
+        _stateService.Model = new Models.V2.Wall(wall.Width, wall.Height, wall.StringerDistanceLeft, wall.StringerDistanceTop,
+            wall.StringerDistanceRight, wall.StringerDistanceBottom, wall.Openings, wall.StringerSettings, wall.LoadCombinations,
+            wall.MaxCompression, wall.XDistanceLeftAnchorage, wall.XDistanceRightAnchorage, wall.CalculateReaction, Model);
         DialogResult = true;
         Close();
     }
