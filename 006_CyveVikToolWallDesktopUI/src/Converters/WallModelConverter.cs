@@ -1,3 +1,4 @@
+using System.IO;
 using Microsoft.Win32;
 using CyveVik.Tool.Wall.DesktopUI.Enums;
 using CyveVik.Tool.Wall.DesktopUI.Exceptions;

@@ -9,8 +9,6 @@ using System.IO;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
-using PolyUnits.DesktopUI.Themes.Colors;
-
 using Mixpanel;
 using Exceptionless;
 using CyveVik.Tool.Wall.DesktopUI.Services;

@@ -24,7 +24,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
 		{
 			string userIdString = userId.ToString();
 			string? companyIdString=companyId?.ToString();
-			SuperProperties superProperties=new SuperProperties(userIdString, companyIdString, licenseId?.ToString(), universityId: universityId?.ToString(), sourceApplication:InterfaceUsed.DesktopUI);
+			SuperProperties superProperties=new SuperProperties(userIdString, companyIdString, licenseId?.ToString(), universityId: universityId?.ToString(), interfaceUsed:InterfaceUsed.DesktopUI);
 			string token = "MIXPANEL_TOKEN";
 			// With a debugger attached, events go to a separate project so that development
 			// sessions stay out of the usage data.

@@ -46,7 +46,7 @@ internal class LicenseService
         // task is not awaited.
         if (
             _licenseService.License == null
-            || _licenseService.GetAccess() == AccessType.NOACCESS
+            || _licenseService.GetAccess() == AccessType.NoAccess
         )
             _licenseService.SignInAndRequestLicense();
     }
@@ -86,8 +86,7 @@ internal class LicenseService
 
     internal Guid? GetLicenseId()
     {
-        // Unlike the other members, this reads License without a null check.
-        return _licenseService.License.LicenseId;
+        return _licenseService.License?.LicenseId;
     }
 
     internal Enums.License? GetLicense()
@@ -95,12 +94,13 @@ internal class LicenseService
         if (!SignedIn)
             return null;
 
-        // Beta access counts as Pro; any other access type gives null despite the non-null type.
+        // Commercial and trial access count as Pro; any other access type gives null despite the
+        // non-null type.
         Enums.License license = _licenseService.GetAccess() switch
         {
-            AccessType.STARTER => Enums.License.Starter,
-            AccessType.PRO or AccessType.BETA => Enums.License.Pro,
-            AccessType.STUDENT => Enums.License.Student,
+            AccessType.Starter => Enums.License.Starter,
+            AccessType.Commercial or AccessType.Trial => Enums.License.Pro,
+            AccessType.Student => Enums.License.Student,
             _ => null!,
         };
         return license;

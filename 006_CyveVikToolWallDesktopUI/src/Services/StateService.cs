@@ -89,21 +89,21 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
             Model = new Models.V2.Wall(
                 width: 6,
                 height: 3,
-                offsetUp: 0.05,
-                offsetDown: 0.05,
-                rebarOffsetLeft: 0.05,
-                rebarOffsetRight: 0.05,
+                stringerDistanceTop: 0.05,
+                stringerDistanceBottom: 0.05,
+                stringerDistanceLeft: 0.05,
+                stringerDistanceRight: 0.05,
                 openings: new List<Opening>(),
                 stringerSettings: new StringerSettings(),
                 loadCombinations: new List<LoadCombination>()
                 {
                     new("Load combination 1")
                 },
-                axesForce: 100e3,
-                beamLeftLoad: 0.5,
-                beamRightLoad: 0.5,
-                calculateReactions: true, 
-                documentation: DocumentationSettingsService.GetDefaultDocumentationSettings()
+                maxCompression: 100e3,
+                xDistanceLeftAnchorage: 0.5,
+                xDistanceRightAnchorage: 0.5,
+                calculateReaction: true, 
+                documentationSettings: DocumentationSettingsService.GetDefaultDocumentationSettings()
             );
             Calculate();
             // With no path, GetFileName falls back to the placeholder name.

@@ -3,8 +3,8 @@
  * forces. Each has a selected unit, metric and imperial defaults, a fallback default and a list of
  * recommended units. The static constructor runs after the field initializers. It replaces each
  * DefaultUnit with the one stored in the application settings when that can be read, then makes
- * the defaults the selected units. SaveDefaultUnits writes the currently selected units back to
- * the settings, so on the next start they become both the default and the selected units.
+ * copies of the defaults the selected units. SaveDefaultUnits writes the default units back to the
+ * settings, so on the next start they become both the default and the selected units.
  */
 using CyveVik.Tool.Wall.DesktopUI.Properties;
 using PolyUnits.Library;
@@ -26,17 +26,17 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
         public static UnitConverter<Lenght> AxesConverter { get; private set; } = new()
         {
             Name = "Axes",
-            SelectedUnit = new() { DefaultUnit = Lenght.Meter, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultImperialUnit = new() { DefaultUnit = Lenght.Foot, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultMetricUnit = new() { DefaultUnit = Lenght.Meter, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultUnit = new() { DefaultUnit = Lenght.Meter, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            SelectedUnit = new() { DefaultUnit = Lenght.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultImperialUnit = new() { DefaultUnit = Lenght.feet, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultMetricUnit = new() { DefaultUnit = Lenght.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultUnit = new() { DefaultUnit = Lenght.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             RecomendedUnits = new()
             {
-                Lenght.Millimeter,
-                Lenght.Centimeter,
-                Lenght.Meter,
-                Lenght.Inch,
-                Lenght.Foot,
+                Lenght.mm,
+                Lenght.cm,
+                Lenght.m,
+                Lenght.inch,
+                Lenght.feet,
             }
         };
 
@@ -46,17 +46,17 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
         public static UnitConverter<Lenght> StringersOffsetConverter { get; private set; } = new()
         {
             Name = "Stringer offset",
-            SelectedUnit = new() { DefaultUnit = Lenght.Millimeter, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultImperialUnit = new() { DefaultUnit = Lenght.Inch, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultMetricUnit = new() { DefaultUnit = Lenght.Millimeter, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultUnit = new() { DefaultUnit = Lenght.Millimeter, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            SelectedUnit = new() { DefaultUnit = Lenght.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultImperialUnit = new() { DefaultUnit = Lenght.inch, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultMetricUnit = new() { DefaultUnit = Lenght.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultUnit = new() { DefaultUnit = Lenght.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             RecomendedUnits = new()
             {
-                Lenght.Millimeter,
-                Lenght.Centimeter,
-                Lenght.Meter,
-                Lenght.Inch,
-                Lenght.Foot,
+                Lenght.mm,
+                Lenght.cm,
+                Lenght.m,
+                Lenght.inch,
+                Lenght.feet,
             }
         };
 
@@ -66,16 +66,16 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
         public static UnitConverter<Force> ForceConverter { get; private set; } = new()
         {
             Name = "Force",
-            SelectedUnit = new() { DefaultUnit = Force.Kilonewton, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultImperialUnit = new() { DefaultUnit = Force.Kilopound, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultMetricUnit = new() { DefaultUnit = Force.Kilonewton, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultUnit = new() { DefaultUnit = Force.Kilonewton, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            SelectedUnit = new() { DefaultUnit = Force.kN, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultImperialUnit = new() { DefaultUnit = Force.kip, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultMetricUnit = new() { DefaultUnit = Force.kN, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultUnit = new() { DefaultUnit = Force.kN, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             RecomendedUnits = new()
             {
-                Force.Newton, 
-                Force.Kilonewton,
-                Force.Pound, 
-                Force.Kilopound
+                Force.N, 
+                Force.kN,
+                Force.lbf, 
+                Force.kip
             }
 
         };
@@ -86,20 +86,19 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
         public static UnitConverter<ForcePerUnitLength> DistributedForceConverter { get; private set; } = new()
         {
             Name = "Distributed force",
-            SelectedUnit = new() { DefaultUnit = ForcePerUnitLength.KilonewtonPerMeter, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultImperialUnit = new() { DefaultUnit = ForcePerUnitLength.KilopoundPerFoot, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultMetricUnit = new() { DefaultUnit = ForcePerUnitLength.KilonewtonPerMeter, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultUnit = new() { DefaultUnit = ForcePerUnitLength.KilonewtonPerMeter, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            SelectedUnit = new() { DefaultUnit = ForcePerUnitLength.kN_m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultImperialUnit = new() { DefaultUnit = ForcePerUnitLength.kip_ft, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultMetricUnit = new() { DefaultUnit = ForcePerUnitLength.kN_m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultUnit = new() { DefaultUnit = ForcePerUnitLength.kN_m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             RecomendedUnits = new()
             {
-                ForcePerUnitLength.PoundPerInch,
-                ForcePerUnitLength.PoundPerFoot,
-                ForcePerUnitLength.NewtonPerMeter,
-                ForcePerUnitLength.KilonewtonPerMeter,
-                ForcePerUnitLength.NewtonPerMillimeter,
-                ForcePerUnitLength.KipPerInch,
-                ForcePerUnitLength.KipPerFoot,
-                ForcePerUnitLength.KilopoundPerFoot
+                ForcePerUnitLength.lbf_in,
+                ForcePerUnitLength.lbf_ft,
+                ForcePerUnitLength.N_m,
+                ForcePerUnitLength.kN_m,
+                ForcePerUnitLength.N_mm,
+                ForcePerUnitLength.kip_in,
+                ForcePerUnitLength.kip_ft
             }
         };
 
@@ -120,14 +119,12 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
         /// </summary>
         public static void SaveDefaultUnits()
         {
-           // Stores SelectedUnit, not DefaultUnit, so the user's current choice becomes the saved
-           // default. DefaultUnit in memory is not changed, so SetUnitsToDefault later in this
-           // session still returns to the defaults loaded at startup. LoadDefaultUnits reads back
-           // the same four setting keys.
-           Settings.Default.AxesConverter = JsonService.ConvertToJson(AxesConverter.SelectedUnit);
-           Settings.Default.StringersOffsetConverter = JsonService.ConvertToJson(StringersOffsetConverter.SelectedUnit);
-           Settings.Default.ForceConverter = JsonService.ConvertToJson(ForceConverter.SelectedUnit);
-           Settings.Default.DistributedForceConverter = JsonService.ConvertToJson(DistributedForceConverter.SelectedUnit);
+           // Stores DefaultUnit, which the unit settings dialog has just set, so it is the default
+           // again on the next start. LoadDefaultUnits reads back the same four setting keys.
+           Settings.Default.AxesConverter = JsonService.ConvertToJson(AxesConverter.DefaultUnit);
+           Settings.Default.StringersOffsetConverter = JsonService.ConvertToJson(StringersOffsetConverter.DefaultUnit);
+           Settings.Default.ForceConverter = JsonService.ConvertToJson(ForceConverter.DefaultUnit);
+           Settings.Default.DistributedForceConverter = JsonService.ConvertToJson(DistributedForceConverter.DefaultUnit);
            // Persists the user settings; until this call, the new values last only for this
            // session.
            Settings.Default.Save();
@@ -179,10 +176,23 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
         {
             // Called at startup after the saved defaults are loaded, so every quantity starts in
             // its default unit.
-            AxesConverter.SelectedUnit = AxesConverter.DefaultUnit;
-            StringersOffsetConverter.SelectedUnit = StringersOffsetConverter.DefaultUnit;
-            ForceConverter.SelectedUnit = ForceConverter.DefaultUnit;
-            DistributedForceConverter.SelectedUnit = DistributedForceConverter.DefaultUnit;
+            AxesConverter.SelectedUnit = Copy(AxesConverter.DefaultUnit);
+            StringersOffsetConverter.SelectedUnit = Copy(StringersOffsetConverter.DefaultUnit);
+            ForceConverter.SelectedUnit = Copy(ForceConverter.DefaultUnit);
+            DistributedForceConverter.SelectedUnit = Copy(DistributedForceConverter.DefaultUnit);
+        }
+
+        /// <summary>
+        /// A separate settings object, so editing the selected units leaves the default as it is.
+        /// </summary>
+        private static UnitSettings<Unit> Copy<Unit>(UnitSettings<Unit> settings) where Unit : Enum
+        {
+            return new()
+            {
+                DefaultUnit = settings.DefaultUnit,
+                MaximumNumbersOfDecimals = settings.MaximumNumbersOfDecimals,
+                MinimumSignificantFigures = settings.MinimumSignificantFigures
+            };
         }
     }
 }

@@ -3,7 +3,7 @@
  * carries a validity flag that notifies the view on every change.
  */
 using System.ComponentModel;
-using CyveVik.Tool.Wall.DesktopUI.Services.UnitService;
+using static CyveVik.Tool.Wall.DesktopUI.Services.UnitService;
 using PolyUnits.Library;
 using PolyUnits.Library.Units;
 

@@ -1,0 +1,83 @@
+/*
+ * Describes a force spread over a horizontal stretch from X1 to X2 at height Y, and gives its
+ * force per unit length.
+ */
+using System;
+
+namespace CyveVik.Tool.Wall.DesktopUI.Models.V2
+{
+    public class StringerFxLoad
+    {
+        private double _x1 = 0.0;
+        /// <summary>
+        /// X2 may not fall below the X1 already held, and X1 may not exceed the X2 already held, so
+        /// assignment order matters. Both fields start at 0, so an initializer that sets X1 = 1
+        /// before X2 = 3 throws because 1 &gt; 0, while X2 = 3 then X1 = 1 succeeds.
+        /// </summary>
+        public double X2
+        {
+            get => _x2;
+            init
+            {
+                if (value == _x2)
+                    return;
+
+                if (double.IsNaN(value) || value < 0 || value >= double.MaxValue || value < _x1)
+                    throw new ArgumentOutOfRangeException(nameof(X2), $"'{value}' is not a valid input for {nameof(X2)}");
+                _x2 = value;
+            }
+        }
+        private double _x2 = 0.0;
+        public double X1
+        {
+            get => _x1;
+            init
+            {
+                if (value == _x1)
+                    return;
+
+                if (double.IsNaN(value) || value < 0 || value >= double.MaxValue || value > _x2)
+                    throw new ArgumentOutOfRangeException(nameof(X1), $"'{value}' is not a valid input for {nameof(X1)}");
+                _x1 = value;
+            }
+        }
+        private double _y = 0;
+        public double Y
+        {
+            get => _y;
+            init
+            {
+                if (value == _y)
+                    return;
+
+                if (double.IsNaN(value) || value < 0 || value >= double.MaxValue)
+                    throw new ArgumentOutOfRangeException(nameof(Y), $"'{value}' is not a valid input for {nameof(Y)}");
+                _y = value;
+            }
+        }
+        private double _force = 0.0;
+        public double Force
+        {
+            get => _force;
+            init
+            {
+                if (value == _force)
+                    return;
+
+                if (double.IsNaN(value) || value <= double.MinValue || value >= double.MaxValue)
+                    throw new ArgumentOutOfRangeException(nameof(Force), $"'{value}' is not a valid input for {nameof(Force)}");
+                _force = value;
+            }
+        }
+
+        /// <summary>
+        /// Divides Force by the span: a Force of 10 over X1 = 2, X2 = 4 gives 5. Loads returned by
+        /// LoadCombination.GetValidStringerFxLoads have X1 != X2, so the divisor is not zero for
+        /// them.
+        /// </summary>
+        public double GetForcePerLenght()
+        {
+            return Force / (X2 - X1);
+        }
+    }
+}
