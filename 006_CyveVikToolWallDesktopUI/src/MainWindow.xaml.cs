@@ -39,7 +39,11 @@ namespace CyveVik.Tool.Wall.DesktopUI
 
         private readonly LicenseService _licenseService = LicenseService.GetInstance();
 
-        private readonly CyveVikShearWallTrackingService _trackingService = CyveVikShearWallTrackingService.GetInstance();
+        /// <summary>
+        /// Read at each use, because the tracking instance is built only once a licence change
+        /// names the user, after this window exists.
+        /// </summary>
+        private CyveVikShearWallTrackingService? _trackingService => CyveVikShearWallTrackingService.GetInstance();
 
         public MainWindow()
         {
@@ -262,7 +266,10 @@ namespace CyveVik.Tool.Wall.DesktopUI
                 }
                 else if (result == MessageBoxResult.Yes)
                 {
+                    // A cancelled or failed Save As leaves the model unsaved, and then nothing is
+                    // replaced.
                     Save_Click(sender, null);
+                    goAhead = _stateService.IsSaved();
                 }
             }
             if (goAhead)
@@ -295,6 +302,7 @@ namespace CyveVik.Tool.Wall.DesktopUI
                 else if (result == MessageBoxResult.Yes)
                 {
                     Save_Click(sender, null);
+                    goAhead = _stateService.IsSaved();
                 }
             }
 
@@ -459,8 +467,8 @@ namespace CyveVik.Tool.Wall.DesktopUI
 
         private void CyveVikShearWallMainWindow_Closing(object sender, CancelEventArgs e)
         {
-            // Cancel sets e.Cancel so the window stays open; Yes saves first and No closes without
-            // saving.
+            // Cancel sets e.Cancel so the window stays open; Yes saves first, and the window stays
+            // open if that save did not happen; No closes without saving.
             if (!_stateService.IsSaved())
             {
                 MessageBoxResult result = MessageBox.Show(
@@ -476,6 +484,7 @@ namespace CyveVik.Tool.Wall.DesktopUI
                 else if (result == MessageBoxResult.Yes)
                 {
                     Save_Click(sender, null);
+                    e.Cancel = !_stateService.IsSaved();
                 }
             }
         }
