@@ -45,6 +45,8 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.ExportSettings
             // Runs after Model is set, because the XAML DataContext is this window and the
             // bindings resolve Model.* when the components load.
             InitializeComponent();
+            // The marker shown over a set image, telling that a click removes it.
+            DeleteImage.Source = Properties.Resources.DeleteButton.ConvertToImageSource();
         }
 
         public event PropertyChangedEventHandler? PropertyChanged;
