@@ -37,7 +37,8 @@ namespace NetSparkleUpdater
         public TimeSpan CheckFrequency { get; set; } = TimeSpan.FromHours(24);
 
         /// <summary>
-        /// Checks now and tells the user the outcome, whether an update is there or not.
+        /// Checks now and tells the user the outcome, whether an update is there or not. This
+        /// stand-in offers no skipping of versions, so ignoreSkippedVersions changes nothing.
         /// </summary>
         public async Task CheckForUpdatesAtUserRequest(bool ignoreSkippedVersions = false)
         {
