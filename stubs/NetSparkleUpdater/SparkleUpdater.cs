@@ -42,7 +42,9 @@ namespace NetSparkleUpdater
         /// </summary>
         public async Task CheckForUpdatesAtUserRequest(bool ignoreSkippedVersions = false)
         {
-            await CheckAndTell(userAsked: true);
+            // Off the caller's thread, so waiting for a dialog on a thread of its own does not hold
+            // up the application's windows.
+            await Task.Run(() => CheckAndTell(userAsked: true));
         }
 
         /// <summary>
