@@ -19,6 +19,7 @@ namespace NetSparkleUpdater
         private readonly ISignatureVerifier _signatureVerifier;
         private Timer? _loopTimer;
         private int _checking;
+        private static readonly TimeSpan CheckFrequency = TimeSpan.FromHours(24);
 
         public SparkleUpdater(string appCastUrl, ISignatureVerifier signatureVerifier)
         {
@@ -34,7 +35,6 @@ namespace NetSparkleUpdater
         public IUpdateDownloader UpdateDownloader { get; set; } = new WebClientFileDownloader(new LogWriter());
         public IUIFactory UIFactory { get; set; } = new UI.WPF.UIFactory(null);
         public SecurityProtocolType SecurityProtocolType { get; set; } = SecurityProtocolType.SystemDefault;
-        public TimeSpan CheckFrequency { get; set; } = TimeSpan.FromHours(24);
 
         /// <summary>
         /// Checks now and tells the user the outcome, whether an update is there or not. This
@@ -56,12 +56,6 @@ namespace NetSparkleUpdater
         {
             _loopTimer?.Dispose();
             _loopTimer = new Timer(async _ => await CheckAndTell(userAsked: false), null, doInitialCheck ? TimeSpan.Zero : CheckFrequency, CheckFrequency);
-        }
-
-        public void StopLoop()
-        {
-            _loopTimer?.Dispose();
-            _loopTimer = null;
         }
 
         private async Task CheckAndTell(bool userAsked)
