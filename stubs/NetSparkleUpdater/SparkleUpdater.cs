@@ -19,6 +19,7 @@ namespace NetSparkleUpdater
         private readonly ISignatureVerifier _signatureVerifier;
         private Timer? _loopTimer;
         private int _checking;
+        private static readonly TimeSpan CheckFrequency = TimeSpan.FromHours(24);
 
         public SparkleUpdater(string appCastUrl, ISignatureVerifier signatureVerifier)
         {
@@ -34,14 +35,16 @@ namespace NetSparkleUpdater
         public IUpdateDownloader UpdateDownloader { get; set; } = new WebClientFileDownloader(new LogWriter());
         public IUIFactory UIFactory { get; set; } = new UI.WPF.UIFactory(null);
         public SecurityProtocolType SecurityProtocolType { get; set; } = SecurityProtocolType.SystemDefault;
-        public TimeSpan CheckFrequency { get; set; } = TimeSpan.FromHours(24);
 
         /// <summary>
-        /// Checks now and tells the user the outcome, whether an update is there or not.
+        /// Checks now and tells the user the outcome, whether an update is there or not. This
+        /// stand-in offers no skipping of versions, so ignoreSkippedVersions changes nothing.
         /// </summary>
         public async Task CheckForUpdatesAtUserRequest(bool ignoreSkippedVersions = false)
         {
-            await CheckAndTell(userAsked: true);
+            // Off the caller's thread, so waiting for a dialog on a thread of its own does not hold
+            // up the application's windows.
+            await Task.Run(() => CheckAndTell(userAsked: true));
         }
 
         /// <summary>
@@ -53,12 +56,6 @@ namespace NetSparkleUpdater
         {
             _loopTimer?.Dispose();
             _loopTimer = new Timer(async _ => await CheckAndTell(userAsked: false), null, doInitialCheck ? TimeSpan.Zero : CheckFrequency, CheckFrequency);
-        }
-
-        public void StopLoop()
-        {
-            _loopTimer?.Dispose();
-            _loopTimer = null;
         }
 
         private async Task CheckAndTell(bool userAsked)
