@@ -15,24 +15,6 @@ namespace Exceptionless
 
         public Event Target { get; }
 
-        /// <summary>
-        /// Attaches the process context (process, start time, working set, command line) under
-        /// "@system_log".
-        /// </summary>
-        public EventBuilder SetSystemLogContext()
-        {
-            using var process = System.Diagnostics.Process.GetCurrentProcess();
-            Target.AddObject(new Dictionary<string, object?>
-            {
-                ["ProcessName"] = process.ProcessName,
-                ["ProcessId"] = process.Id,
-                ["StartTime"] = process.StartTime,
-                ["WorkingSet"] = process.WorkingSet64,
-                ["CommandLine"] = Environment.CommandLine,
-            }, "@system_log");
-            return this;
-        }
-
         public void Submit()
         {
             _client.SubmitEvent(Target);

@@ -43,6 +43,27 @@ internal class ExceptionService
     }
 }
 
+internal static class EventBuilderExtensions
+{
+    /// <summary>
+    /// Attaches the process context (process, start time, working set, command line) under
+    /// "@system_log".
+    /// </summary>
+    internal static EventBuilder SetSystemLogContext(this EventBuilder builder)
+    {
+        using var process = System.Diagnostics.Process.GetCurrentProcess();
+        builder.Target.AddObject(new Dictionary<string, object?>
+        {
+            ["ProcessName"] = process.ProcessName,
+            ["ProcessId"] = process.Id,
+            ["StartTime"] = process.StartTime,
+            ["WorkingSet"] = process.WorkingSet64,
+            ["CommandLine"] = Environment.CommandLine,
+        }, "@system_log");
+        return builder;
+    }
+}
+
 internal class TempModel
 {
     public TempModel(string modelForFile)
