@@ -266,10 +266,7 @@ namespace CyveVik.Tool.Wall.DesktopUI
                 }
                 else if (result == MessageBoxResult.Yes)
                 {
-                    // A cancelled or failed Save As leaves the model unsaved, and then nothing is
-                    // replaced.
                     Save_Click(sender, null);
-                    goAhead = _stateService.IsSaved();
                 }
             }
             if (goAhead)
@@ -302,7 +299,6 @@ namespace CyveVik.Tool.Wall.DesktopUI
                 else if (result == MessageBoxResult.Yes)
                 {
                     Save_Click(sender, null);
-                    goAhead = _stateService.IsSaved();
                 }
             }
 
@@ -467,8 +463,8 @@ namespace CyveVik.Tool.Wall.DesktopUI
 
         private void CyveVikShearWallMainWindow_Closing(object sender, CancelEventArgs e)
         {
-            // Cancel sets e.Cancel so the window stays open; Yes saves first, and the window stays
-            // open if that save did not happen; No closes without saving.
+            // Cancel sets e.Cancel so the window stays open; Yes saves first and No closes without
+            // saving.
             if (!_stateService.IsSaved())
             {
                 MessageBoxResult result = MessageBox.Show(
@@ -484,7 +480,6 @@ namespace CyveVik.Tool.Wall.DesktopUI
                 else if (result == MessageBoxResult.Yes)
                 {
                     Save_Click(sender, null);
-                    e.Cancel = !_stateService.IsSaved();
                 }
             }
         }
