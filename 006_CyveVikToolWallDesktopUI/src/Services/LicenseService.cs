@@ -32,7 +32,7 @@ internal class LicenseService
             "00000000-0000-0000-0000-000000000000",
             new Guid("00000000-0000-0000-0000-000000000000"),
             version,
-            "https://licensing.example/"
+            "https://licensing.example"
         );
         _licenseService.LicenseChangedEvent += _licenseService_LicenseChangedEvent;
     }

@@ -79,7 +79,11 @@ public partial class ExportSettingsWindow : Window, INotifyPropertyChanged, IUnd
         var headerSettingsWindow = new DocumentationHeaderSettingsWindow(settingsToWindow) { Owner = this };
         if (headerSettingsWindow.ShowDialog() == true)
         {
+            // The handler moves to the new model, and the header change is recorded as a step.
+            Model.PropertiesChangedEvent -= Model_PropertyChangedEvent;
             SetModel(headerSettingsWindow.Model);
+            Model.PropertiesChangedEvent += Model_PropertyChangedEvent;
+            _undoRedoService.SetStateForUndoRedo();
             ResetBinding();
         }
     }
