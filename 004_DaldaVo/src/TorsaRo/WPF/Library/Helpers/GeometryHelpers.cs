@@ -78,24 +78,25 @@ public static class GeometryHelpers
     }
 
     /// <summary>
-    /// Rectangle hanging from (x, y): top edge centred on x, 2 · halfWidth wide and height high.
+    /// Rectangle hanging from (x, y): top edge centred on x, width wide and height high.
     /// </summary>
-    public static void AddRectangle(StreamGeometryContext context, double x, double y, double height, double halfWidth)
+    public static void AddRectangle(StreamGeometryContext context, double x, double y, double height, double width)
     {
+        var halfWidth = width / 2;
         AddPolygon(context, new Point(x - halfWidth, y), new Point(x + halfWidth, y),
             new Point(x + halfWidth, y + height), new Point(x - halfWidth, y + height));
     }
 
     /// <summary>
     /// AddRectangle with an arrow of the given size pointing left out of the middle of its left
-    /// edge.
+    /// edge; its tip lies arrowSize left of that edge.
     /// </summary>
-    public static void AddRectangleLeftArrow(StreamGeometryContext context, double x, double y, double height, double halfWidth, double arrowSize)
+    public static void AddRectangleLeftArrow(StreamGeometryContext context, double x, double y, double height, double width, double arrowSize)
     {
-        AddRectangle(context, x, y, height, halfWidth);
+        AddRectangle(context, x, y, height, width);
         var middleY = y + height / 2;
-        var tipX = x - halfWidth - 2 * arrowSize;
-        AddHorizontalLine(context, x - halfWidth, tipX, middleY);
+        var tipX = x - width / 2 - arrowSize;
+        AddHorizontalLine(context, x - width / 2, tipX, middleY);
         AddPolyline(context, new Point(tipX + arrowSize, middleY - arrowSize / 2), new Point(tipX, middleY), new Point(tipX + arrowSize, middleY + arrowSize / 2));
     }
 
@@ -145,7 +146,7 @@ public static class GeometryHelpers
     /// </summary>
     public static void AddSquare(StreamGeometryContext context, double x, double y, double size)
     {
-        AddRectangle(context, x, y, size, size / 2);
+        AddRectangle(context, x, y, size, size);
     }
 
     /// <summary>
@@ -153,7 +154,7 @@ public static class GeometryHelpers
     /// </summary>
     public static void AddSquareEqualLeg(StreamGeometryContext context, double x, double y, double size)
     {
-        AddRectangle(context, x, y, size, size * _equalLegHalfWidthRatio);
+        AddRectangle(context, x, y, size, 2 * size * _equalLegHalfWidthRatio);
     }
 
     /// <summary>
@@ -189,11 +190,16 @@ public static class GeometryHelpers
     }
 
     /// <summary>
-    /// AddSupportLine with the hatching above the line.
+    /// AddSupportLine with the strokes slanted the other way: each runs from the line to
+    /// (x + |lineHeight|, y + lineHeight), on the same side as AddSupportLine's.
     /// </summary>
     public static void AddSupportLineNegative(StreamGeometryContext context, double x1, double x2, double y, double lineHeight, int numberOfLines)
     {
-        AddSupportLine(context, x1, x2, y, -lineHeight, numberOfLines);
+        AddHorizontalLine(context, x1, x2, y);
+        foreach (var x in Spread(x1, x2, numberOfLines))
+        {
+            AddPolyline(context, new Point(x, y), new Point(x + Math.Abs(lineHeight), y + lineHeight));
+        }
     }
 
     /// <summary>
