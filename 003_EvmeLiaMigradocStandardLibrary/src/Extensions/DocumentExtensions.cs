@@ -41,9 +41,14 @@ namespace EvmeLia.Migradoc.Standard.Library.Extensions
             // See links for more information: http://www.pdfsharp.net/wiki/CodePagesSample.ashx?AspxAutoDetectCookieSupport=1
             //                              or http://www.pdfsharp.net/wiki/PDFsharpFAQ.ashx#CodePageNotRegisteredX
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            // PDFsharp 6 finds no fonts by itself; on Windows it is pointed at the installed ones.
+            // PDFsharp 6 finds no fonts by itself; on Windows it is pointed at the installed ones,
+            // and the families its platform resolver does not know are read from the fonts folder.
             if (OperatingSystem.IsWindows())
+            {
                 PdfSharp.Fonts.GlobalFontSettings.UseWindowsFontsUnderWindows = true;
+                if (PdfSharp.Fonts.GlobalFontSettings.FontResolver == null)
+                    PdfSharp.Fonts.GlobalFontSettings.FontResolver = new WindowsFontResolver();
+            }
 
             MigraDoc.Rendering.PdfDocumentRenderer renderer = new(true);
             renderer.Document = document;
