@@ -27,11 +27,11 @@ namespace Exceptionless
         /// An error event holding the exception's type, message and stack trace, and those of its
         /// inner exceptions.
         /// </summary>
-        public static EventBuilder ToExceptionless(this Exception exception, ExceptionlessClient? client = null)
+        public static EventBuilder ToExceptionless(this Exception exception)
         {
             var ev = new Event { Type = Event.KnownTypes.Error, Message = exception.Message };
             ev.Data["@error"] = ErrorOf(exception);
-            return new EventBuilder(ev, client ?? ExceptionlessClient.Default);
+            return new EventBuilder(ev, ExceptionlessClient.Default);
         }
 
         private static Dictionary<string, object?> ErrorOf(Exception exception) => new()

@@ -30,7 +30,7 @@ namespace Exceptionless
         /// </summary>
         public void SubmitEvent(Event ev)
         {
-            SubmittingEvent?.Invoke(this, new EventSubmittingEventArgs(this, ev));
+            SubmittingEvent?.Invoke(this, new EventSubmittingEventArgs(ev));
 
             if (string.IsNullOrEmpty(Configuration.ApiKey))
                 return;
@@ -83,13 +83,11 @@ namespace Exceptionless
 
     public class EventSubmittingEventArgs : EventArgs
     {
-        public EventSubmittingEventArgs(ExceptionlessClient client, Event ev)
+        public EventSubmittingEventArgs(Event ev)
         {
-            Client = client;
             Event = ev;
         }
 
-        public ExceptionlessClient Client { get; }
         public Event Event { get; }
     }
 }

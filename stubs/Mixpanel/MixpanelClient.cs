@@ -251,12 +251,7 @@ namespace Mixpanel
         {
             var host = (_config?.ApiHost ?? MixpanelConfig.Global.ApiHost ?? DefaultApiHost).TrimEnd('/');
             var path = endpoint == MixpanelMessageEndpoint.Track ? "/track" : "/engage";
-            var ip = (_config?.IpAddressHandling ?? MixpanelConfig.Global.IpAddressHandling) switch
-            {
-                MixpanelIpAddressHandling.UseRequestIp => "?ip=1",
-                MixpanelIpAddressHandling.IgnoreRequestIp => "?ip=0",
-                _ => ""
-            };
+            var ip = (_config?.IpAddressHandling ?? MixpanelConfig.Global.IpAddressHandling) == MixpanelIpAddressHandling.UseRequestIp ? "?ip=1" : "";
             return host + path + ip;
         }
 

@@ -22,9 +22,7 @@ namespace Mixpanel
     /// </summary>
     public enum MixpanelIpAddressHandling
     {
-        None,
-        UseRequestIp,
-        IgnoreRequestIp
+        UseRequestIp
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]

@@ -8,17 +8,17 @@ using NetSparkleUpdater.Interfaces;
 namespace NetSparkleUpdater.SignatureVerifiers
 {
     /// <summary>
-    /// The public key is the base64 text of a DSA SubjectPublicKeyInfo, given directly or in a file
-    /// beside the program; a signature is the base64 DSA signature of the SHA-1 hash of the data.
+    /// The public key is a DSA key as XML, as the updater's key tool writes it, given directly or
+    /// in a file beside the program; a key that cannot be read leaves none, and without a key no
+    /// signature passes (Strict, the only mode). A signature is the base64 DSA signature of the
+    /// SHA-1 hash of the data.
     /// </summary>
     public class DSAChecker : ISignatureVerifier
     {
-        private readonly SecurityMode _securityMode;
         private readonly DSA? _publicKey;
 
         public DSAChecker(SecurityMode securityMode, string? publicKey = null, string? publicKeyFile = null)
         {
-            _securityMode = securityMode;
             if (publicKey == null && publicKeyFile != null)
             {
                 string path = Path.Combine(AppContext.BaseDirectory, publicKeyFile);
@@ -27,15 +27,22 @@ namespace NetSparkleUpdater.SignatureVerifiers
             }
             if (!string.IsNullOrWhiteSpace(publicKey))
             {
-                _publicKey = DSA.Create();
-                _publicKey.ImportSubjectPublicKeyInfo(Convert.FromBase64String(publicKey.Trim()), out _);
+                try
+                {
+                    var key = DSA.Create();
+                    key.FromXmlString(publicKey.Trim());
+                    _publicKey = key;
+                }
+                catch (Exception e) when (e is CryptographicException or FormatException)
+                {
+                }
             }
         }
 
         public ValidationResult VerifySignature(string? signature, byte[] data)
         {
             if (_publicKey == null)
-                return _securityMode == SecurityMode.Strict ? ValidationResult.Invalid : ValidationResult.Unchecked;
+                return ValidationResult.Invalid;
             if (string.IsNullOrWhiteSpace(signature))
                 return ValidationResult.Invalid;
             try

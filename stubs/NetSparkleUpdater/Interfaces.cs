@@ -46,8 +46,6 @@ namespace NetSparkleUpdater.Enums
 {
     public enum SecurityMode
     {
-        /// <summary>Signatures are checked when a public key is there and skipped when not.</summary>
-        UseIfPossible,
         /// <summary>Nothing is accepted without a valid signature, so without a public key nothing is.</summary>
         Strict
     }
@@ -55,7 +53,6 @@ namespace NetSparkleUpdater.Enums
     public enum ValidationResult
     {
         Invalid,
-        Valid,
-        Unchecked
+        Valid
     }
 }

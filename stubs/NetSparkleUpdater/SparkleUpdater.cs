@@ -131,6 +131,8 @@ namespace NetSparkleUpdater
                     File.Delete(path);
                     throw new InvalidOperationException("The downloaded update could not be verified.");
                 }
+                // Declining the elevation prompt throws here and is reported like the failures above.
+                Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
             }
             catch (Exception e)
             {
@@ -139,7 +141,6 @@ namespace NetSparkleUpdater
             }
 
             // The installer replaces the program, so the program closes once it has started.
-            Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
             Application.Current?.Dispatcher.Invoke(() => Application.Current.Shutdown());
         }
 

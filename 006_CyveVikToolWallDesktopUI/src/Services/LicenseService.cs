@@ -122,7 +122,10 @@ internal class LicenseService
     /// <summary>
     /// Whether a licence file was kept from an earlier start.
     /// </summary>
-    internal bool FileExists() => _licenseService.FileExists();
+    internal bool FileExists()
+    {
+        return _licenseService.FileExists();
+    }
 
     /// <summary>
     /// Reads the kept licence file and checks that licence with the server.

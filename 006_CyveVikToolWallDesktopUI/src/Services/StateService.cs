@@ -276,7 +276,10 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
         /// <summary>
         /// Makes the current model the saved starting point, so undo cannot go back past it
         /// </summary>
-        internal void SaveModelState() => _undoRedoService.ClearStack();
+        internal void SaveModelState()
+        {
+            _undoRedoService.ClearStack();
+        }
 
         internal bool IsSaved()
         {

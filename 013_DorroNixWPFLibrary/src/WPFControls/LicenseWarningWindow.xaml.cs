@@ -8,7 +8,7 @@ namespace DorroNix.WPFLibrary.WPFControls
     /// <summary>
     /// Watches the license service and shows a warning over the owner whenever the user has no
     /// access, hiding again when access returns. Nobody keeps a reference to it: the service's
-    /// event does, until the owner closes.
+    /// events do, until the owner closes.
     /// </summary>
     public partial class LicenseWarningWindow : Window
     {
@@ -21,8 +21,15 @@ namespace DorroNix.WPFLibrary.WPFControls
             _licenseService = licenseService;
             Owner = owner;
             owner.Closing += (sender, e) => _ownerClosing = !e.Cancel;
-            _licenseService.LicenseChangedEvent += LicenseService_LicenseChangedEvent;
-            Closed += (sender, e) => _licenseService.LicenseChangedEvent -= LicenseService_LicenseChangedEvent;
+            // Sign-out clears the licence while SignedIn is still true and only then changes the
+            // user, so both events refresh the warning.
+            _licenseService.LicenseChangedEvent += LicenseService_Changed;
+            _licenseService.UserChangedEvent += LicenseService_Changed;
+            Closed += (sender, e) =>
+            {
+                _licenseService.LicenseChangedEvent -= LicenseService_Changed;
+                _licenseService.UserChangedEvent -= LicenseService_Changed;
+            };
             UpdateWarning();
         }
 
@@ -52,9 +59,9 @@ namespace DorroNix.WPFLibrary.WPFControls
         }
 
         /// <summary>
-        /// The event may come from the renewal timer's thread.
+        /// The events may come from the renewal timer's thread.
         /// </summary>
-        private void LicenseService_LicenseChangedEvent(object? sender, EventArgs e)
+        private void LicenseService_Changed(object? sender, EventArgs e)
         {
             Dispatcher.Invoke(UpdateWarning);
         }

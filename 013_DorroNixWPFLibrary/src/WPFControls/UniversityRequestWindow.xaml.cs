@@ -6,8 +6,9 @@ using DorroNix.WPFLibrary.Services;
 namespace DorroNix.WPFLibrary.WPFControls
 {
     /// <summary>
-    /// The form for a university (student) license request. It closes once the request is sent;
-    /// a refused or failed request is shown in the form.
+    /// The form for a university (student) license request. It closes once the request has reached
+    /// the server, whatever the server answers; an invalid email extension or a request that could
+    /// not be sent is shown in the form.
     /// </summary>
     public partial class UniversityRequestWindow : Window
     {

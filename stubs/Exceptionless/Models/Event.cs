@@ -12,7 +12,6 @@ namespace Exceptionless.Models
 
         public string? Type { get; set; }
         public string? Message { get; set; }
-        public DateTimeOffset Date { get; set; } = DateTimeOffset.Now;
         public Dictionary<string, object?> Data { get; } = new();
 
         public void SetUserIdentity(UserInfo userInfo)

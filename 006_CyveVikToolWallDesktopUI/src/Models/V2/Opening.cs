@@ -1,13 +1,12 @@
 /*
- * Describes a rectangular opening by two corner coordinates and four edge distances, and derives
- * from them the positions of the strips along the opening's sides. Every init setter rejects NaN,
+ * Describes a rectangular opening by two corner coordinates and four edge distances, the
+ * distances of the strips along the opening's sides. Every init setter rejects NaN,
  * negatives, double.MaxValue and infinity. Coordinates default to 0 and edge distances to 0.05.
  * The setters neither order X1 against X2 or Y1 against Y2 nor refuse a zero distance;
  * Wall.IsOpeningValid later drops openings with equal coordinates or a distance that is not above
  * zero.
  */
 using System;
-using System.Collections.Generic;
 
 namespace CyveVik.Tool.Wall.DesktopUI.Models.V2
 {
@@ -130,51 +129,6 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V2
                     throw new ArgumentOutOfRangeException(nameof(StringerDistanceBottom), $"'{value}' is not a valid input for {nameof(StringerDistanceBottom)}");
                 _stringerDistanceBottom = value;
             }
-        }
-
-        /// <summary>
-        /// Delegates to the private geometry helper, which builds a new two-item list on every
-        /// call.
-        /// </summary>
-        internal List<double> GetStringerXValues()
-        {
-            return GetStringerXValuesForActualGeometry();
-        }
-
-        /// <summary>
-        /// Places one strip StringerDistanceLeft to the left of X1 and one StringerDistanceRight to
-        /// the right of X2. With X1 = 1.0, X2 = 2.0 and the default distances, the result is [0.95,
-        /// 2.05]. The list keeps that order and is neither sorted nor compared with the wall.
-        /// </summary>
-        private List<double> GetStringerXValuesForActualGeometry()
-        {
-            List<double> xValues = new List<double>
-            {
-                X1 - StringerDistanceLeft,
-                X2 + StringerDistanceRight
-            };
-
-            return xValues;
-        }
-
-        internal List<double> GetStringerYValues()
-        {
-            return GetStringerYValuesForActualGeometry();
-        }
-
-        /// <summary>
-        /// Applies the same rule vertically, with the bottom distance below Y1 and the top distance
-        /// above Y2. Y1 = 0.5 and Y2 = 1.5, with a bottom of 0.05 and a top of 0.1, give [0.45,
-        /// 1.6].
-        /// </summary>
-        private List<double> GetStringerYValuesForActualGeometry()
-        {
-            List<double> YValues = new List<double>
-            {
-                Y1 - StringerDistanceBottom,
-                Y2 + StringerDistanceTop
-            };
-            return YValues;
         }
     }
 }

@@ -9,18 +9,15 @@ using NetSparkleUpdater.Interfaces;
 namespace NetSparkleUpdater.UI.WPF
 {
     /// <summary>
-    /// Message boxes cannot show the application icon, so it is kept only for the window title
-    /// bar of richer dialogs, which this stand-in does not have; neither has it a skip button, so
-    /// HideSkipButton changes nothing.
+    /// Message boxes cannot show the application icon, so the given icon is not used; neither has
+    /// this stand-in a skip button, so HideSkipButton changes nothing.
     /// </summary>
     public class UIFactory : IUIFactory
     {
         public UIFactory(ImageSource? applicationIcon)
         {
-            ApplicationIcon = applicationIcon;
         }
 
-        public ImageSource? ApplicationIcon { get; }
         public bool HideSkipButton { get; set; }
 
         public bool ShowUpdateAvailable(string currentVersion, AppCastItem update)
