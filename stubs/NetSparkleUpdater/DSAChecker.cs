@@ -35,6 +35,7 @@ namespace NetSparkleUpdater.SignatureVerifiers
                 }
                 catch (Exception e) when (e is CryptographicException or FormatException)
                 {
+                    // An unreadable key leaves _publicKey null, so VerifySignature refuses everything.
                 }
             }
         }

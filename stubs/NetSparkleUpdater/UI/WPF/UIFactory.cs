@@ -16,6 +16,7 @@ namespace NetSparkleUpdater.UI.WPF
     {
         public UIFactory(ImageSource? applicationIcon)
         {
+            // The icon has nowhere to go in a message box; see the class summary.
         }
 
         public bool HideSkipButton { get; set; }
