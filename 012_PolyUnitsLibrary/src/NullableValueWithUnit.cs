@@ -1,6 +1,6 @@
 /*
  * Holds an optional quantity in SI units and shows it to bound views as text in the converter's
- * current display unit. When text is assigned, commas become dots and every point but the last is
+ * current display unit. When text is assigned, commas become dots and every point but the first is
  * dropped. The text is then parsed, converted back to SI through the converter and stored via
  * SetSIValue, which raises PropertiesChangedEvent. Blank text clears the value to null. The
  * constructor subscribes to the converter's OnUnitsChanged and relays it as PropertyChanged for
@@ -8,6 +8,7 @@
  */
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 
 namespace PolyUnits.Library
@@ -48,8 +49,8 @@ namespace PolyUnits.Library
                 if (_siValue == null)
                     return string.Empty;
 
-                // Commas are stripped from the converter's display text, so 1,234.5 reads back as
-                // 1234.5.
+                // The culture's group separators are stripped from the converter's display text, so
+                // 1,234.5 reads back as 1234.5 and 1.234,5 as 1234,5.
                 return RemoveThousandSeparators(_unitConverter.GetDisplayString(_siValue.Value, false, null, true));
             }
             set
@@ -119,14 +120,14 @@ namespace PolyUnits.Library
         {
             string withDotAsDecimalPoint = GetValueWithDotAsDecimalPoint(value);
 
-            // Parsing uses the current culture's default number style, so "1,5" becomes "1.5"
-            // before it is parsed.
-            return double.TryParse(RemoveAllButFirstDecimalPoint(withDotAsDecimalPoint), out result);
+            // Parsing uses the invariant culture, so "1,5" becomes "1.5" before it is parsed and
+            // the dot is read as the decimal point in every culture.
+            return double.TryParse(RemoveAllButFirstDecimalPoint(withDotAsDecimalPoint), NumberStyles.Float, CultureInfo.InvariantCulture, out result);
         }
 
         private string RemoveThousandSeparators(string value)
         {
-            return value.Replace(",", "");
+            return value.Replace(CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator, "");
         }
 
         // In cases when the decimal point is set to ',' we replaces it with a '.' so tryparse will work
@@ -149,15 +150,14 @@ namespace PolyUnits.Library
 
                 valueWithoutDecimalPoints = valueSplitTodecimalPoints[0] ?? "";
 
-                // Middle segments are appended without their points, so "1.2.3", split into 1, 2
-                // and 3, becomes "12" here.
-                for (int i = 1; i < valueSplitTodecimalPoints.Length - 1; i++)
-                    valueWithoutDecimalPoints += valueSplitTodecimalPoints[i];
-
-                // Only the final segment gets a point back, so "1.2.3" ends as "12.3" and "5."
-                // stays "5."; input without a point is returned unchanged.
+                // Only the first point is kept and the later segments are appended without their
+                // points, so "1.2.3" ends as "1.23" and "5." stays "5."; input without a point is
+                // returned unchanged.
                 if (valueSplitTodecimalPoints.Length > 1)
-                    valueWithoutDecimalPoints += "." + valueSplitTodecimalPoints.Last();
+                    valueWithoutDecimalPoints += ".";
+
+                for (int i = 1; i < valueSplitTodecimalPoints.Length; i++)
+                    valueWithoutDecimalPoints += valueSplitTodecimalPoints[i];
             }
 
             return valueWithoutDecimalPoints;

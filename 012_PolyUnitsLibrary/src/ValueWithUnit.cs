@@ -1,12 +1,14 @@
 /*
  * Holds a required quantity in SI units and shows it to bound views as text in the converter's
- * current display unit. Assigned text has its commas turned into dots and every point but the last
- * removed. It is then parsed, converted to SI through the converter and stored via SetSIValue,
- * which raises PropertiesChangedEvent. There is no empty state: blank or unparsable text leaves
- * the value as it was. Unit changes from the converter are relayed as PropertyChanged for Value.
+ * current display unit. Assigned text has its commas turned into dots and every point but the first
+ * removed. It is then parsed with the invariant culture, converted to SI through the converter and
+ * stored via SetSIValue, which raises PropertiesChangedEvent. There is no empty state: blank or
+ * unparsable text leaves the value as it was. Unit changes from the converter are relayed as
+ * PropertyChanged for Value.
  */
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 
 namespace PolyUnits.Library
@@ -40,8 +42,8 @@ namespace PolyUnits.Library
         {
             get
             {
-                // Commas are stripped from the converter's display text, so 1,234.5 reads back as
-                // 1234.5.
+                // The culture's group separators are stripped from the converter's display text, so
+                // 1,234.5 reads back as 1234.5 and 1.234,5 as 1234,5.
                 return RemoveThousandSeparators(_unitConverter.GetDisplayString(_siValue, false, default, true));
             }
             set
@@ -97,12 +99,12 @@ namespace PolyUnits.Library
         {
             string withDotAsDecimalPoint = GetValueWithDotAsDecimalPoint(value);
 
-            return double.TryParse(RemoveAllButFirstDecimalPoint(withDotAsDecimalPoint), out result);
+            return double.TryParse(RemoveAllButFirstDecimalPoint(withDotAsDecimalPoint), NumberStyles.Float, CultureInfo.InvariantCulture, out result);
         }
 
         private string RemoveThousandSeparators(string value)
         {
-            return value.Replace(",", "");
+            return value.Replace(CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator, "");
         }
 
         // In cases when the decimal point is set to ',' we replaces it with a '.' so tryparse will work
@@ -125,14 +127,13 @@ namespace PolyUnits.Library
 
                 valueWithoutDecimalPoints = valueSplitTodecimalPoints[0] ?? "";
 
-                // For "0.9999.." the segments 0, 9999 and two empty ones give "09999" here.
-                for (int i = 1; i < valueSplitTodecimalPoints.Length - 1; i++)
-                    valueWithoutDecimalPoints += valueSplitTodecimalPoints[i];
-
-                // Only the last segment gets a point back, so "0.9999.." ends as "09999." and
-                // input without a point comes back unchanged.
+                // Only the first point is kept, so for "0.9999.." the segments 0, 9999 and two empty
+                // ones give "0.9999"; input without a point comes back unchanged.
                 if (valueSplitTodecimalPoints.Length > 1)
-                    valueWithoutDecimalPoints += "." + valueSplitTodecimalPoints.Last();
+                    valueWithoutDecimalPoints += ".";
+
+                for (int i = 1; i < valueSplitTodecimalPoints.Length; i++)
+                    valueWithoutDecimalPoints += valueSplitTodecimalPoints[i];
             }
 
             return valueWithoutDecimalPoints;

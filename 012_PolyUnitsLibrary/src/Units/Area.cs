@@ -15,7 +15,7 @@ namespace PolyUnits.Library.Units
         /// <summary>
         /// Square yard: 0.9144² = 0.83612736 m².
         /// </summary>
-        [Unit("yr²", 8.3612736e-1)] yard2,
+        [Unit("yd²", 8.3612736e-1)] yard2,
         [Unit("mi²", 2.589988110336e6)] mile2
     }
 }

@@ -15,7 +15,7 @@ namespace PolyUnits.Library.Units
         /// Exact definitions: 1 in = 25.4 mm, 1 ft = 0.3048 m.
         /// </summary>
         [Unit("ft", 3.048000e-1)] feet,
-        [Unit("yr", 9.144000e-1)] yard,
+        [Unit("yd", 9.144000e-1)] yard,
         [Unit("mi", 1.609344e3)] mile,
     }
 }

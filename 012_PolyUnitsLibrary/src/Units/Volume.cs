@@ -14,6 +14,6 @@ namespace PolyUnits.Library.Units
         /// </summary>
         [Unit("in³", 1.6387064e-5)] inch3 = 5,
         [Unit("ft³", 2.83168466e-2)] feet3,
-        [Unit("yr³", 7.64554858e-1)] yard3,
+        [Unit("yd³", 7.64554858e-1)] yard3,
     }
 }

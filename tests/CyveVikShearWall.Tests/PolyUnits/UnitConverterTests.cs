@@ -1,3 +1,4 @@
+using System.Globalization;
 using PolyUnits.Library;
 using PolyUnits.Library.Units;
 using Xunit;
@@ -33,6 +34,45 @@ namespace CyveVikShearWall.Tests.PolyUnits
             value.Value = "abc";
             value.SetSIValue(double.NaN);
             Assert.Equal(3, value.GetSIValue());
+        }
+
+        [Fact]
+        public void TypedText_KeepsOnlyItsFirstDecimalPoint()
+        {
+            var converter = new UnitConverter<Lenght>();
+            converter.SelectedUnit.DefaultUnit = Lenght.m;
+            var value = converter.CreateValueWithUnit(0);
+            var nullable = converter.CreateNullableValueWithUnit(null);
+
+            value.Value = "0.9999..";
+            nullable.Value = "1.5.";
+
+            Assert.Equal(0.9999, value.GetSIValue(), 10);
+            Assert.Equal(1.5, nullable.GetSIValue()!.Value, 10);
+        }
+
+        [Fact]
+        public void Values_ReadAndShowDecimalsUnderACommaCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var converter = new UnitConverter<Lenght>();
+                converter.SelectedUnit.DefaultUnit = Lenght.m;
+                var value = converter.CreateValueWithUnit(0);
+                var nullable = converter.CreateNullableValueWithUnit(2.5);
+
+                value.Value = "1.25";
+
+                Assert.Equal(1.25, value.GetSIValue(), 10);
+                Assert.Equal("1,25", value.Value);
+                Assert.Equal("2,5", nullable.Value);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
