@@ -80,8 +80,9 @@ namespace DorteRen.MPLibrary
                 // The fragment after '#' is never sent over HTTP, so only "ip=0" reaches the
                 // server.
                 var options = new RestClientOptions($"https://api-eu.mixpanel.com/groups?ip=0#group-set");
-                // A new RestClient is built for every call, so nothing is shared between requests.
-                var client = new RestClient(options);
+                // A new RestClient is built for every call and disposed after it, so nothing is
+                // shared between requests.
+                using var client = new RestClient(options);
                 var request = new RestRequest("");
                 request.AddHeader("accept", "text/plain");
                 // ToJson already returns a string, and AddJsonBody receives that string as the

@@ -13,8 +13,7 @@ namespace DorteRen.MPLibrary.Models.InternalModels
         internal GroupRequest(string token, string groupKey, string groupId, object set)
         {
             Token = token ?? throw new ArgumentNullException(nameof(token));
-            // A null groupKey is reported with the parameter name "groupId".
-            GroupKey = groupKey ?? throw new ArgumentNullException(nameof(groupId));
+            GroupKey = groupKey ?? throw new ArgumentNullException(nameof(groupKey));
             GroupId = groupId ?? throw new ArgumentNullException(nameof(groupId));
             Set = set;
         }
