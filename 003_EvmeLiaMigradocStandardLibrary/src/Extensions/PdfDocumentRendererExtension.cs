@@ -19,7 +19,7 @@ namespace EvmeLia.Migradoc.Standard.Library.Extensions
                 PdfPage page = renderer.PdfDocument.Pages[idx];
 
                 XFont fontWaterMark = new XFont("Verdana", 18, XFontStyleEx.Bold);
-                XGraphics gfx = XGraphics.FromPdfPage(page, XGraphicsPdfPageOptions.Append);
+                using XGraphics gfx = XGraphics.FromPdfPage(page, XGraphicsPdfPageOptions.Append);
                 // An alpha of 17 out of 255 gives a faint blue.
                 XBrush lightGrey = new XSolidBrush(XColor.FromArgb(17, 0x0, 0x0, 0xff));
 

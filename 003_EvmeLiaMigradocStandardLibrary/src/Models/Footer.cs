@@ -41,11 +41,11 @@ namespace EvmeLia.Migradoc.Standard.Library.Models
 
            cell = row.Cells[1];
             cell.VerticalAlignment = VerticalAlignment.Center;
-            cell.AddParagraph(ProgramNameVersionText);
+            cell.AddParagraph(ProgramNameVersionText ?? "");
 
             cell = row.Cells[2];
             cell.VerticalAlignment = VerticalAlignment.Center;
-            cell.AddParagraph(LicenseTypeText);
+            cell.AddParagraph(LicenseTypeText ?? "");
             // The empty paragraph puts a blank line between the license text and the page number.
             cell.AddParagraph($"");
             var paragraph = cell.AddParagraph();

@@ -72,7 +72,7 @@ namespace EvmeLia.Migradoc.Standard.Library.Models
             {
                 var headerImage = HeaderImage.ConvertToMigraDoc();
                 cell.Add(headerImage);
-                headerImage.Width = imageCMHeight.ToString() + "cm";
+                headerImage.Width = Unit.FromCentimeter(imageCMHeight);
                 columnOffset = 1;
             }
             // With an image, the text cells move one column to the right.

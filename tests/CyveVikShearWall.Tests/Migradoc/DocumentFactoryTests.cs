@@ -21,6 +21,15 @@ namespace CyveVikShearWall.Tests.Migradoc
             Assert.True(watermarked.Length > plain.Length);
         }
 
+        [Fact]
+        public void FooterWithoutItsTexts_StillRenders()
+        {
+            var document = DocumentFactory.GetDocument();
+            new Footer().AddToDocument(document);
+
+            Assert.Equal(1, PdfReader.Open(new MemoryStream(document.GetPDFAsBytes("")), PdfDocumentOpenMode.Import).PageCount);
+        }
+
         private static byte[] RenderReport(string watermark)
         {
             var document = DocumentFactory.GetDocument();
