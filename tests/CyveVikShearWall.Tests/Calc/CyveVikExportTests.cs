@@ -70,6 +70,38 @@ namespace CyveVikShearWall.Tests.Calc
         }
 
         [Fact]
+        public void ConvertToCyveVikAPIModel_PointLoadOnInactiveStringersGoesToTheActiveOnesBesideIt()
+        {
+            // A user line at y 1.5 crosses the opening, so the node (3, 1.5) joins inactive
+            // stringers only.
+            var settings = new StringerSettings(new(), new() { 1.5 }, false, false, 2, 2);
+            var wall = Wall(new() { Opening(2, 1, 4, 2, 0.1) }, stringerSettings: settings, pointLoads: new() { Load(3, 1.5, 10, -20) });
+
+            var nodeLoads = Assert.Single(wall.ConvertToCyveVikAPIModel().LoadCombinationsArr).NodeLoadsArr;
+
+            Assert.Equal(new[] { (1.9, 1.5, 0.0, -10.0), (3.0, 0.9, 5.0, 0.0), (3.0, 2.1, 5.0, 0.0), (4.1, 1.5, 0.0, -10.0) },
+                nodeLoads.Select(item => (item.XCoordinate, item.YCoordinate, Math.Round(item.Fx, 6), Math.Round(item.Fy, 6))).Order());
+        }
+
+        [Fact]
+        public void ConvertToCyveVikAPIModel_LoadBetweenAnOutermostStringerAndAnInactiveOne_SpansTheInactiveOne()
+        {
+            // Openings at the left, right and top edges with user lines through them: at y 1.5 the
+            // stringers at x 0.6 and 5.4 are inactive, and at x 3 the one at y 2.5.
+            var settings = new StringerSettings(new() { 0.6, 5.4 }, new() { 1.5, 2.5 }, false, false, 2, 2);
+            var openings = new List<Opening> { Opening(0.2, 1, 1, 2, 0.1), Opening(5, 1, 5.8, 2, 0.1), Opening(2, 2.2, 4, 2.8, 0.1) };
+            var wall = Wall(openings, stringerSettings: settings, pointLoads: new() { Load(0.35, 1.5, 0, -3) },
+                uniformLoads: new() { new UniformLoad(LC1, C(5.5, 1.5), C(5.8, 1.5), -10), new UniformLoad(LC1, C(3, 2.6), C(3, 2.8), 10) });
+
+            var nodeLoads = Assert.Single(wall.ConvertToCyveVikAPIModel().LoadCombinationsArr).NodeLoadsArr;
+
+            Assert.Equal(new[] { (0.1, 1.5), (1.1, 1.5), (3.0, 2.1), (3.0, 2.9), (4.9, 1.5), (5.9, 1.5) },
+                nodeLoads.Select(item => (item.XCoordinate, item.YCoordinate)).Order());
+            Assert.Equal((2, -6), (Math.Round(nodeLoads.Sum(item => item.Fx), 6), Math.Round(nodeLoads.Sum(item => item.Fy), 6)));
+            Assert.Equal(2 * 2.7 + 3 * 0.35 + 3 * 5.65, nodeLoads.Sum(item => item.Fx * item.YCoordinate - item.Fy * item.XCoordinate), 6);
+        }
+
+        [Fact]
         public void ConvertToCyveVikAPIModel_LoadBetweenInactiveStringersOnly_Throws()
         {
             // User lines inside the opening give horizontal stringers at y 1.3 and 1.7 that are

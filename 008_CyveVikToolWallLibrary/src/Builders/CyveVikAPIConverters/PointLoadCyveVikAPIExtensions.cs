@@ -56,8 +56,8 @@ internal static class PointLoadCyveVikAPIExtensions
         horizontalStringersAtPointLoad = horizontalStringersAtPointLoad.RemoveSameYValueHorizontalStringers();
         horizontalStringersAtPointLoad = horizontalStringersAtPointLoad.OrderBy(item => item.Coordinate1.Y).ToList();
 
-        // If the load already sits on a horizontal stringer (to 5 decimals), it goes wholly to
-        // that stringer and no split is needed.
+        // If the load already sits on an active horizontal stringer (to 5 decimals), it goes wholly
+        // to that stringer and no split is needed.
         if(IsPointLoadFxAtStringerYLocation(pointLoad, horizontalStringersAtPointLoad))
         {
             return PointLoadFxAtStringerYLocation(pointLoad, horizontalStringersAtPointLoad,closestXValue);
@@ -113,8 +113,8 @@ internal static class PointLoadCyveVikAPIExtensions
         if (supportingStringers is not null && supportingStringers.Any())
         {
             // Comparing rounded to 5 decimals absorbs floating-point noise, so 1.000000001 counts
-            // as being on a stringer at 1.0.
-            if(supportingStringers.Where(item => Math.Round(item.Coordinate1.Y, 5) == Math.Round(pointLoad.Coordinate.Y, 5)).Any())
+            // as being on a stringer at 1.0. Inactive stringers carry no load.
+            if(supportingStringers.Where(item => item.Active && Math.Round(item.Coordinate1.Y, 5) == Math.Round(pointLoad.Coordinate.Y, 5)).Any())
             {
                 return true;
             }
@@ -137,7 +137,7 @@ internal static class PointLoadCyveVikAPIExtensions
     {
         if (supportingStringers is not null && supportingStringers.Any())
         {
-            if (supportingStringers.Where(item => Math.Round(item.Coordinate1.X, 5) == Math.Round(pointLoad.Coordinate.X, 5)).Any())
+            if (supportingStringers.Where(item => item.Active && Math.Round(item.Coordinate1.X, 5) == Math.Round(pointLoad.Coordinate.X, 5)).Any())
             {
                 return true;
             }
@@ -157,29 +157,31 @@ internal static class PointLoadCyveVikAPIExtensions
     }
     /// <summary>
     /// The list must be sorted by the fixed coordinate. If the load lies below or beyond every
-    /// stringer, the two outermost stringers on that side are used and the split extrapolates.
-    /// Those cases need at least two stringers, and skip the Active checks.
+    /// stringer, or on the outermost one, the two outermost stringers on that side are used and the
+    /// split extrapolates. Those cases need at least two stringers, and skip the Active checks.
     /// </summary>
     private static (Stringer stringerBefore, Stringer stringerAfter) GetSupportingStringers(PointLoad pointLoad, double coordinateValue, List<Stringer> supportingStringers)
     {
-        if (Math.Round(coordinateValue, 5) < supportingStringers.Min(item => Math.Round(item.FixedCoordinateValue(), 5)))
+        if (Math.Round(coordinateValue, 5) <= supportingStringers.Min(item => Math.Round(item.FixedCoordinateValue(), 5)))
         {
             return (supportingStringers[0], supportingStringers[1]);
         }
-        else if(Math.Round(coordinateValue, 5) > supportingStringers.Max(item => Math.Round(item.FixedCoordinateValue(), 5)))
+        else if(Math.Round(coordinateValue, 5) >= supportingStringers.Max(item => Math.Round(item.FixedCoordinateValue(), 5)))
         {
             return (supportingStringers[supportingStringers.Count - 2], supportingStringers.Last());
         }
         else
         {
-            // Because exact hits were already routed elsewhere, before and after are normally
-            // different neighbours on either side of the load.
-            var stringerBefore = supportingStringers.Where(item => Math.Round(item.FixedCoordinateValue(), 5) <= Math.Round(coordinateValue, 5)).Last();
-            var stringerAfter = supportingStringers.Where(item => Math.Round(item.FixedCoordinateValue(), 5) >= Math.Round(coordinateValue, 5)).First();
+            // Exact hits on active stringers were already routed elsewhere, and an inactive
+            // stringer under the load is passed over, so before and after are different
+            // neighbours on either side of the load.
+            var stringerBefore = supportingStringers.Where(item => Math.Round(item.FixedCoordinateValue(), 5) < Math.Round(coordinateValue, 5)).Last();
+            var stringerAfter = supportingStringers.Where(item => Math.Round(item.FixedCoordinateValue(), 5) > Math.Round(coordinateValue, 5)).First();
 
             // Only active stringers can carry load. If one neighbour is inactive, the pair shifts
-            // one position away from it, past the active neighbour. The shifted-in stringer's
-            // Active flag is not checked.
+            // one position away from it, past the active neighbour, or spans the inactive one where
+            // the active neighbour is the outermost. The shifted-in stringer's Active flag is not
+            // checked.
             if(stringerBefore.Active && stringerAfter.Active)
             {
                 return (stringerBefore, stringerAfter);
@@ -188,8 +190,11 @@ internal static class PointLoadCyveVikAPIExtensions
             {
                 var tempStringerAfter = stringerAfter;
                 // The active stringer after the load becomes the start support, and the next
-                // stringer becomes the end support. This throws if no further stringer exists.
+                // stringer becomes the end support. With no further stringer, the stringer before
+                // the inactive one becomes the start support instead.
                 int indexOfStringerAfter = supportingStringers.FindIndex(item => item == stringerAfter) + 1;
+                if (indexOfStringerAfter == supportingStringers.Count)
+                    return (supportingStringers[supportingStringers.FindIndex(item => item == stringerBefore) - 1], tempStringerAfter);
                 var updatedStringerAfter = supportingStringers[indexOfStringerAfter];
 
                 return (tempStringerAfter, updatedStringerAfter);
@@ -197,6 +202,8 @@ internal static class PointLoadCyveVikAPIExtensions
             else if(stringerBefore.Active && !stringerAfter.Active)
             {
                 int indexOfStringerBefore = supportingStringers.FindIndex(item => item == stringerBefore) - 1;
+                if (indexOfStringerBefore < 0)
+                    return (stringerBefore, supportingStringers[supportingStringers.FindIndex(item => item == stringerAfter) + 1]);
                 var updatedStringerBefore = supportingStringers[indexOfStringerBefore];
                 var tempStringerBefore = stringerBefore;
 

@@ -110,8 +110,9 @@ internal static partial class UniformLoadCyveVikAPIExtensions
             Stringer stringerBeforeTmp = stringersAtLocationY.Where(item => Math.Round(item.Coordinate1.X, 5) <= Math.Round(uniformLoad.CoordinateStart.X, 5)).Last();
             Stringer stringerAfterTmp = stringersAtLocationY.Where(item => Math.Round(item.Coordinate1.X, 5) >= Math.Round(uniformLoad.CoordinateEnd.X, 5)).First();
             // An inactive support is replaced by shifting one step past it. The active neighbour
-            // becomes one end, and the next support outward becomes the other end. That outward
-            // support is not checked for being active and must exist in the list.
+            // becomes one end, and the next support outward becomes the other end, or, where the
+            // active neighbour is the outermost, the support beyond the inactive one. That support
+            // is not checked for being active.
             if (stringerBeforeTmp.Active && stringerAfterTmp.Active)
             {
                 stringerBefore = stringerBeforeTmp;
@@ -119,15 +120,19 @@ internal static partial class UniformLoadCyveVikAPIExtensions
             }
             else if (!stringerBeforeTmp.Active && stringerAfterTmp.Active)
             {
-                stringerBefore = stringerAfterTmp;
                 int newIndex = stringersAtLocationY.FindIndex(item => item == stringerAfterTmp) + 1;
-                stringerAfter = stringersAtLocationY[newIndex];
+                // With no support after the last one, the pair spans the inactive support instead.
+                bool shifts = newIndex < stringersAtLocationY.Count;
+                stringerBefore = shifts ? stringerAfterTmp : stringersAtLocationY[stringersAtLocationY.FindIndex(item => item == stringerBeforeTmp) - 1];
+                stringerAfter = shifts ? stringersAtLocationY[newIndex] : stringerAfterTmp;
             }
             else if (stringerBeforeTmp.Active && !stringerAfterTmp.Active)
             {
                 int newIndex = stringersAtLocationY.FindIndex(item => item == stringerBeforeTmp) - 1;
-                stringerBefore = stringersAtLocationY[newIndex];
-                stringerAfter = stringerBeforeTmp;
+                // With no support before the first one, the pair spans the inactive support instead.
+                bool shifts = newIndex >= 0;
+                stringerBefore = shifts ? stringersAtLocationY[newIndex] : stringerBeforeTmp;
+                stringerAfter = shifts ? stringerBeforeTmp : stringersAtLocationY[stringersAtLocationY.FindIndex(item => item == stringerAfterTmp) + 1];
             }
             else
             {

@@ -46,15 +46,19 @@ internal static partial class UniformLoadCyveVikAPIExtensions
             }
             else if (!stringerBeforeTmp.Active && stringerAfterTmp.Active)
             {
-                stringerBefore = stringerAfterTmp;
                 int newIndex = stringersAtLocationX.FindIndex(item => item == stringerAfterTmp) + 1;
-                stringerAfter = stringersAtLocationX[newIndex];
+                // With no support after the last one, the pair spans the inactive support instead.
+                bool shifts = newIndex < stringersAtLocationX.Count;
+                stringerBefore = shifts ? stringerAfterTmp : stringersAtLocationX[stringersAtLocationX.FindIndex(item => item == stringerBeforeTmp) - 1];
+                stringerAfter = shifts ? stringersAtLocationX[newIndex] : stringerAfterTmp;
             }
             else if (stringerBeforeTmp.Active && !stringerAfterTmp.Active)
             {
                 int newIndex = stringersAtLocationX.FindIndex(item => item == stringerBeforeTmp) - 1;
-                stringerBefore = stringersAtLocationX[newIndex];
-                stringerAfter = stringerBeforeTmp;
+                // With no support before the first one, the pair spans the inactive support instead.
+                bool shifts = newIndex >= 0;
+                stringerBefore = shifts ? stringersAtLocationX[newIndex] : stringerBeforeTmp;
+                stringerAfter = shifts ? stringerBeforeTmp : stringersAtLocationX[stringersAtLocationX.FindIndex(item => item == stringerAfterTmp) + 1];
             }
             else
             {
