@@ -22,12 +22,13 @@ public class DistributedNormalLoadShape : LoadShape
 
     public DistributedNormalLoadShape(Coordinate firstCanvasCoordinate, Coordinate secondCanvasCoordinate, double firstWeight, double secondWeight, double size) : base(size)
     {
-        // The coordinates are stored crossed, so CanvasCoordinate1 is the second point passed in
-        // while the weights keep their order.
-        CanvasCoordinate2 = firstCanvasCoordinate;
-        CanvasCoordinate1 = secondCanvasCoordinate;
-        RelativeWeight1 = firstWeight;
-        RelativeWeight2 = secondWeight;
+        // The arrows run down the canvas, so CanvasCoordinate1 is the upper point passed in, and
+        // each weight stays with its own point.
+        bool firstIsLower = firstCanvasCoordinate.Y >= secondCanvasCoordinate.Y;
+        CanvasCoordinate2 = firstIsLower ? firstCanvasCoordinate : secondCanvasCoordinate;
+        CanvasCoordinate1 = firstIsLower ? secondCanvasCoordinate : firstCanvasCoordinate;
+        RelativeWeight1 = firstIsLower ? secondWeight : firstWeight;
+        RelativeWeight2 = firstIsLower ? firstWeight : secondWeight;
         // Replaces the 48 initialiser; arrows are spaced roughly 1.7 sizes apart.
         MinDistance = size * 1.7;
     }

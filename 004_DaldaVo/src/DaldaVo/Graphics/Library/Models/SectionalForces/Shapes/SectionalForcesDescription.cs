@@ -25,17 +25,17 @@ public class SectionalForcesDescription : Shape
 
     /// <summary>
     /// Picks the side away from the nearer canvas edge: a point on the right half gets its text to
-    /// the right of the circle, otherwise to the left. Uses ActualWidth, so the canvas must already
+    /// the left of the circle, otherwise to the right. Uses ActualWidth, so the canvas must already
     /// be laid out.
     /// </summary>
     public void DrawText(Canvas canvas, string text = "Error, Text is Missing")
     {
         if (CanvasCoordinate.X >= canvas.ActualWidth / 2)
         {
-            DrawTextRight(canvas, text);
+            DrawTextLeft(canvas, text);
             return;
         }
-        DrawTextLeft(canvas, text);
+        DrawTextRight(canvas, text);
     }
 
     public void DrawTextLeft(Canvas canvas, string text = "Error, Text is Missing")

@@ -51,6 +51,8 @@ public class SectionalForcesHorizontalLines : SectionalForcesShape
                 // Same scaling as the outline in the base class, so each line ends on the drawn
                 // curve.
                 var X = val / GetAbsMaxValue() * GetFigureHeight() * _Size + GetXCenter();
+                // As in the outline, zero sits on the axis even when the max is zero.
+                if (val == 0) X = GetXCenter();
                 context.BeginFigure(new Point(GetXCenter(), YRef), false, false);
                 context.LineTo(new Point(X, YRef), isStroked: true, isSmoothJoin: true);
                 startFrom += oneItemDifference;
