@@ -49,15 +49,12 @@ namespace EvmeLia.Migradoc.Library.Extensions
 
             PngBitmapEncoder enc = new PngBitmapEncoder();
             Bitmap bitmap;
-            using (MemoryStream stream = new MemoryStream())
-            {
-                // The WPF bitmap goes through PNG so System.Drawing can load it; that Bitmap is
-                // built inside the using block while the stream is still open.
-                enc.Frames.Add(BitmapFrame.Create( bmp));
-                enc.Save(stream);
-                bitmap = new Bitmap(stream);
-
-            }
+            // The WPF bitmap goes through PNG so System.Drawing can load it; the stream is left
+            // open, since that Bitmap reads it for as long as it lives.
+            MemoryStream stream = new MemoryStream();
+            enc.Frames.Add(BitmapFrame.Create( bmp));
+            enc.Save(stream);
+            bitmap = new Bitmap(stream);
             return bitmap;
         }
     }

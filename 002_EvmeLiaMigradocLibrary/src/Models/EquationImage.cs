@@ -12,13 +12,12 @@ namespace EvmeLia.Migradoc.Library.Models
         {
             this.LatexString = latexString;
             ByteArr = EquationImageFactory.GetEquations(LatexString, 30d, "Segoe UI");
+            // Empty text gives no image, as the factory renders none for it.
+            if (ByteArr == null)
+                return;
 
-            // The stream is disposed after the Bitmap is built, so the Bitmap must not need it
-            // after construction.
-            using (var stream = new MemoryStream(ByteArr))
-            {
-                this.Image = new Bitmap(stream);
-            }
+            // The stream is left open, since the Bitmap reads it for as long as it lives.
+            this.Image = new Bitmap(new MemoryStream(ByteArr));
             this.MigraDocImage = Image.ConvertToMigraDoc();
             MigraDocImage.LockAspectRatio = true;
             // Width is a third of the pixel width because the formula renders at scale 30, so the
@@ -26,9 +25,9 @@ namespace EvmeLia.Migradoc.Library.Models
             MigraDocImage.Width = Image.Width / 3d;
         }
 
-        public MigraDoc.DocumentObjectModel.Shapes.Image MigraDocImage { get; }
+        public MigraDoc.DocumentObjectModel.Shapes.Image? MigraDocImage { get; }
         private string LatexString { get; }
-        private byte[] ByteArr { get; }
-        private Bitmap Image { get; }
+        private byte[]? ByteArr { get; }
+        private Bitmap? Image { get; }
     }
 }
