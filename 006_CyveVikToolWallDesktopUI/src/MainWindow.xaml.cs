@@ -250,8 +250,8 @@ namespace CyveVik.Tool.Wall.DesktopUI
         private void New_Click(object sender, EventArgs e)
         {
             bool goAhead = true;
-            // Yes saves before continuing, which may open Save As; No continues without saving;
-            // Cancel keeps the current model.
+            // Yes saves before continuing, which may open Save As, and continues only once saved;
+            // No continues without saving; Cancel keeps the current model.
             if (!_stateService.IsSaved())
             {
                 MessageBoxResult result = MessageBox.Show(
@@ -267,6 +267,8 @@ namespace CyveVik.Tool.Wall.DesktopUI
                 else if (result == MessageBoxResult.Yes)
                 {
                     Save_Click(sender, null);
+                    // A cancelled or failed save keeps the current model.
+                    goAhead = _stateService.IsSaved();
                 }
             }
             if (goAhead)
@@ -299,6 +301,7 @@ namespace CyveVik.Tool.Wall.DesktopUI
                 else if (result == MessageBoxResult.Yes)
                 {
                     Save_Click(sender, null);
+                    goAhead = _stateService.IsSaved();
                 }
             }
 
@@ -463,8 +466,8 @@ namespace CyveVik.Tool.Wall.DesktopUI
 
         private void CyveVikShearWallMainWindow_Closing(object sender, CancelEventArgs e)
         {
-            // Cancel sets e.Cancel so the window stays open; Yes saves first and No closes without
-            // saving.
+            // Cancel sets e.Cancel so the window stays open; Yes saves first, and closes only once
+            // saved, and No closes without saving.
             if (!_stateService.IsSaved())
             {
                 MessageBoxResult result = MessageBox.Show(
@@ -480,6 +483,8 @@ namespace CyveVik.Tool.Wall.DesktopUI
                 else if (result == MessageBoxResult.Yes)
                 {
                     Save_Click(sender, null);
+                    // A cancelled or failed save keeps the window open.
+                    e.Cancel = !_stateService.IsSaved();
                 }
             }
         }

@@ -156,7 +156,8 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
         {
             if (File.Exists(fileName))
             {
-                var process = new System.Diagnostics.Process
+                // Disposing releases only this handle; the started program keeps running.
+                using var process = new System.Diagnostics.Process
                 {
                     StartInfo = new System.Diagnostics.ProcessStartInfo(fileName) { UseShellExecute = true }
                 };

@@ -17,9 +17,8 @@ namespace CyveVik.Tool.Wall.DesktopUI.Extensions
 
         public bool Equals(double x, double y)
         {
-            // (x + y) / 2 - y equals (x - y) / 2. With delta 0.1, the values 1.0 and 1.15 give
-            // 0.075, so they count as equal.
-            return Math.Abs((x + y) / 2 - y) < delta;
+            // With delta 0.1, the values 1.0 and 1.05 count as equal, while 1.0 and 1.15 do not.
+            return Math.Abs(x - y) < delta;
         }
 
         public int GetHashCode(double obj)

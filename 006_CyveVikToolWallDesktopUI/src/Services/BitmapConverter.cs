@@ -31,7 +31,8 @@ public class BitmapConverter : JsonConverter<Bitmap>
         if (bitmapData == null || bitmapData.Length == 0)
             return null;
 
-        using MemoryStream memoryStream = new(bitmapData, 0, bitmapData.Length);
+        // The stream is left open, since the bitmap reads it for as long as it lives.
+        MemoryStream memoryStream = new(bitmapData, 0, bitmapData.Length);
         // The stream is built over the same array, so this write overwrites the bytes with
         // themselves and leaves the position at the end.
         memoryStream.Write(bitmapData, 0, bitmapData.Length);

@@ -10,9 +10,8 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V1
     {
         private double _x1 = 0.0;
         /// <summary>
-        /// X2 may not fall below the X1 already held, and X1 may not exceed the X2 already held, so
-        /// assignment order matters. Both fields start at 0, so an initializer that sets X1 = 1
-        /// before X2 = 3 throws because 1 &gt; 0, while X2 = 3 then X1 = 1 succeeds.
+        /// X2 may not fall below the X1 already held, and X1 may not exceed an X2 already set, so
+        /// X1 = 1 then X2 = 3 and X2 = 3 then X1 = 1 both succeed.
         /// </summary>
         public double X2
         {
@@ -25,9 +24,11 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V1
                 if (double.IsNaN(value) || value < 0 || value >= double.MaxValue || value < _x1)
                     throw new ArgumentOutOfRangeException(nameof(X2), $"'{value}' is not a valid input for {nameof(X2)}");
                 _x2 = value;
+                _x2Set = true;
             }
         }
         private double _x2 = 0.0;
+        private bool _x2Set;
         public double X1
         {
             get => _x1;
@@ -36,7 +37,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V1
                 if (value == _x1)
                     return;
 
-                if (double.IsNaN(value) || value < 0 || value >= double.MaxValue || value > _x2)
+                if (double.IsNaN(value) || value < 0 || value >= double.MaxValue || (_x2Set && value > _x2))
                     throw new ArgumentOutOfRangeException(nameof(X1), $"'{value}' is not a valid input for {nameof(X1)}");
                 _x1 = value;
             }

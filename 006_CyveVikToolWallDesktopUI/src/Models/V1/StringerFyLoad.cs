@@ -23,10 +23,10 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V1
             }
         }
         private double _y2 = 0.0;
+        private bool _y2Set;
         /// <summary>
-        /// Y2 is checked against the Y1 already held, and Y1 against the Y2 already held, so Y2 has
-        /// to be set before a nonzero Y1. Setting Y1 = 2 and then Y2 = 5 fails on Y1, since 2 &gt;
-        /// 0.
+        /// Y2 is checked against the Y1 already held, and Y1 against a Y2 already set, so Y1 = 2
+        /// then Y2 = 5 and Y2 = 5 then Y1 = 2 both succeed.
         /// </summary>
         public double Y2
         {
@@ -39,6 +39,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V1
                 if (double.IsNaN(value) || value < 0 || value >= double.MaxValue || value < _y1)
                     throw new ArgumentOutOfRangeException(nameof(Y2), $"'{value}' is not a valid input for {nameof(Y2)}");
                 _y2 = value;
+                _y2Set = true;
             }
         }
         private double _y1 = 0.0;
@@ -50,7 +51,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V1
                 if (value == _y1)
                     return;
 
-                if (double.IsNaN(value) || value < 0 || value >= double.MaxValue || value > _y2)
+                if (double.IsNaN(value) || value < 0 || value >= double.MaxValue || (_y2Set && value > _y2))
                     throw new ArgumentOutOfRangeException(nameof(Y1), $"'{value}' is not a valid input for {nameof(Y1)}");
                 _y1 = value;
             }

@@ -10,9 +10,8 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V2
     {
         private double _x1 = 0.0;
         /// <summary>
-        /// As with the strip loads, X2 is bounded below by the X1 already held and X1 above by the
-        /// X2 already held. X2 must therefore be assigned before a nonzero X1, or the X1 setter
-        /// throws.
+        /// As with the strip loads, X2 is bounded below by the X1 already held and X1 above by an
+        /// X2 already set, so the two can be assigned in either order.
         /// </summary>
         public double X2
         {
@@ -25,9 +24,11 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V2
                 if (double.IsNaN(value) || value < 0 || value >= double.MaxValue || value < _x1)
                     throw new ArgumentOutOfRangeException(nameof(X2), $"'{value}' is not a valid input for {nameof(X2)}");
                 _x2 = value;
+                _x2Set = true;
             }
         }
         private double _x2 = 0.0;
+        private bool _x2Set;
         public double X1
         {
             get => _x1;
@@ -36,7 +37,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V2
                 if (value == _x1)
                     return;
 
-                if (double.IsNaN(value) || value < 0 || value >= double.MaxValue || value > _x2)
+                if (double.IsNaN(value) || value < 0 || value >= double.MaxValue || (_x2Set && value > _x2))
                     throw new ArgumentOutOfRangeException(nameof(X1), $"'{value}' is not a valid input for {nameof(X1)}");
                 _x1 = value;
             }

@@ -143,9 +143,10 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.ExportSettings
                 {
                     try
                     {
-                        // FromFile throws on unreadable or unsupported files. The catch shows a
-                        // message and leaves Image unchanged.
-                        var img = System.Drawing.Image.FromFile(openFileDialog.FileName);
+                        // Reading throws on unreadable or unsupported files. The catch shows a
+                        // message and leaves Image unchanged. The image is read from the file's
+                        // bytes, so the file is not held locked while the image lives.
+                        var img = System.Drawing.Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(openFileDialog.FileName)));
                         // The as-cast yields null for a non-Bitmap image, which leaves the header
                         // without an image.
                         Bitmap? bitmap = img as Bitmap;

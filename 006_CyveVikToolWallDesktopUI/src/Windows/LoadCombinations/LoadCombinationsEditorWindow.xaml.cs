@@ -69,6 +69,9 @@ public partial class LoadCombinationsEditorWindow : Window
     {
         if (sender is DataGrid dataGrid)
         {
+            // A cancelled edit (Escape) is neither committed nor announced.
+            if (e.EditAction == DataGridEditAction.Cancel)
+                return;
             dataGrid.RowEditEnding -= LoadCombinationsDataGrid_RowEditEnding;
             dataGrid.CommitEdit();
             dataGrid.RowEditEnding += LoadCombinationsDataGrid_RowEditEnding;

@@ -73,7 +73,9 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
             }
             else
             {
-                // An empty input leaves nothing to select, so the method throws.
+                // An empty input leaves nothing to select, so the method throws, with the flag
+                // cleared so later selections still raise SelectedChangedEvent.
+                this._IsSettingLoadCombination = false;
                 throw new ArgumentNullException(nameof(this.LoadCombinations));
             }
 

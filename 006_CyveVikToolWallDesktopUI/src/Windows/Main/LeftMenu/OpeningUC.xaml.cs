@@ -120,6 +120,9 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
                 // Remove the corresponding item from the ItemsSource
                 Openings.Remove(openingViewModel);
                 PropertiesChangedEvent?.Invoke(this, EventArgs.Empty);
+                // Rebinds after the event, since the plain List does not tell the grid about the
+                // removal.
+                ResetBinding();
             }
         }
 
@@ -127,8 +130,11 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
         {
             if (sender is DataGrid dataGrid)
             {
+                // A cancelled edit (Escape) is neither committed nor announced.
+                if (e.EditAction == DataGridEditAction.Cancel)
+                    return;
                 // Taken before the commit, because the commit can move or reset the current cell.
-                int displayIndex = dataGrid.CurrentCell.Column.DisplayIndex;
+                DataGridColumn column = dataGrid.CurrentCell.Column;
                 // CommitEdit would raise RowEditEnding again and re-enter this handler; detaching
                 // around it stops the recursion.
                 dataGrid.RowEditEnding -= DataGrid_RowEditEnding;
@@ -145,7 +151,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
                 {
                     // Puts the caret back on the edited cell, so the refocus above does not lose
                     // the user's place.
-                    dataGrid.CurrentCell = new DataGridCellInfo(dataGrid.Items[index], dataGrid.Columns[displayIndex]);
+                    dataGrid.CurrentCell = new DataGridCellInfo(dataGrid.Items[index], column);
                     dataGrid.SelectedCells.Add(dataGrid.CurrentCell);
                 }
             }

@@ -94,8 +94,11 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
         {
             if (sender is DataGrid dataGrid)
             {
+                // A cancelled edit (Escape) is neither committed nor announced.
+                if (e.EditAction == DataGridEditAction.Cancel)
+                    return;
                 // Read before the commit, which can change the current cell.
-                int displayIndex = dataGrid.CurrentCell.Column.DisplayIndex;
+                DataGridColumn column = dataGrid.CurrentCell.Column;
                 // CommitEdit raises RowEditEnding again; unhooking around it keeps this handler
                 // from re-entering itself.
                 dataGrid.RowEditEnding -= DataGrid_RowEditEnding;
@@ -109,7 +112,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
                 // A row already detached from the grid gives -1, so there is no cell to reselect.
                 if (index >= 0)
                 {
-                    dataGrid.CurrentCell = new DataGridCellInfo(dataGrid.Items[index], dataGrid.Columns[displayIndex]);
+                    dataGrid.CurrentCell = new DataGridCellInfo(dataGrid.Items[index], column);
                     dataGrid.SelectedCells.Add(dataGrid.CurrentCell);
                 }
             }

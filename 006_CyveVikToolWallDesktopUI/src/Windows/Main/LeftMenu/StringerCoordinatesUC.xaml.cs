@@ -112,6 +112,9 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
         {
             if (sender is DataGrid dataGrid)
             {
+                // A cancelled edit (Escape) is neither committed nor announced.
+                if (e.EditAction == DataGridEditAction.Cancel)
+                    return;
                 // CommitEdit raises RowEditEnding again; unhooking stops this handler from running
                 // recursively.
                 dataGrid.RowEditEnding -= DataGridXDoubles_RowEditEnding;
@@ -123,6 +126,8 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
                     // whatever display unit is chosen.
                     d.IsValid = WallWidth >= d.DataPoint.GetSIValue();
                 }
+                // An edit is announced like a delete.
+                PropertiesChangedEvent?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -130,6 +135,8 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
         {
             if (sender is DataGrid dataGrid)
             {
+                if (e.EditAction == DataGridEditAction.Cancel)
+                    return;
                 dataGrid.RowEditEnding -= DataGridYDoubles_RowEditEnding;
                 dataGrid.CommitEdit();
                 dataGrid.RowEditEnding += DataGridYDoubles_RowEditEnding;
@@ -138,6 +145,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
                     // Compared in SI units against WallHeight. Only the edited row is re-checked.
                     d.IsValid = WallHeight >= d.DataPoint.GetSIValue();
                 }
+                PropertiesChangedEvent?.Invoke(this, EventArgs.Empty);
             }
         }
 

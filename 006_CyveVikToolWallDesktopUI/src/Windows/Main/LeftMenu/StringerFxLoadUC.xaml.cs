@@ -69,7 +69,10 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
         {
             if (sender is DataGrid dataGrid)
             {
-                int columnIndex = dataGrid.CurrentCell.Column.DisplayIndex;
+                // A cancelled edit (Escape) is neither committed nor announced.
+                if (e.EditAction == DataGridEditAction.Cancel)
+                    return;
+                DataGridColumn column = dataGrid.CurrentCell.Column;
                 // CommitEdit can end the row edit again, which would re-enter this handler;
                 // unhooking stops that recursion.
                 dataGrid.RowEditEnding -= DataGrid_RowEditEnding; //unhook events
@@ -87,7 +90,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
                 dataGrid.SelectedCells.Clear();
                 if (rowIndex >= 0)
                 {
-                    dataGrid.CurrentCell = new DataGridCellInfo(dataGrid.Items[rowIndex], dataGrid.Columns[columnIndex]);
+                    dataGrid.CurrentCell = new DataGridCellInfo(dataGrid.Items[rowIndex], column);
                     dataGrid.SelectedCells.Add(dataGrid.CurrentCell);
                 }
             }

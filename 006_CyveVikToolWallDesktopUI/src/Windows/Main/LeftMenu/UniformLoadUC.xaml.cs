@@ -83,7 +83,10 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
         {
             if (sender is DataGrid dataGrid)
             {
-                int columnIndex = dataGrid.CurrentCell.Column.DisplayIndex;
+                // A cancelled edit (Escape) is neither committed nor announced.
+                if (e.EditAction == DataGridEditAction.Cancel)
+                    return;
+                DataGridColumn column = dataGrid.CurrentCell.Column;
                 // Detached during CommitEdit because committing can raise RowEditEnding again and
                 // recurse here.
                 dataGrid.RowEditEnding -= DataGrid_RowEditEnding; //unhook events
@@ -100,7 +103,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
                 dataGrid.SelectedCells.Clear();
                 if (rowIndex >= 0)
                 {
-                    dataGrid.CurrentCell = new DataGridCellInfo(dataGrid.Items[rowIndex], dataGrid.Columns[columnIndex]);
+                    dataGrid.CurrentCell = new DataGridCellInfo(dataGrid.Items[rowIndex], column);
                     dataGrid.SelectedCells.Add(dataGrid.CurrentCell);
                 }
             }
