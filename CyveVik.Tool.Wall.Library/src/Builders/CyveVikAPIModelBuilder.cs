@@ -114,8 +114,8 @@ namespace CyveVik.Tool.Wall.Library.Builders
                 var verticalStringerForceBefore = stringerLoads.Where(item => item.IsVertical == true && item.Force < 0).Sum(item => item.Force);
                 var verticalStringerForceBeforePositive = stringerLoads.Where(item => item.IsVertical == true && item.Force > 0).Sum(item => item.Force);
 
-                // The after sums use only the converted stringer loads. Node loads split off at
-                // line 97 are not counted here.
+                // The after sums use only the converted stringer loads. Node loads split off
+                // above are not counted here.
                 var horizontalStringerForceAfter = convertedStringerLoads.Where(item => item.IsVertical == false && item.Force < 0).Sum(item => item.Force);
                 var horizontalStringerForceAfterPostive = convertedStringerLoads.Where(item => item.IsVertical == false && item.Force > 0).Sum(item => item.Force);
                 var verticalStringerForceAfter = convertedStringerLoads.Where(item => item.IsVertical == true && item.Force < 0).Sum(item => item.Force);

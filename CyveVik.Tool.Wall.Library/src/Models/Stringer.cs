@@ -151,10 +151,10 @@ namespace CyveVik.Tool.Wall.Library.Models
 
                 if (sameXValueStringers.Count == 2)
                 {
-                    var activeStringers = sameXValueStringers.Find(item => item.Active);
+                    var activeStringer = sameXValueStringers.Find(item => item.Active);
 
-                    if (activeStringers != null)
-                        result.Add(activeStringers);
+                    if (activeStringer != null)
+                        result.Add(activeStringer);
                     else
                         result.Add(sameXValueStringers.First());
 
@@ -193,10 +193,10 @@ namespace CyveVik.Tool.Wall.Library.Models
 
                 if (sameYValueStringers.Count == 2)
                 {
-                    var activeStringers = sameYValueStringers.Find(item => item.Active);
+                    var activeStringer = sameYValueStringers.Find(item => item.Active);
 
-                    if (activeStringers != null)
-                        result.Add(activeStringers);
+                    if (activeStringer != null)
+                        result.Add(activeStringer);
                     else
                         result.Add(sameYValueStringers.First());
 
@@ -234,11 +234,11 @@ namespace CyveVik.Tool.Wall.Library.Models
         internal static List<Stringer> GetVerticalStringersAtXValue(this IEnumerable<Stringer> stringers,
             double xValue)
         {
-            var horizontalStringersAtYValue = stringers.Where(stringer =>
+            var verticalStringersAtXValue = stringers.Where(stringer =>
                 Math.Round(stringer.Coordinate1.X, 5) == Math.Round(xValue, 5) &&
                 Math.Round(stringer.Coordinate2.X, 5) == Math.Round(xValue, 5) &&
                 stringer.IsVertical).ToList();
-            return horizontalStringersAtYValue;
+            return verticalStringersAtXValue;
         }
 
         /// <summary>
@@ -265,9 +265,9 @@ namespace CyveVik.Tool.Wall.Library.Models
         /// </summary>
         internal static List<Stringer> GetClosestVerticalStringers(this IEnumerable<Stringer> stringers, double xValue)
         {
-            var horizontal = stringers.Where(item => item.IsVertical);
+            var vertical = stringers.Where(item => item.IsVertical);
 
-            var closestStringer = horizontal.OrderBy(stringer => Math.Abs(stringer.Coordinate1.X - xValue)).First();
+            var closestStringer = vertical.OrderBy(stringer => Math.Abs(stringer.Coordinate1.X - xValue)).First();
 
             var stringersAtXValue = GetVerticalStringersAtXValue(stringers, closestStringer.Coordinate1.X);
 

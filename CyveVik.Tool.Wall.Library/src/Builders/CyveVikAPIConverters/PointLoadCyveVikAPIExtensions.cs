@@ -66,11 +66,11 @@ internal static class PointLoadCyveVikAPIExtensions
         var (stringerBefore, stringerAfter) = GetSupportingStringers(pointLoad, pointLoad.Coordinate.Y, horizontalStringersAtPointLoad);
 
         // Only the Fx component is carried on. Fy is handled separately by ConvertToPointLoadsFy.
-        PointLoad pointLoadToDelete = new PointLoad(
+        PointLoad movedPointLoad = new PointLoad(
             pointLoad.LoadCombination,
             new Coordinate(closestXValue, pointLoad.Coordinate.Y),
             pointLoad.ForceFx, 0d);
-        PointLoadSupport supportedPointLoad = new(pointLoadToDelete, stringerBefore.Coordinate1.Y, stringerAfter.Coordinate1.Y);
+        PointLoadSupport supportedPointLoad = new(movedPointLoad, stringerBefore.Coordinate1.Y, stringerAfter.Coordinate1.Y);
 
         convertedPointLoads.Add(supportedPointLoad.GetPointReactionStart());
         convertedPointLoads.Add(supportedPointLoad.GetPointReactionEnd());
@@ -95,11 +95,11 @@ internal static class PointLoadCyveVikAPIExtensions
 
         var (stringerBefore, stringerAfter) = GetSupportingStringers(pointLoad, pointLoad.Coordinate.X, verticalStringersAtPointLoad);
 
-        PointLoad pointLoadToDelete = new PointLoad(
+        PointLoad movedPointLoad = new PointLoad(
             pointLoad.LoadCombination,
             new Coordinate(pointLoad.Coordinate.X, closestYValue),
             0d, pointLoad.ForceFy);
-        PointLoadSupport supportedPointLoad = new(pointLoadToDelete, stringerBefore.Coordinate1.X, stringerAfter.Coordinate1.X);
+        PointLoadSupport supportedPointLoad = new(movedPointLoad, stringerBefore.Coordinate1.X, stringerAfter.Coordinate1.X);
 
         convertedPointLoads.Add(supportedPointLoad.GetPointReactionStart());
         convertedPointLoads.Add(supportedPointLoad.GetPointReactionEnd());
@@ -126,8 +126,8 @@ internal static class PointLoadCyveVikAPIExtensions
     {
         if(IsPointLoadFxAtStringerYLocation(pointLoad, supportingStringers))
         {
-            var newPointload = new PointLoad(pointLoad.LoadCombination, new Coordinate(closestXValue, pointLoad.Coordinate.Y), pointLoad.ForceFx, 0d);
-            return new List<PointLoad>() { newPointload };
+            var newPointLoad = new PointLoad(pointLoad.LoadCombination, new Coordinate(closestXValue, pointLoad.Coordinate.Y), pointLoad.ForceFx, 0d);
+            return new List<PointLoad>() { newPointLoad };
         }
 
         return [];

@@ -40,18 +40,18 @@ internal class PointLoadSupport
             // moved onto the support's Y.
             double appliedMomentFromForceFx = SupportCoordinateEnd - PointLoad.Coordinate.Y;
             double forceFxOnSupport = forceFx * appliedMomentFromForceFx / totalCoordinateLength;
-            var coorindateAtSupportStart = new Coordinate(PointLoad.Coordinate.X, SupportCoordinateStart);
+            var coordinateAtSupportStart = new Coordinate(PointLoad.Coordinate.X, SupportCoordinateStart);
 
-            return new PointLoad(PointLoad.LoadCombination, coorindateAtSupportStart, forceFxOnSupport, 0);
+            return new PointLoad(PointLoad.LoadCombination, coordinateAtSupportStart, forceFxOnSupport, 0);
         }
         else if (PointLoad.ForceFy != 0 && PointLoad.ForceFx == 0)
         {
             double forceFy = PointLoad.ForceFy;
             double appliedMomentFromForceFy = SupportCoordinateEnd - PointLoad.Coordinate.X;
             double forceFyOnSupport = forceFy * appliedMomentFromForceFy / totalCoordinateLength;
-            var coorindateAtSupportStart = new Coordinate(SupportCoordinateStart, PointLoad.Coordinate.Y);
+            var coordinateAtSupportStart = new Coordinate(SupportCoordinateStart, PointLoad.Coordinate.Y);
 
-            return new PointLoad(PointLoad.LoadCombination, coorindateAtSupportStart, 0, forceFyOnSupport);
+            return new PointLoad(PointLoad.LoadCombination, coordinateAtSupportStart, 0, forceFyOnSupport);
         }
         else throw new Exception("Force should only be in one direction here");
     }
@@ -69,18 +69,18 @@ internal class PointLoadSupport
             double forceFx = PointLoad.ForceFx;
             double appliedMomentFromForceFx = PointLoad.Coordinate.Y - SupportCoordinateStart;
             double forceFxOnSupport = forceFx * appliedMomentFromForceFx / totalCoordinateLength;
-            var coorindateAtSupportEnd = new Coordinate(PointLoad.Coordinate.X, SupportCoordinateEnd);
+            var coordinateAtSupportEnd = new Coordinate(PointLoad.Coordinate.X, SupportCoordinateEnd);
 
-            return new PointLoad(PointLoad.LoadCombination, coorindateAtSupportEnd, forceFxOnSupport, 0);
+            return new PointLoad(PointLoad.LoadCombination, coordinateAtSupportEnd, forceFxOnSupport, 0);
         }
         else if (PointLoad.ForceFy != 0 && PointLoad.ForceFx == 0)
         {
             double forceFy = PointLoad.ForceFy;
             double appliedMomentFromForceFy = PointLoad.Coordinate.X - SupportCoordinateStart;
             double forceFyOnSupport = forceFy * appliedMomentFromForceFy / totalCoordinateLength;
-            var coorindateAtSupportEnd = new Coordinate(SupportCoordinateEnd, PointLoad.Coordinate.Y);
+            var coordinateAtSupportEnd = new Coordinate(SupportCoordinateEnd, PointLoad.Coordinate.Y);
 
-            return new PointLoad(PointLoad.LoadCombination, coorindateAtSupportEnd, 0, forceFyOnSupport);
+            return new PointLoad(PointLoad.LoadCombination, coordinateAtSupportEnd, 0, forceFyOnSupport);
         }
         else throw new Exception("Force should only be in one direction here");
     }

@@ -235,9 +235,9 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
             // smaller.
             if (stringersForStringerload.ToList().TrueForAll(item => item.Active))
             {
-                var x1 = new Coordinate(stringersForStringerload.First().Coordinate1.X, y);
-                var x2 = new Coordinate(stringersForStringerload.Last().Coordinate2.X, y);
-                var s = new StringerLoad(stringerLoad.LoadCombination, x1, x2, stringerLoad.Force);
+                var coordStart = new Coordinate(stringersForStringerload.First().Coordinate1.X, y);
+                var coordEnd = new Coordinate(stringersForStringerload.Last().Coordinate2.X, y);
+                var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
                 return s;
             }
             else if (stringersForStringerload.ToList().TrueForAll(item => !item.Active) && stringersForStringerload.Count() == 1)
@@ -248,26 +248,26 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
                 if (Math.Round(stringerLoad.CoordinateEnd.X, 5) <= Math.Round(opening.CoordinateStart.X, 5))
                 {
                     var stringerClosestToOpening = closestStringersAtEndpoint[indexStart - 1];
-                    var x1 = new Coordinate(stringerClosestToOpening.Coordinate1.X, y);
-                    var x2 = new Coordinate(stringerClosestToOpening.Coordinate2.X, y);
-                    var s = new StringerLoad(stringerLoad.LoadCombination, x1, x2, stringerLoad.Force);
+                    var coordStart = new Coordinate(stringerClosestToOpening.Coordinate1.X, y);
+                    var coordEnd = new Coordinate(stringerClosestToOpening.Coordinate2.X, y);
+                    var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
                     return s;
                 }
                 else if (Math.Round(stringerLoad.CoordinateStart.X, 5) >= Math.Round(opening.CoordinateEnd.X, 5))
                 {
                     var stringerClosestToOpening = closestStringersAtEndpoint[indexEnd + 1];
-                    var x1 = new Coordinate(stringerClosestToOpening.Coordinate1.X, y);
-                    var x2 = new Coordinate(stringerClosestToOpening.Coordinate2.X, y);
-                    var s = new StringerLoad(stringerLoad.LoadCombination, x1, x2, stringerLoad.Force);
+                    var coordStart = new Coordinate(stringerClosestToOpening.Coordinate1.X, y);
+                    var coordEnd = new Coordinate(stringerClosestToOpening.Coordinate2.X, y);
+                    var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
                     return s;
                 }
                 else throw new Exception("Stringer load is on inactive stringers");
             }
             else if (activeStringersForStringerload.Any())
             {
-                var x1 = new Coordinate(activeStringersForStringerload.First().Coordinate1.X, y);
-                var x2 = new Coordinate(activeStringersForStringerload.Last().Coordinate2.X, y);
-                var s = new StringerLoad(stringerLoad.LoadCombination, x1, x2, stringerLoad.Force);
+                var coordStart = new Coordinate(activeStringersForStringerload.First().Coordinate1.X, y);
+                var coordEnd = new Coordinate(activeStringersForStringerload.Last().Coordinate2.X, y);
+                var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
                 return s;
             }
             else
@@ -359,9 +359,9 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
             // start to the last stringer's end.
             if (stringersForStringerload.ToList().TrueForAll(item => item.Active))
             {
-                var x1 = new Coordinate(x, stringersForStringerload.First().Coordinate1.Y);
-                var x2 = new Coordinate(x, stringersForStringerload.Last().Coordinate2.Y);
-                var s = new StringerLoad(stringerLoad.LoadCombination, x1, x2, stringerLoad.Force);
+                var coordStart = new Coordinate(x, stringersForStringerload.First().Coordinate1.Y);
+                var coordEnd = new Coordinate(x, stringersForStringerload.Last().Coordinate2.Y);
+                var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
                 return s;
             }
             else if (stringersForStringerload.ToList().TrueForAll(item => !item.Active) && stringersForStringerload.Count() == 1)
@@ -370,26 +370,26 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
                 if (Math.Round(stringerLoad.CoordinateEnd.Y, 5) <= Math.Round(opening.CoordinateStart.Y, 5))
                 {
                     var stringerClosestToOpening = closestStringersAtEndpoint[indexStart - 1];
-                    var x1 = new Coordinate(x, stringerClosestToOpening.Coordinate1.Y);
-                    var x2 = new Coordinate(x, stringerClosestToOpening.Coordinate2.Y);
-                    var s = new StringerLoad(stringerLoad.LoadCombination, x1, x2, stringerLoad.Force);
+                    var coordStart = new Coordinate(x, stringerClosestToOpening.Coordinate1.Y);
+                    var coordEnd = new Coordinate(x, stringerClosestToOpening.Coordinate2.Y);
+                    var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
                     return s;
                 }
                 else if (Math.Round(stringerLoad.CoordinateStart.Y, 5) >= Math.Round(opening.CoordinateEnd.Y, 5))
                 {
                     var stringerClosestToOpening = closestStringersAtEndpoint[indexEnd + 1];
-                    var x1 = new Coordinate(x, stringerClosestToOpening.Coordinate1.Y);
-                    var x2 = new Coordinate(x, stringerClosestToOpening.Coordinate2.Y);
-                    var s = new StringerLoad(stringerLoad.LoadCombination, x1, x2, stringerLoad.Force);
+                    var coordStart = new Coordinate(x, stringerClosestToOpening.Coordinate1.Y);
+                    var coordEnd = new Coordinate(x, stringerClosestToOpening.Coordinate2.Y);
+                    var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
                     return s;
                 }
                 else throw new Exception("Stringer load is on inactive stringers");
             }
             else if (activeStringersForStringerload.Any())
             {
-                var x1 = new Coordinate(x, activeStringersForStringerload.First().Coordinate1.Y);
-                var x2 = new Coordinate(x, activeStringersForStringerload.Last().Coordinate2.Y);
-                var s = new StringerLoad(stringerLoad.LoadCombination, x1, x2, stringerLoad.Force);
+                var coordStart = new Coordinate(x, activeStringersForStringerload.First().Coordinate1.Y);
+                var coordEnd = new Coordinate(x, activeStringersForStringerload.Last().Coordinate2.Y);
+                var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
                 return s;
             }
             else

@@ -138,8 +138,8 @@ internal static partial class UniformLoadCyveVikAPIExtensions
             {
                 // The load is rejected when both bounding supports are inactive, since no active
                 // pair can be formed next to it.
-                string modelConvertionErrorMessage = "Error converting uniformload to CyveVik" + "\n";
-                string message = modelConvertionErrorMessage + $"uniform load at x = {uniformLoad.CoordinateStart.X.ToString("N2")}-{uniformLoad.CoordinateEnd.X.ToString("N2")}, y = {uniformLoad.CoordinateStart.Y.ToString("N2")}, loadcombination - {uniformLoad.LoadCombination.Name}.";
+                string modelConversionErrorMessage = "Error converting uniformload to CyveVik" + "\n";
+                string message = modelConversionErrorMessage + $"uniform load at x = {uniformLoad.CoordinateStart.X.ToString("N2")}-{uniformLoad.CoordinateEnd.X.ToString("N2")}, y = {uniformLoad.CoordinateStart.Y.ToString("N2")}, loadcombination - {uniformLoad.LoadCombination.Name}.";
                 throw new ModelCouldNotConvertToCyveVikException(message);
             }
         }
@@ -163,13 +163,13 @@ internal static partial class UniformLoadCyveVikAPIExtensions
         // Splitting must come before snapping. The nearest line is chosen from the start
         // coordinate, which only represents the whole piece once the piece lies inside one
         // interval.
-        var uniformLoads = SplitUniformLoadsAtCoodinates(uniformLoad, xValues, yValues);
-        uniformLoads = MoveUniformloadsToClosestCoordinate(uniformLoads, xValues, yValues);
+        var uniformLoads = SplitUniformLoadsAtCoordinates(uniformLoad, xValues, yValues);
+        uniformLoads = MoveUniformLoadsToClosestCoordinate(uniformLoads, xValues, yValues);
         return uniformLoads;
     }
 
 
-    private static List<UniformLoad> SplitUniformLoadsAtCoodinates(
+    private static List<UniformLoad> SplitUniformLoadsAtCoordinates(
         UniformLoad uniformLoad,
         IEnumerable<double> xValues,
         IEnumerable<double> yValues)
@@ -190,7 +190,7 @@ internal static partial class UniformLoadCyveVikAPIExtensions
         }
     }
 
-    private static List<UniformLoad> MoveUniformloadsToClosestCoordinate(
+    private static List<UniformLoad> MoveUniformLoadsToClosestCoordinate(
         List<UniformLoad> uniformLoads,
         IEnumerable<double> xValues,
         IEnumerable<double> yValues)
@@ -202,11 +202,11 @@ internal static partial class UniformLoadCyveVikAPIExtensions
             // nearest Y, so the load moves across its own direction only.
             if (uniformLoad.CoordinateStart.X == uniformLoad.CoordinateEnd.X)
             {
-                movedUniformLoads.Add(MoveUniformloadToClosestCoordinateXDirection(uniformLoad, xValues));
+                movedUniformLoads.Add(MoveUniformLoadToClosestCoordinateXDirection(uniformLoad, xValues));
             }
             else if (uniformLoad.CoordinateStart.Y == uniformLoad.CoordinateEnd.Y)
             {
-                movedUniformLoads.Add(MoveUniformloadToClosestCoordinateYDirection(uniformLoad, yValues));
+                movedUniformLoads.Add(MoveUniformLoadToClosestCoordinateYDirection(uniformLoad, yValues));
             }
             else
             {
@@ -296,22 +296,22 @@ internal static partial class UniformLoadCyveVikAPIExtensions
         return list;
     }
 
-    private static UniformLoad MoveUniformloadToClosestCoordinateYDirection(
+    private static UniformLoad MoveUniformLoadToClosestCoordinateYDirection(
         UniformLoad uniformLoad,
         IEnumerable<double> yValues)
     {
         // Ties are settled by the order of the input list, because OrderBy is stable.
-        var yValue = yValues.OrderBy(item2 => Math.Abs(item2 - uniformLoad.CoordinateStart.Y)).First();
+        var yValue = yValues.OrderBy(item => Math.Abs(item - uniformLoad.CoordinateStart.Y)).First();
         var coordinateStart = new Coordinate(uniformLoad.CoordinateStart.X, yValue);
         var coordinateEnd = new Coordinate(uniformLoad.CoordinateEnd.X, yValue);
         return new UniformLoad(uniformLoad.LoadCombination, coordinateStart, coordinateEnd, uniformLoad.Force);
     }
 
-    private static UniformLoad MoveUniformloadToClosestCoordinateXDirection(
+    private static UniformLoad MoveUniformLoadToClosestCoordinateXDirection(
         UniformLoad uniformLoad,
         IEnumerable<double> xValues)
     {
-        var xValue = xValues.OrderBy(item2 => Math.Abs(item2 - uniformLoad.CoordinateStart.X)).First();
+        var xValue = xValues.OrderBy(item => Math.Abs(item - uniformLoad.CoordinateStart.X)).First();
         var coordinateStart = new Coordinate(xValue, uniformLoad.CoordinateStart.Y);
         var coordinateEnd = new Coordinate(xValue, uniformLoad.CoordinateEnd.Y);
         var newUniformLoad = new UniformLoad(uniformLoad.LoadCombination, coordinateStart, coordinateEnd, uniformLoad.Force);

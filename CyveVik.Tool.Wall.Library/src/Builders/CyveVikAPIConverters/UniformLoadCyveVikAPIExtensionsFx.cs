@@ -62,8 +62,8 @@ internal static partial class UniformLoadCyveVikAPIExtensions
             }
             else
             {
-                string modelConvertionErrorMessage = "Error converting uniformload to CyveVik" + "\n";
-                string message = modelConvertionErrorMessage + $"uniform load at x = {uniformLoad.CoordinateStart.X.ToString("N2")}, y = {uniformLoad.CoordinateStart.Y.ToString("N2")}-{uniformLoad.CoordinateEnd.Y.ToString("N2")}, loadcombination - {uniformLoad.LoadCombination.Name}.";
+                string modelConversionErrorMessage = "Error converting uniformload to CyveVik" + "\n";
+                string message = modelConversionErrorMessage + $"uniform load at x = {uniformLoad.CoordinateStart.X.ToString("N2")}, y = {uniformLoad.CoordinateStart.Y.ToString("N2")}-{uniformLoad.CoordinateEnd.Y.ToString("N2")}, loadcombination - {uniformLoad.LoadCombination.Name}.";
                 throw new ModelCouldNotConvertToCyveVikException(message);
             }
         }

@@ -80,20 +80,19 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
         {
             var xValues = UniformLoad.GetXValues();
             var yValues = UniformLoad.GetYValues();
-            var lengthY = 0.0;
+            var length = 0.0;
             if (xValues.Count == 1 && yValues.Count == 2)
             {
-                // The length is taken along the load direction, whichever axis that is. The
-                // variable name does not restrict it to Y.
-                lengthY = yValues.Max() - yValues.Min();
+                // The length is taken along the load direction, whichever axis that is.
+                length = yValues.Max() - yValues.Min();
             }
             else if (yValues.Count == 1 && xValues.Count == 2)
             {
-                lengthY = xValues.Max() - xValues.Min();
+                length = xValues.Max() - xValues.Min();
             }
             // An unrecognised shape gives a length of 0, so the resultant is 0 rather than an
             // exception. The caller then throws in ResultantForcePosition.
-            return lengthY * this.UniformLoad.Force;
+            return length * this.UniformLoad.Force;
         }
 
         private double ResultantForcePosition()

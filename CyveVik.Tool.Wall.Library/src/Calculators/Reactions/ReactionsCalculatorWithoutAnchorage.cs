@@ -27,9 +27,9 @@ internal class ReactionsCalculatorWithoutAnchorage(LoadsOnWall loadsOnWall, IEnu
     {
         double xDistanceToResultantForce = LoadsOnWall.GetXDistanceToResultantForce();
 
-        (List<UniformLoad> LeftOfResultant, List<UniformLoad> RigthOfResultant) = CompressionZonesLeftAndRightOfResultant(loadCombination, xDistanceToResultantForce);
+        (List<UniformLoad> LeftOfResultant, List<UniformLoad> RightOfResultant) = CompressionZonesLeftAndRightOfResultant(loadCombination, xDistanceToResultantForce);
 
-        List<UniformLoad> CompressionZoneLoadList = ActualCompressionZones(loadCombination, LeftOfResultant, RigthOfResultant, xDistanceToResultantForce);
+        List<UniformLoad> CompressionZoneLoadList = ActualCompressionZones(loadCombination, LeftOfResultant, RightOfResultant, xDistanceToResultantForce);
         CompressionZoneLoadList = CompressionZoneLoadList.OrderBy(item => item.CoordinateStart.X).ToList();
         CompressionZoneLoadList = CombineUniformLoads(CompressionZoneLoadList);
 
@@ -94,10 +94,10 @@ internal class ReactionsCalculatorWithoutAnchorage(LoadsOnWall loadsOnWall, IEnu
     {
         double xDistanceToResultantForce = LoadsOnWall.GetXDistanceToResultantForce();
 
-        (List<UniformLoad> LeftOfResultant, List<UniformLoad> RigthOfResultant) = CompressionZonesLeftAndRightOfResultant(loadCombination, xDistanceToResultantForce);
+        (List<UniformLoad> LeftOfResultant, List<UniformLoad> RightOfResultant) = CompressionZonesLeftAndRightOfResultant(loadCombination, xDistanceToResultantForce);
 
         double tensionOnFixedEnd = LeftOfResultant.Sum(item => item.GetForceM(new Coordinate(xDistanceToResultantForce, 0)));
-        double compressionOnFixedEnd = RigthOfResultant.Sum(item => item.GetForceM(new Coordinate(xDistanceToResultantForce, 0)));
+        double compressionOnFixedEnd = RightOfResultant.Sum(item => item.GetForceM(new Coordinate(xDistanceToResultantForce, 0)));
 
         // Right anchorage helps when the left-side moment about the resultant does not exceed the
         // negated right-side moment.
@@ -115,14 +115,14 @@ internal class ReactionsCalculatorWithoutAnchorage(LoadsOnWall loadsOnWall, IEnu
     /// <summary>
     /// Compression zones have uniform loads with unknown forces which will have to be calculated
     /// </summary>
-    private List<UniformLoad> ActualCompressionZones(LoadCombination loadCombination, List<UniformLoad> LeftOfResultant, List<UniformLoad> RigthOfResultant, double xDistanceToResultantForce)
+    private List<UniformLoad> ActualCompressionZones(LoadCombination loadCombination, List<UniformLoad> LeftOfResultant, List<UniformLoad> RightOfResultant, double xDistanceToResultantForce)
     {
         // Each zone on the larger-moment side is split into this many equal pieces, so the
         // balanced zone length is found to within one ten-thousandth of each zone.
         int maxAttemptsForFindingUniformLoads = 10000;
 
         List<UniformLoad> LeftOfResultantSorted = LeftOfResultant.OrderByDescending(item => item.CoordinateEnd.X).ToList();
-        List<UniformLoad> RigthOfResultantSorted = RigthOfResultant.OrderBy(item => item.CoordinateStart.X).ToList();
+        List<UniformLoad> RightOfResultantSorted = RightOfResultant.OrderBy(item => item.CoordinateStart.X).ToList();
 
         double tensionOnFixedEnd = 0;
         double compressionOnFixedEnd = 0;
@@ -134,9 +134,9 @@ internal class ReactionsCalculatorWithoutAnchorage(LoadsOnWall loadsOnWall, IEnu
             tensionOnFixedEnd = LeftOfResultantSorted.Sum(item => item.GetForceM(referenceCoordinate));
         }
 
-        if (RigthOfResultant.Any())
+        if (RightOfResultant.Any())
         {
-            compressionOnFixedEnd = RigthOfResultantSorted.Sum(item => item.GetForceM(referenceCoordinate));
+            compressionOnFixedEnd = RightOfResultantSorted.Sum(item => item.GetForceM(referenceCoordinate));
         }
 
         //Error if unstable
@@ -151,7 +151,7 @@ internal class ReactionsCalculatorWithoutAnchorage(LoadsOnWall loadsOnWall, IEnu
         {
             List<UniformLoad> returnValue = new List<UniformLoad>();
             returnValue.AddRange(LeftOfResultantSorted);
-            returnValue.AddRange(RigthOfResultantSorted);
+            returnValue.AddRange(RightOfResultantSorted);
             return returnValue;
         }
         //If left moment is larger, make left uniform load bigger
@@ -203,14 +203,14 @@ internal class ReactionsCalculatorWithoutAnchorage(LoadsOnWall loadsOnWall, IEnu
             }
             List<UniformLoad> returnValue = new List<UniformLoad>();
             returnValue.AddRange(UniformLoadsDivided);
-            returnValue.AddRange(RigthOfResultant);
+            returnValue.AddRange(RightOfResultant);
             return returnValue;
 
         }
         //If right moment is larger, make right uniform load bigger
         else if (Math.Abs(tensionOnFixedEnd) < Math.Abs(compressionOnFixedEnd))
         {
-            List<UniformLoad> UniformLoadsDivided = DivideUniformLoadsIntoNPieces(RigthOfResultantSorted, maxAttemptsForFindingUniformLoads);
+            List<UniformLoad> UniformLoadsDivided = DivideUniformLoadsIntoNPieces(RightOfResultantSorted, maxAttemptsForFindingUniformLoads);
 
             // Sorted by start X descending so the pieces furthest to the right are dropped first
             // and the kept zone shrinks towards the resultant.
@@ -284,7 +284,7 @@ internal class ReactionsCalculatorWithoutAnchorage(LoadsOnWall loadsOnWall, IEnu
         }
         return CombinedUniformLoads;
     }
-    private (List<UniformLoad> LeftOfResultant, List<UniformLoad> RigthOfResultant) CompressionZonesLeftAndRightOfResultant(LoadCombination loadCombination, double xDistanceToResultantForce)
+    private (List<UniformLoad> LeftOfResultant, List<UniformLoad> RightOfResultant) CompressionZonesLeftAndRightOfResultant(LoadCombination loadCombination, double xDistanceToResultantForce)
     {
         List<UniformLoad> UniformLoadsWithUnknownForce = new();
         List<ConcreteCompressionZone> possibleCompressionZonesSplit = new();
@@ -316,9 +316,9 @@ internal class ReactionsCalculatorWithoutAnchorage(LoadsOnWall loadsOnWall, IEnu
         // A zone that starts and ends exactly at the resultant meets both conditions and lands in
         // both lists.
         List<UniformLoad> CompressionZoneLeftOfResultant = UniformLoadsWithUnknownForce.Where(item => item.CoordinateStart.X <= xDistanceToResultantForce && item.CoordinateEnd.X <= xDistanceToResultantForce).ToList();
-        List<UniformLoad> CompressionZoneRigthOfResultant = UniformLoadsWithUnknownForce.Where(item => item.CoordinateStart.X >= xDistanceToResultantForce && item.CoordinateEnd.X >= xDistanceToResultantForce).ToList();
+        List<UniformLoad> CompressionZoneRightOfResultant = UniformLoadsWithUnknownForce.Where(item => item.CoordinateStart.X >= xDistanceToResultantForce && item.CoordinateEnd.X >= xDistanceToResultantForce).ToList();
 
-        return (CompressionZoneLeftOfResultant, CompressionZoneRigthOfResultant);
+        return (CompressionZoneLeftOfResultant, CompressionZoneRightOfResultant);
 
     }
     private List<UniformLoad> DivideUniformLoadsIntoNPieces(List<UniformLoad> uniformLoads, int n)
