@@ -66,8 +66,7 @@ namespace CyveVik.Tool.Wall.Library.Models
             var dx = X - coordinate.X;
             var dy = Y - coordinate.Y;
             // Euclidean distance, e.g. from (0,0) to (3,4) gives 5.
-            var distance = Math.Sqrt(Math.Pow(dx, 2) + Math.Pow(dy, 2));
-            return distance;
+            return Math.Sqrt(Math.Pow(dx, 2) + Math.Pow(dy, 2));
         }
         #endregion Internal Methods
     }

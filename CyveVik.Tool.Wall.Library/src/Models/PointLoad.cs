@@ -39,8 +39,7 @@ namespace CyveVik.Tool.Wall.Library.Models
         internal double GetForceM()
         {
             // Moment about the origin, M = Fx*y - Fy*x; e.g. Fx 10 at y 200 with Fy 0 gives 2000.
-            var forceM = ForceFx * Coordinate.Y - ForceFy * Coordinate.X;
-            return forceM;
+            return ForceFx * Coordinate.Y - ForceFy * Coordinate.X;
         }
     }
 }

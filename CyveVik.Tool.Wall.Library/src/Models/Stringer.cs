@@ -96,7 +96,6 @@ namespace CyveVik.Tool.Wall.Library.Models
             var coordinates = new List<Coordinate>();
             coordinates.AddRange(stringers.Select(item => item.Coordinate1));
             coordinates.AddRange(stringers.Select(item => item.Coordinate2));
-            coordinates.AddRange(stringers.Select(item => item.Coordinate2));
 
             var nodeCoordinates = new List<Coordinate>();
 
@@ -117,12 +116,10 @@ namespace CyveVik.Tool.Wall.Library.Models
         internal static List<Stringer> GetVerticalStringersAtYValue(this IEnumerable<Stringer> stringers,
             double yValue)
         {
-            var stringerAtYValue = stringers.Where(stringer =>
+            return stringers.Where(stringer =>
                 (Math.Round(stringer.Coordinate1.Y, 5) == Math.Round(yValue, 5) ||
                  Math.Round(stringer.Coordinate2.Y, 5) == Math.Round(yValue, 5)) &&
                 stringer.IsVertical).ToList();
-
-            return stringerAtYValue;
         }
 
         /// <summary>
@@ -215,30 +212,27 @@ namespace CyveVik.Tool.Wall.Library.Models
         internal static List<Stringer> GetHorizontalStringersAtYValue(this IEnumerable<Stringer> stringers,
             double yValue)
         {
-            var horizontalStringersAtYValue = stringers.Where(stringer =>
+            return stringers.Where(stringer =>
                 Math.Round(stringer.Coordinate1.Y, 5) == Math.Round(yValue, 5) &&
                 Math.Round(stringer.Coordinate2.Y, 5) == Math.Round(yValue, 5) &&
                 stringer.IsHorizontal).ToList();
-            return horizontalStringersAtYValue;
         }
 
         internal static List<Stringer> GetHorizontalStringersAtXValue(this IEnumerable<Stringer> stringers,
             double xValue)
         {
-            var horizontalStringersAtXValue = stringers.Where(stringer =>
+            return stringers.Where(stringer =>
                 (Math.Round(stringer.Coordinate1.X, 5) == Math.Round(xValue, 5) ||
                  Math.Round(stringer.Coordinate2.X, 5) == Math.Round(xValue, 5)) && stringer.IsHorizontal).ToList();
-            return horizontalStringersAtXValue;
         }
 
         internal static List<Stringer> GetVerticalStringersAtXValue(this IEnumerable<Stringer> stringers,
             double xValue)
         {
-            var verticalStringersAtXValue = stringers.Where(stringer =>
+            return stringers.Where(stringer =>
                 Math.Round(stringer.Coordinate1.X, 5) == Math.Round(xValue, 5) &&
                 Math.Round(stringer.Coordinate2.X, 5) == Math.Round(xValue, 5) &&
                 stringer.IsVertical).ToList();
-            return verticalStringersAtXValue;
         }
 
         /// <summary>
@@ -254,9 +248,7 @@ namespace CyveVik.Tool.Wall.Library.Models
 
             // Returns every horizontal stringer on the nearest line, not just the single closest
             // one.
-            var closestStringers = GetHorizontalStringersAtYValue(stringers, closestStringer.Coordinate1.Y);
-
-            return closestStringers;
+            return GetHorizontalStringersAtYValue(stringers, closestStringer.Coordinate1.Y);
         }
 
         /// <summary>
@@ -269,9 +261,7 @@ namespace CyveVik.Tool.Wall.Library.Models
 
             var closestStringer = vertical.OrderBy(stringer => Math.Abs(stringer.Coordinate1.X - xValue)).First();
 
-            var stringersAtXValue = GetVerticalStringersAtXValue(stringers, closestStringer.Coordinate1.X);
-
-            return stringersAtXValue;
+            return GetVerticalStringersAtXValue(stringers, closestStringer.Coordinate1.X);
         }
     }
 }

@@ -83,9 +83,7 @@ namespace CyveVik.Tool.Wall.Library.Models
             var centerY = (CoordinateEnd.Y + CoordinateStart.Y) / 2;
 
             // Moment about the origin of the resultant placed at the load's midpoint.
-            var forceM = GetForceFx() * centerY - GetForceFy() * centerX;
-
-            return forceM;
+            return GetForceFx() * centerY - GetForceFy() * centerX;
         }
     }
 }

@@ -87,9 +87,7 @@ namespace CyveVik.Tool.Wall.Library.Models
             var centerY = (CoordinateEnd.Y + CoordinateStart.Y) / 2 - referenceCoordinate.Y;
 
             // Same sign convention as PointLoad: M = Fx*y - Fy*x.
-            var forceM = GetForceFx() * centerY - GetForceFy() * centerX;
-
-            return forceM;
+            return GetForceFx() * centerY - GetForceFy() * centerX;
         }
 
         public override string ToString()

@@ -49,7 +49,7 @@ namespace CyveVik.Tool.Wall.Library.Models
 
 			List<Stringer> stringers = GetStringers();
 
-			var cyveVikAPIModel = CyveVikAPIModelBuilder.NewBuilder()
+			return CyveVikAPIModelBuilder.NewBuilder()
 				.AddXCoordinatesToCyveVikModel(xValues)
 				.AddYCoordinatesToCyveVikModel(yValues)
 				.AddLoadCombinationsToCyveVikModel(LoadCombinations)
@@ -61,8 +61,6 @@ namespace CyveVik.Tool.Wall.Library.Models
 				.AddInactiveStringersToCyveVikModel(stringers)
 				.CheckCyveVikModel(xValues, yValues)
 				.Build();
-
-			return cyveVikAPIModel;
 		}
 
 		/// <summary>

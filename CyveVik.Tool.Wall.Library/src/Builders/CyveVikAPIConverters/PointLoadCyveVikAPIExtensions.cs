@@ -188,16 +188,15 @@ internal static class PointLoadCyveVikAPIExtensions
             }
             else if(!stringerBefore.Active && stringerAfter.Active)
             {
-                var tempStringerAfter = stringerAfter;
                 // The active stringer after the load becomes the start support, and the next
                 // stringer becomes the end support. With no further stringer, the stringer before
                 // the inactive one becomes the start support instead.
                 int indexOfStringerAfter = supportingStringers.FindIndex(item => item == stringerAfter) + 1;
                 if (indexOfStringerAfter == supportingStringers.Count)
-                    return (supportingStringers[supportingStringers.FindIndex(item => item == stringerBefore) - 1], tempStringerAfter);
+                    return (supportingStringers[supportingStringers.FindIndex(item => item == stringerBefore) - 1], stringerAfter);
                 var updatedStringerAfter = supportingStringers[indexOfStringerAfter];
 
-                return (tempStringerAfter, updatedStringerAfter);
+                return (stringerAfter, updatedStringerAfter);
             }
             else if(stringerBefore.Active && !stringerAfter.Active)
             {
@@ -205,9 +204,8 @@ internal static class PointLoadCyveVikAPIExtensions
                 if (indexOfStringerBefore < 0)
                     return (stringerBefore, supportingStringers[supportingStringers.FindIndex(item => item == stringerAfter) + 1]);
                 var updatedStringerBefore = supportingStringers[indexOfStringerBefore];
-                var tempStringerBefore = stringerBefore;
 
-                return (updatedStringerBefore, tempStringerBefore);
+                return (updatedStringerBefore, stringerBefore);
             }
             else
             {

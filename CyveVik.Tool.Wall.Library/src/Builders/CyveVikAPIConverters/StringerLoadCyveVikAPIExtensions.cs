@@ -164,8 +164,7 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
             var coordStart = new Coordinate(stringerLoad.CoordinateStart.X, newY);
             var coordEnd = new Coordinate(stringerLoad.CoordinateEnd.X, newY);
 
-            var stringerLoadOnClosestStringer = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
-            return stringerLoadOnClosestStringer;
+            return new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
         }
 
         private static List<PointLoad> CalculatePointLoadsForMomentEquilibriumHorizontalStringerLoad(StringerLoad stringerLoad, StringerLoad stringerLoadOnStringer)
@@ -237,8 +236,7 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
             {
                 var coordStart = new Coordinate(stringersForStringerload.First().Coordinate1.X, y);
                 var coordEnd = new Coordinate(stringersForStringerload.Last().Coordinate2.X, y);
-                var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
-                return s;
+                return new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
             }
             else if (stringersForStringerload.ToList().TrueForAll(item => !item.Active) && stringersForStringerload.Count() == 1)
             {
@@ -250,16 +248,14 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
                     var stringerClosestToOpening = closestStringersAtEndpoint[indexStart - 1];
                     var coordStart = new Coordinate(stringerClosestToOpening.Coordinate1.X, y);
                     var coordEnd = new Coordinate(stringerClosestToOpening.Coordinate2.X, y);
-                    var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
-                    return s;
+                    return new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
                 }
                 else if (Math.Round(stringerLoad.CoordinateStart.X, 5) >= Math.Round(opening.CoordinateEnd.X, 5))
                 {
                     var stringerClosestToOpening = closestStringersAtEndpoint[indexEnd + 1];
                     var coordStart = new Coordinate(stringerClosestToOpening.Coordinate1.X, y);
                     var coordEnd = new Coordinate(stringerClosestToOpening.Coordinate2.X, y);
-                    var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
-                    return s;
+                    return new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
                 }
                 else throw new Exception("Stringer load is on inactive stringers");
             }
@@ -267,8 +263,7 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
             {
                 var coordStart = new Coordinate(activeStringersForStringerload.First().Coordinate1.X, y);
                 var coordEnd = new Coordinate(activeStringersForStringerload.Last().Coordinate2.X, y);
-                var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
-                return s;
+                return new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
             }
             else
             {
@@ -298,8 +293,7 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
             var coordStart = new Coordinate(newX, stringerLoad.CoordinateStart.Y);
             var coordEnd = new Coordinate(newX, stringerLoad.CoordinateEnd.Y);
 
-            var stringerLoadOnClosestStringer = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
-            return stringerLoadOnClosestStringer;
+            return new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
         }
 
         private static List<PointLoad> CalculatePointLoadsForMomentEquilibriumVerticalStringerLoad(StringerLoad stringerLoad, StringerLoad stringerLoadOnStringer)
@@ -361,8 +355,7 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
             {
                 var coordStart = new Coordinate(x, stringersForStringerload.First().Coordinate1.Y);
                 var coordEnd = new Coordinate(x, stringersForStringerload.Last().Coordinate2.Y);
-                var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
-                return s;
+                return new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
             }
             else if (stringersForStringerload.ToList().TrueForAll(item => !item.Active) && stringersForStringerload.Count() == 1)
             {
@@ -372,16 +365,14 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
                     var stringerClosestToOpening = closestStringersAtEndpoint[indexStart - 1];
                     var coordStart = new Coordinate(x, stringerClosestToOpening.Coordinate1.Y);
                     var coordEnd = new Coordinate(x, stringerClosestToOpening.Coordinate2.Y);
-                    var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
-                    return s;
+                    return new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
                 }
                 else if (Math.Round(stringerLoad.CoordinateStart.Y, 5) >= Math.Round(opening.CoordinateEnd.Y, 5))
                 {
                     var stringerClosestToOpening = closestStringersAtEndpoint[indexEnd + 1];
                     var coordStart = new Coordinate(x, stringerClosestToOpening.Coordinate1.Y);
                     var coordEnd = new Coordinate(x, stringerClosestToOpening.Coordinate2.Y);
-                    var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
-                    return s;
+                    return new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
                 }
                 else throw new Exception("Stringer load is on inactive stringers");
             }
@@ -389,8 +380,7 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
             {
                 var coordStart = new Coordinate(x, activeStringersForStringerload.First().Coordinate1.Y);
                 var coordEnd = new Coordinate(x, activeStringersForStringerload.Last().Coordinate2.Y);
-                var s = new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
-                return s;
+                return new StringerLoad(stringerLoad.LoadCombination, coordStart, coordEnd, stringerLoad.Force);
             }
             else
             {
@@ -404,15 +394,13 @@ namespace CyveVik.Tool.Wall.Library.Builders.CyveVikAPIConverters
             {
                 // The opening bounds are inclusive. The opening must overlap the stringer's X span
                 // and contain its Y. List.Find returns null when no opening matches.
-                var opening = openings.ToList().Find(opening => Math.Round(opening.CoordinateEnd.X, 5) >= Math.Round(stringer.Coordinate1.X, 5) && Math.Round(opening.CoordinateStart.X, 5) <= Math.Round(stringer.Coordinate2.X, 5) && Math.Round(opening.CoordinateStart.Y, 5) <= Math.Round(stringer.Coordinate1.Y, 5) && Math.Round(opening.CoordinateEnd.Y, 5) >= Math.Round(stringer.Coordinate1.Y, 5));
-                return opening;
+                return openings.ToList().Find(opening => Math.Round(opening.CoordinateEnd.X, 5) >= Math.Round(stringer.Coordinate1.X, 5) && Math.Round(opening.CoordinateStart.X, 5) <= Math.Round(stringer.Coordinate2.X, 5) && Math.Round(opening.CoordinateStart.Y, 5) <= Math.Round(stringer.Coordinate1.Y, 5) && Math.Round(opening.CoordinateEnd.Y, 5) >= Math.Round(stringer.Coordinate1.Y, 5));
             }
             else if (stringer.IsVertical)
             {
                 // For a vertical stringer, the opening must overlap its Y span and contain its X.
                 // The bounds are inclusive.
-                var opening = openings.ToList().Find(opening => Math.Round(opening.CoordinateEnd.Y, 5) >= Math.Round(stringer.Coordinate1.Y, 5) && Math.Round(opening.CoordinateStart.Y, 5) <= Math.Round(stringer.Coordinate2.Y, 5) && Math.Round(opening.CoordinateStart.X, 5) <= Math.Round(stringer.Coordinate1.X, 5) && Math.Round(opening.CoordinateEnd.X, 5) >= Math.Round(stringer.Coordinate1.X, 5));
-                return opening;
+                return openings.ToList().Find(opening => Math.Round(opening.CoordinateEnd.Y, 5) >= Math.Round(stringer.Coordinate1.Y, 5) && Math.Round(opening.CoordinateStart.Y, 5) <= Math.Round(stringer.Coordinate2.Y, 5) && Math.Round(opening.CoordinateStart.X, 5) <= Math.Round(stringer.Coordinate1.X, 5) && Math.Round(opening.CoordinateEnd.X, 5) >= Math.Round(stringer.Coordinate1.X, 5));
             }
             else throw new Exception("Unknown stringer");
         }

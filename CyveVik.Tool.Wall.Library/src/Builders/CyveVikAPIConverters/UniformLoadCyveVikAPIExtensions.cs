@@ -314,7 +314,6 @@ internal static partial class UniformLoadCyveVikAPIExtensions
         var xValue = xValues.OrderBy(item => Math.Abs(item - uniformLoad.CoordinateStart.X)).First();
         var coordinateStart = new Coordinate(xValue, uniformLoad.CoordinateStart.Y);
         var coordinateEnd = new Coordinate(xValue, uniformLoad.CoordinateEnd.Y);
-        var newUniformLoad = new UniformLoad(uniformLoad.LoadCombination, coordinateStart, coordinateEnd, uniformLoad.Force);
-        return newUniformLoad;
+        return new UniformLoad(uniformLoad.LoadCombination, coordinateStart, coordinateEnd, uniformLoad.Force);
     }
 }

@@ -28,9 +28,7 @@ internal class ReactionsCalculator2Anchorage
 
         List<PointLoad> anchorages = GetAnchorages(loadCombination);
 
-        WallReactions reactions = new(new List<UniformLoad>(), stringerLoadsOnConcrete, anchorages);
-
-        return reactions;
+        return new WallReactions(new List<UniformLoad>(), stringerLoadsOnConcrete, anchorages);
     }
 
     private List<PointLoad> GetAnchorages(LoadCombination loadCombination)

@@ -30,8 +30,6 @@ internal class ReactionsCalculatorNoFyOrM
         List<StringerLoad> stringerLoadsOnConcrete = StringerLoadsFactory.GetStringerLoadsEvenlyDistributedOnConcrete(LoadsOnWall, PossibleCompressionZones, loadCombination);
 
         // Null, not an empty list, marks that there are no anchorages.
-        WallReactions reactions = new(new List<UniformLoad>(), stringerLoadsOnConcrete, null);
-
-        return reactions;
+        return new WallReactions(new List<UniformLoad>(), stringerLoadsOnConcrete, null);
     }
 }

@@ -99,8 +99,7 @@ internal class ReactionsCalculatorWithAnchorage
 
         var stringerLoads = GetStringerReactions(LoadsOnWall.SumForceFx, Py + LoadsOnWall.SumForceFy, reactions, loadCombination);
 
-        WallReactions wallReactions = new WallReactions(reactions, stringerLoads, new List<PointLoad> { pointReactions });
-        return wallReactions;
+        return new WallReactions(reactions, stringerLoads, new List<PointLoad> { pointReactions });
     }
 
     internal WallReactions GetReactionsWithAnchorageRight(LoadCombination loadCombination, double maxCompression, double xDistanceRightAnchorage)
@@ -176,8 +175,7 @@ internal class ReactionsCalculatorWithAnchorage
 
         var stringerLoads = GetStringerReactions(LoadsOnWall.SumForceFx, Py + LoadsOnWall.SumForceFy, reactions, loadCombination);
 
-        WallReactions wallReactions = new(reactions, stringerLoads, new List<PointLoad> { pointReaction });
-        return wallReactions;
+        return new WallReactions(reactions, stringerLoads, new List<PointLoad> { pointReaction });
     }
 
     /// <summary>

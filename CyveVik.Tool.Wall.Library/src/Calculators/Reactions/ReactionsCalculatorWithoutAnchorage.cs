@@ -83,9 +83,7 @@ internal class ReactionsCalculatorWithoutAnchorage(LoadsOnWall loadsOnWall, IEnu
             tensionForcesOnStringer.Add(stringerLoad);
         }
 
-        WallReactions wallReactions = new(compressionZoneUniformLoads, tensionForcesOnStringer, null);
-
-        return wallReactions;
+        return new WallReactions(compressionZoneUniformLoads, tensionForcesOnStringer, null);
     }
 
 
@@ -101,9 +99,7 @@ internal class ReactionsCalculatorWithoutAnchorage(LoadsOnWall loadsOnWall, IEnu
 
         // Right anchorage helps when the left-side moment about the resultant does not exceed the
         // negated right-side moment.
-        bool doesRightAnchorageImproveWallCapacity = tensionOnFixedEnd <= -compressionOnFixedEnd;
-
-        return doesRightAnchorageImproveWallCapacity;
+        return tensionOnFixedEnd <= -compressionOnFixedEnd;
     }
 
 
