@@ -27,12 +27,12 @@ namespace CyveVikAPI.CreateCyveVik
                 APINodeSupportModel model = currentNodeSupports.Find(item => item.X == x && item.Y == y);
                 if (model == null)
                 {
-                    APINodeSupportModel nodeSuportModel = createNodeSupportModel(x, y, fxFixed, fyFixed);
-                    currentNodeSupports.Add(nodeSuportModel);
-                    returnString += $"Node Support at x = {nodeSuportModel.X}m and y = {nodeSuportModel.Y} is added." + "\n";
+                    APINodeSupportModel nodeSupportModel = createNodeSupportModel(x, y, fxFixed, fyFixed);
+                    currentNodeSupports.Add(nodeSupportModel);
+                    returnString += $"Node Support at x = {nodeSupportModel.X}m and y = {nodeSupportModel.Y} is added." + "\n";
 
 
-                    returnString += insertCustomReactions(currentLoadCombinations, nodeSuportModel, fxReaction, fyReaction, loadCombinationName);
+                    returnString += insertCustomReactions(currentLoadCombinations, nodeSupportModel, fxReaction, fyReaction, loadCombinationName);
                 }
                 else
                 {
@@ -128,15 +128,14 @@ namespace CyveVikAPI.CreateCyveVik
         }
 
         /// <summary>
-        /// Used for both Fx and Fy and for stringer reactions; the parameter name does not limit it
-        /// to Fx.
+        /// Used for both Fx and Fy and for stringer reactions.
         /// </summary>
-        private APICustomReactionModel createCustomReactionModel(string loadCombinationName, double fxReaction)
+        private APICustomReactionModel createCustomReactionModel(string loadCombinationName, double reaction)
         {
             return new APICustomReactionModel()
             {
                 LoadCombinationName = loadCombinationName,
-                F = fxReaction
+                F = reaction
             };
         }
 
