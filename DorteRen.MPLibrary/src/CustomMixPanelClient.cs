@@ -88,7 +88,7 @@ namespace DorteRen.MPLibrary
                 // ToJson already returns a string, and AddJsonBody receives that string as the
                 // body.
                 request.AddJsonBody(groupRequest.ToJson());
-                RestResponse response = await client.PostAsync(request);
+                await client.PostAsync(request);
             }
             catch 
             {
