@@ -48,14 +48,12 @@ namespace EvmeLia.Migradoc.Library.Extensions
             bmp.Render(visual);
 
             PngBitmapEncoder enc = new PngBitmapEncoder();
-            Bitmap bitmap;
             // The WPF bitmap goes through PNG so System.Drawing can load it; the stream is left
             // open, since that Bitmap reads it for as long as it lives.
             MemoryStream stream = new MemoryStream();
             enc.Frames.Add(BitmapFrame.Create( bmp));
             enc.Save(stream);
-            bitmap = new Bitmap(stream);
-            return bitmap;
+            return new Bitmap(stream);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace EvmeLia.Migradoc.Library.Factories
             {
                 // Infinity and NaN are replaced using their culture-dependent ToString text, and
                 // before the percent escape, so the inserted LaTeX is not altered again.
-                string latexString = setPercentageSign(changeNaNCharToLatexString(changeIninityCharToLatexString(equation.ToString())));
+                string latexString = setPercentageSign(changeNaNCharToLatexString(changeInfinityCharToLatexString(equation)));
                 XamlMath.TexFormulaParser parser = WpfMath.Parsers.WpfTeXFormulaParser.Instance;
 
                 return setTextColor(latexString,parser).RenderToPng(Quality, 0, 0, textFont);
@@ -70,7 +70,7 @@ namespace EvmeLia.Migradoc.Library.Factories
             return formula;
         }
 
-        private static string changeIninityCharToLatexString(string latexString)
+        private static string changeInfinityCharToLatexString(string latexString)
         {
             return latexString.Replace(double.PositiveInfinity.ToString(), @"\infty ");
         }
