@@ -15,14 +15,13 @@ namespace EvmeLia.Migradoc.Standard.Library.Extensions
 
         public static string ConvertToBase64(this System.Drawing.Bitmap bitmap)
         {
-            byte[] polyImage;
+            byte[] pngBytes;
             using (MemoryStream stream = new MemoryStream())
             {
                 bitmap.Save(stream, ImageFormat.Png);
-                polyImage = stream.ToArray();
+                pngBytes = stream.ToArray();
             }
-            object value = "base64:" + Convert.ToBase64String(polyImage);
-            return value.ToString();
+            return "base64:" + Convert.ToBase64String(pngBytes);
         }
     }
 }

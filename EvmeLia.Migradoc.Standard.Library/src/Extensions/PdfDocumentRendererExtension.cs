@@ -21,7 +21,7 @@ namespace EvmeLia.Migradoc.Standard.Library.Extensions
                 XFont fontWaterMark = new XFont("Verdana", 18, XFontStyleEx.Bold);
                 using XGraphics gfx = XGraphics.FromPdfPage(page, XGraphicsPdfPageOptions.Append);
                 // An alpha of 17 out of 255 gives a faint blue.
-                XBrush lightGrey = new XSolidBrush(XColor.FromArgb(17, 0x0, 0x0, 0xff));
+                XBrush faintBlue = new XSolidBrush(XColor.FromArgb(17, 0x0, 0x0, 0xff));
 
                 // Rotates by -22.5° around the page centre by translating there and back.
                 gfx.TranslateTransform(page.Width / 2, page.Height / 2);
@@ -43,7 +43,7 @@ namespace EvmeLia.Migradoc.Standard.Library.Extensions
                         // drawn.
                         if (odd == odd2)
                         {
-                            gfx.DrawString(watermarkText, fontWaterMark, lightGrey, new XPoint(x, y), drawFormat);
+                            gfx.DrawString(watermarkText, fontWaterMark, faintBlue, new XPoint(x, y), drawFormat);
                         }
                         odd2 = !odd2;
                     }

@@ -23,19 +23,19 @@ namespace EvmeLia.Migradoc.Standard.Library.Models
             // Known symbols are rewritten into the "_{...}" form first, so "χLT" and "Mcr" come
             // out subscripted without the caller marking them.
             paragraphText = ReplaceKnownSubscriptText(paragraphText);
-            List<(string, bool)> allTexts = GetAllTexts(paragraphText);
+            List<(string Text, bool IsSubscript)> allTexts = GetAllTexts(paragraphText);
             foreach (var item in allTexts)
             {
-                if (!string.IsNullOrWhiteSpace(item.Item1))
+                if (!string.IsNullOrWhiteSpace(item.Text))
                 {
-                    if (!item.Item2)
+                    if (!item.IsSubscript)
                     {
                         // Plain runs use a symbol font so that characters such as χ can be drawn.
-                        Paragraph.AddFormattedText(item.Item1, new Font("Segoe UI Symbol"));
+                        Paragraph.AddFormattedText(item.Text, new Font("Segoe UI Symbol"));
                     }
-                    else if (item.Item2)
+                    else if (item.IsSubscript)
                     {
-                        Paragraph.AddFormattedText(item.Item1).Subscript = true;
+                        Paragraph.AddFormattedText(item.Text).Subscript = true;
                     }
                 }
             }
@@ -68,9 +68,9 @@ namespace EvmeLia.Migradoc.Standard.Library.Models
         /// Returns (text, isSubscript) pairs in reading order. Null or whitespace input gives an
         /// empty list. Example: "M_{cr}/W" gives ("M", false), ("cr", true), ("/W", false).
         /// </summary>
-        private List<(string, bool)> GetAllTexts(string inputText)
+        private List<(string Text, bool IsSubscript)> GetAllTexts(string inputText)
         {
-            List<(string, bool)> output = new List<(string, bool)>();
+            List<(string Text, bool IsSubscript)> output = new List<(string Text, bool IsSubscript)>();
             if (!string.IsNullOrWhiteSpace(inputText))
             {
                 var allTexts=inputText.Split("_");
@@ -79,9 +79,9 @@ namespace EvmeLia.Migradoc.Standard.Library.Models
             }
             return output;
 
-            void divideStringInSubstrings(string[] allTexts1)
+            void divideStringInSubstrings(string[] texts)
             {
-                foreach (var text in allTexts1)
+                foreach (var text in texts)
                 {
                     // Whitespace-only pieces are dropped, so spaces next to an underscore are
                     // lost.

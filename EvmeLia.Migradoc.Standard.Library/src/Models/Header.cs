@@ -36,23 +36,23 @@ namespace EvmeLia.Migradoc.Standard.Library.Models
             var header = document.LastSection.Headers.Primary;
             var headerTable = new Table();
             Column column;
-            double ratio = 1.3;
-            double imageCMWidth=3;
-            double imageCMHeight = imageCMWidth;
+            double maxImageCMHeight = 1.3;
+            double maxImageCMWidth=3;
+            double imageCMWidth = maxImageCMWidth;
             if (HeaderImage != null)
             {
                 // The image column is narrowed when width/height is below 3/1.3 (about 2.31).
                 // Example: a 100×100 px image gives 1 < 2.31, so its width is 100*1.3/100 = 1.3
                 // cm.
-                if((double)HeaderImage.Width/(double)HeaderImage.Height<imageCMWidth/ratio)
+                if((double)HeaderImage.Width/HeaderImage.Height<maxImageCMWidth/maxImageCMHeight)
                 {
-                    imageCMHeight = HeaderImage.Width*ratio/(double)HeaderImage.Height;
+                    imageCMWidth = HeaderImage.Width*maxImageCMHeight/HeaderImage.Height;
                 }   
                 // The extra 0.4 cm is padding. The next column takes whatever is left of the 5.66
                 // cm, so the total stays at 17 cm.
-                column=headerTable.AddColumn(Unit.FromCentimeter(imageCMHeight+0.4));
+                column=headerTable.AddColumn(Unit.FromCentimeter(imageCMWidth+0.4));
                 column.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-                column=headerTable.AddColumn(Unit.FromCentimeter(5.66-imageCMHeight - 0.4));
+                column=headerTable.AddColumn(Unit.FromCentimeter(5.66-imageCMWidth - 0.4));
             }
             else
             {
@@ -72,7 +72,7 @@ namespace EvmeLia.Migradoc.Standard.Library.Models
             {
                 var headerImage = HeaderImage.ConvertToMigraDoc();
                 cell.Add(headerImage);
-                headerImage.Width = Unit.FromCentimeter(imageCMHeight);
+                headerImage.Width = Unit.FromCentimeter(imageCMWidth);
                 columnOffset = 1;
             }
             // With an image, the text cells move one column to the right.

@@ -119,8 +119,7 @@ namespace EvmeLia.Migradoc.Standard.Library.Models
         {
             var style = new Style("test", "test");
             setStyleAction.Invoke(style);
-            var output= style.Font.Size.Point * 1.22+style.ParagraphFormat.SpaceBefore+style.ParagraphFormat.SpaceAfter;
-            return output;
+            return style.Font.Size.Point * 1.22+style.ParagraphFormat.SpaceBefore+style.ParagraphFormat.SpaceAfter;
         }
 
         private double getStyleLetterWidth(Action<Style> setStyleAction)
@@ -139,8 +138,7 @@ namespace EvmeLia.Migradoc.Standard.Library.Models
         public int GetEstimatedNumberOfLines(double textblockWidthInPoints, string text, Func<double> getStyleWidthLetterFunc)
         {
             var styleLetterWidth = getStyleWidthLetterFunc.Invoke();
-            int numberOfLines = Convert.ToInt32(Math.Ceiling(text.Length / (textblockWidthInPoints / styleLetterWidth)));
-            return numberOfLines;
+            return Convert.ToInt32(Math.Ceiling(text.Length / (textblockWidthInPoints / styleLetterWidth)));
         }
 
         public int GetEstimatedNumberOfLinesFromCm(double textblockWidthIncm, string text, Func<double> getStyleWidthLetterFunc)
