@@ -56,13 +56,13 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
                 DrawOpenings();
                 DrawStringers();
                 DrawUniformLoads();
-                DrawUniformReaktions();
-                DrawStringerReaktions();
+                DrawUniformReactions();
+                DrawStringerReactions();
                 DrawPointLoads();
                 DrawAnchorageForce();
                 DrawStringerFxLoads();
                 DrawStringerFyLoads();
-                DrawAxses();
+                DrawAxes();
                 DrawReactionMeasurement();
                 
                 // The title is added after the axes but before spreading, so it takes part in the
@@ -71,7 +71,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
 
                 // Label spreading must run last, after every text block has been added, so that it
                 // sees all of them.
-                Testing();
+                SpreadOverlappingLabels();
             }
             
         }
@@ -91,7 +91,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
         /// pixels wide by the X of the point they label, and each column is de-overlapped on its
         /// own, so labels in different columns never push each other.
         /// </summary>
-        private void Testing()
+        private void SpreadOverlappingLabels()
         {
             double relevantHorizontalDistance = 52;
             var loads = Children.OfType<PolyCanvasTextBlock>().Where(item => !string.IsNullOrEmpty(item.Text)).OrderBy(item => item.FocusCoordinate?.Y).ToList();
@@ -154,7 +154,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
             if (Wall != null)
             {
                 TextBlockFactory factory = new TextBlockFactory(24, null);
-                System.Windows.Controls.TextBlock textBlock = factory.DrawOnTopText(new Coordinate(XCoordinateToCanvasCoordinate(Wall.Width / 2), YCoordinateToCanvasCoordinate(Wall.Height) - Size*1 - 18), title);
+                System.Windows.Controls.TextBlock textBlock = factory.DrawOnTopText(new Coordinate(XCoordinateToCanvasCoordinate(Wall.Width / 2), YCoordinateToCanvasCoordinate(Wall.Height) - Size - 18), title);
                 textBlock.FontWeight = System.Windows.FontWeights.Bold;
                 Children.Add(textBlock);
             }
@@ -205,7 +205,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
             }
         }
 
-        private void DrawUniformReaktions()
+        private void DrawUniformReactions()
         {
             if (Wall != null && LoadCombinationResult != null)
             {
@@ -229,7 +229,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
             }
         }
 
-        private void DrawStringerReaktions()
+        private void DrawStringerReactions()
         {
             if (Wall != null && LoadCombinationResult != null)
             {
@@ -267,7 +267,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
                 foreach (var item in LoadCombinationResult.AnchorageForces)
                 {
                     var coordinate = new Coordinate(XCoordinateToCanvasCoordinate(item.X), YCoordinateToCanvasCoordinate(item.Y ));
-                    var shapes = factory.GetAnchorageForceReaktionShape(item, coordinate, Size);
+                    var shapes = factory.GetAnchorageForceReactionShape(item, coordinate, Size);
                     foreach (PointLoadShape shape in shapes)
                     {
                         Children.Add(shape);
@@ -368,7 +368,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
                 }
             }
         }
-        private void DrawAxses()
+        private void DrawAxes()
         {
             if (Wall != null)
             {
@@ -400,7 +400,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
 
                 var margin = Math.Min(ActualHeight, ActualWidth) * _margin / 3.5;
 
-                List<(double item1, double item2)> reactionLines = new();
+                List<(double x1, double x2)> reactionLines = new();
 
                 LoadCombinationResult?.Reactions.ToList().ForEach(result => 
                 {
@@ -419,14 +419,14 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
 
                 foreach (var item in reactionLines)
                 {   
-                    DrawLine(XCoordinateToCanvasCoordinate(item.item1), YCoordinateToCanvasCoordinate(0)+margin, XCoordinateToCanvasCoordinate(item.item2), YCoordinateToCanvasCoordinate(0)+margin);
-                    DrawXAxesPointLine(XCoordinateToCanvasCoordinate(item.item1), YCoordinateToCanvasCoordinate(0)+margin, "");
-                    DrawXAxesPointLine(XCoordinateToCanvasCoordinate(item.item2), YCoordinateToCanvasCoordinate(0)+margin, "");
+                    DrawLine(XCoordinateToCanvasCoordinate(item.x1), YCoordinateToCanvasCoordinate(0)+margin, XCoordinateToCanvasCoordinate(item.x2), YCoordinateToCanvasCoordinate(0)+margin);
+                    DrawXAxesPointLine(XCoordinateToCanvasCoordinate(item.x1), YCoordinateToCanvasCoordinate(0)+margin, "");
+                    DrawXAxesPointLine(XCoordinateToCanvasCoordinate(item.x2), YCoordinateToCanvasCoordinate(0)+margin, "");
 
-                    var distance = item.item2 - item.item1;
+                    var distance = item.x2 - item.x1;
                     // The label shows the span's length at its midpoint. For example, X1 = 2 and
                     // X2 = 5 give 3, placed at 3.5.
-                    Children.Add(_textBlockFactory.DrawBelowText(new Coordinate(XCoordinateToCanvasCoordinate(item.item1 + distance / 2), YCoordinateToCanvasCoordinate(0) +  margin), UnitService.AxesConverter.GetDisplayString(distance, true)));
+                    Children.Add(_textBlockFactory.DrawBelowText(new Coordinate(XCoordinateToCanvasCoordinate(item.x1 + distance / 2), YCoordinateToCanvasCoordinate(0) +  margin), UnitService.AxesConverter.GetDisplayString(distance, true)));
                 }   
             }
         }
@@ -469,9 +469,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
                 // margin, leaving room for the Y axis drawn to its left. For example, with
                 // ActualWidth 1000, ActualHeight 600, a 10 by 3 wall: margin = 600 * 0.33 = 198,
                 // factor = min(402/3, 802/10) = 80.2, so x = 0 lands at 500 - 401 + 49.5 = 148.5.
-                var xCoordinate = (ActualWidth/2) + (x-(Wall.Width/2))*factor + margin/4;
-
-                return xCoordinate;
+                return (ActualWidth/2) + (x-(Wall.Width/2))*factor + margin/4;
             }
             // Every drawing step converts through this method, so it must only be reached after
             // Wall has been set.
@@ -493,9 +491,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing
                 // Canvas Y grows downward, so wall height is flipped: y = 0 maps to the lower edge
                 // and y = Wall.Height to the upper edge. The -margin/6 shift moves the whole wall
                 // up to leave room for the axes and reaction spans drawn below it.
-                var yCoordinate = (ActualHeight/2) + ((Wall.Height/2)-y)*factor - margin/6;
-
-                return yCoordinate;
+                return (ActualHeight/2) + ((Wall.Height/2)-y)*factor - margin/6;
             }
 
             throw new Exception("Wall is missing");

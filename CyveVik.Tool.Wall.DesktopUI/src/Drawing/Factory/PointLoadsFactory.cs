@@ -45,20 +45,20 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
             if (_pointLoadInputs.Any() && pointLoadInput.ForceFy != 0)
 
             {
-                var distributedForce = pointLoadInput.ForceFy / max;
+                var scaleFactor = pointLoadInput.ForceFy / max;
                 // Arrows are kept to at least 0.4 of full length so small loads remain visible:
                 // with max 10 kN, a 1 kN load gives 0.1, which is shown as 0.4. Sign is kept.
-                distributedForce = Math.Abs(distributedForce) < 0.4 ? (distributedForce < 0 ? -0.4 : 0.4) : distributedForce;
-                var Shape = new PointLoadShape(referenceCoordinate, distributedForce, size, 0);
+                scaleFactor = Math.Abs(scaleFactor) < 0.4 ? (scaleFactor < 0 ? -0.4 : 0.4) : scaleFactor;
+                var Shape = new PointLoadShape(referenceCoordinate, scaleFactor, size, 0);
                 shapes.Add(Shape);
             }
 
             if (_pointLoadInputs.Any() && pointLoadInput.ForceFx != 0)
 
             {
-                var distributedForce = pointLoadInput.ForceFx / max;
-                distributedForce = Math.Abs(distributedForce) < 0.4 ? (distributedForce < 0 ? -0.4 : 0.4) : distributedForce;
-                var Shape = new PointLoadShape(referenceCoordinate, distributedForce, size, -90);
+                var scaleFactor = pointLoadInput.ForceFx / max;
+                scaleFactor = Math.Abs(scaleFactor) < 0.4 ? (scaleFactor < 0 ? -0.4 : 0.4) : scaleFactor;
+                var Shape = new PointLoadShape(referenceCoordinate, scaleFactor, size, -90);
                 shapes.Add(Shape);
             }
 
@@ -79,9 +79,9 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
             if (_pointLoadInputs.Any() && pointLoadInput.ForceFy != 0)
 
             {
-                var distributedForce = pointLoadInput.ForceFy / max;
-                distributedForce = Math.Abs(distributedForce) < 0.4 ? (distributedForce < 0 ? -0.4 : 0.4) : distributedForce;
-                var Shape = new PointLoadShape(referenceCoordinate, distributedForce, size, 0);
+                var scaleFactor = pointLoadInput.ForceFy / max;
+                scaleFactor = Math.Abs(scaleFactor) < 0.4 ? (scaleFactor < 0 ? -0.4 : 0.4) : scaleFactor;
+                var Shape = new PointLoadShape(referenceCoordinate, scaleFactor, size, 0);
                 shapes.Add(Shape);
                 // The label sits above the arrow tip, offset by the drawn arrow height rather than
                 // by the raw force.
@@ -91,9 +91,9 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
             if (_pointLoadInputs.Any() && pointLoadInput.ForceFx != 0)
 
             {
-                var distributedForce = pointLoadInput.ForceFx / max;
-                distributedForce = Math.Abs(distributedForce) < 0.4 ? (distributedForce < 0 ? -0.4 : 0.4) : distributedForce;
-                var Shape = new PointLoadShape(referenceCoordinate, distributedForce, size, -90);
+                var scaleFactor = pointLoadInput.ForceFx / max;
+                scaleFactor = Math.Abs(scaleFactor) < 0.4 ? (scaleFactor < 0 ? -0.4 : 0.4) : scaleFactor;
+                var Shape = new PointLoadShape(referenceCoordinate, scaleFactor, size, -90);
                 shapes.Add(Shape);
                 // For Fx the arrow is rotated, so its height runs along X and the label goes to
                 // the left of the tip.
@@ -108,7 +108,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
         /// Reaction arrows are drawn at 180 with the sign reversed and are not raised to the 0.4
         /// minimum, so very small reactions can come out short.
         /// </summary>
-        internal List<PointLoadShape> GetAnchorageForceReaktionShape(AnchorageForceReaktion anchorageForce, TorsaRo.WPF.Library.Models.Coordinate referenceCoordinate, double size)
+        internal List<PointLoadShape> GetAnchorageForceReactionShape(AnchorageForceReaktion anchorageForce, TorsaRo.WPF.Library.Models.Coordinate referenceCoordinate, double size)
         {
             List<PointLoadShape> shapes = new List<PointLoadShape>();
 
@@ -122,8 +122,8 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
             if (anchorageForce.Force != 0)
 
             {
-                var distributedForce = anchorageForce.Force / max;
-                var Shape = new PointLoadShape(referenceCoordinate, -distributedForce, size, 180);
+                var scaleFactor = anchorageForce.Force / max;
+                var Shape = new PointLoadShape(referenceCoordinate, -scaleFactor, size, 180);
                 SetBrushesAsReaction(Shape);
                 shapes.Add(Shape);
             }

@@ -30,11 +30,11 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
             _stringerReactions = stringerReactions ?? new List<StringerReaction>();
         }
 
-        internal List<LoadShape> GetStringerFxLoadShapes(StringerFxLoad StringerFxLoad, TorsaRo.WPF.Library.Models.Coordinate referenceCoordinateStart, TorsaRo.WPF.Library.Models.Coordinate referenceCoordinateEnd, double size)
+        internal List<LoadShape> GetStringerFxLoadShapes(StringerFxLoad stringerFxLoad, TorsaRo.WPF.Library.Models.Coordinate referenceCoordinateStart, TorsaRo.WPF.Library.Models.Coordinate referenceCoordinateEnd, double size)
         {
             List<LoadShape> shapes = new List<LoadShape>();
 
-            if (_stringerFxLoads.Any() && StringerFxLoad.Force != 0)
+            if (_stringerFxLoads.Any() && stringerFxLoad.Force != 0)
 
             {
                 // The maximum is computed only after confirming this list has entries and the
@@ -44,7 +44,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
                     .Concat(_stringerReactions.Select(item => item.GetForcePerLenght()))
                     .Max(item => Math.Abs(item));
 
-                var distributedForce = StringerFxLoad.GetForcePerLenght() / max;
+                var distributedForce = stringerFxLoad.GetForcePerLenght() / max;
                 // Scaled loads below 0.4 in size are raised to plus or minus 0.4 so they stay
                 // visible; reactions below skip this step.
                 distributedForce = Math.Abs(distributedForce) < 0.4 ? (distributedForce < 0 ? -0.4 : 0.4) : distributedForce;
@@ -62,11 +62,11 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
             return shapes;
         }
 
-        internal List<LoadShape> GetStringerFyLoadShapes(StringerFyLoad StringerFyLoad, TorsaRo.WPF.Library.Models.Coordinate referenceCoordinateStart, TorsaRo.WPF.Library.Models.Coordinate referenceCoordinateEnd, double size)
+        internal List<LoadShape> GetStringerFyLoadShapes(StringerFyLoad stringerFyLoad, TorsaRo.WPF.Library.Models.Coordinate referenceCoordinateStart, TorsaRo.WPF.Library.Models.Coordinate referenceCoordinateEnd, double size)
         {
             List<LoadShape> shapes = new List<LoadShape>();
 
-            if (_stringerFyLoads.Any() && StringerFyLoad.Force != 0)
+            if (_stringerFyLoads.Any() && stringerFyLoad.Force != 0)
 
             {
                 double max = _stringerFxLoads.Select(item => item.GetForcePerLenght())
@@ -74,7 +74,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
                     .Concat(_stringerReactions.Select(item => item.GetForcePerLenght()))
                     .Max(item => Math.Abs(item));
 
-                var distributedForce = StringerFyLoad.GetForcePerLenght() / max;
+                var distributedForce = stringerFyLoad.GetForcePerLenght() / max;
                 distributedForce = Math.Abs(distributedForce) < 0.4 ? (distributedForce < 0 ? -0.4 : 0.4) : distributedForce;
                 // Fy loads are drawn straight between start and end with no rotation; start and
                 // end forces are the same, giving an even load.
