@@ -149,8 +149,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.ExportSettings
                         var img = System.Drawing.Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(openFileDialog.FileName)));
                         // The as-cast yields null for a non-Bitmap image, which leaves the header
                         // without an image.
-                        Bitmap? bitmap = img as Bitmap;
-                        Image = bitmap;
+                        Image = img as Bitmap;
                     }
                     catch
                     {
@@ -183,7 +182,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.ExportSettings
             MessageBox.Show("The page header has been saved to default");
         }
 
-        private void Deafult_Click(object sender, RoutedEventArgs e)
+        private void Default_Click(object sender, RoutedEventArgs e)
         {
             // The fields are copied onto the existing Model instead of replacing it, so the event
             // subscription and undo history stay attached. The assignments go through Model's

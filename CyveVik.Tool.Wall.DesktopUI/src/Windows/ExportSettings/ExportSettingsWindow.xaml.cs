@@ -74,8 +74,8 @@ public partial class ExportSettingsWindow : Window, INotifyPropertyChanged, IUnd
     {
         // The JSON round trip gives the header dialog a separate copy, so cancelling it leaves
         // Model unchanged.
-        var settingsFromJson = Services.JsonService.ConvertToJson(Model);
-        var settingsToWindow = Services.JsonService.ConvertToModel<Models.V2.DocumentationSettings>(settingsFromJson);
+        var settingsJson = Services.JsonService.ConvertToJson(Model);
+        var settingsToWindow = Services.JsonService.ConvertToModel<Models.V2.DocumentationSettings>(settingsJson);
         var headerSettingsWindow = new DocumentationHeaderSettingsWindow(settingsToWindow) { Owner = this };
         if (headerSettingsWindow.ShowDialog() == true)
         {
@@ -116,10 +116,10 @@ public partial class ExportSettingsWindow : Window, INotifyPropertyChanged, IUnd
                 // The wait cursor covers the synchronous PDF build, and the catch block resets it
                 // if that build throws.
                 Mouse.OverrideCursor = Cursors.Wait;
-                var _documentationService = new Services.PDFDocumentationService();
+                var documentationService = new Services.PDFDocumentationService();
 
-                var testInput = _documentationService.GetDocumentation(saveFileDialog.FileName, Model);
-                var documentationGenerator = new DocumentationGenerator(testInput);
+                var documentationInput = documentationService.GetDocumentation(saveFileDialog.FileName, Model);
+                var documentationGenerator = new DocumentationGenerator(documentationInput);
                 documentationGenerator.CreatePDF();
                 Mouse.OverrideCursor = Cursors.Arrow;
                 // Tracking runs only after the PDF was written, and a null tracking service awaits

@@ -66,13 +66,13 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main
 
         private void StringersSettings_Click(object sender, RoutedEventArgs e)
         {
-            var owenr = Window.GetWindow(this);
+            var owner = Window.GetWindow(this);
 
             // The window receives the current Model and the shared state model; Model is replaced
             // only when the dialog returns true, so a cancelled dialog leaves the settings
             // untouched.
             var view = new StringerSettingsWindow(Model, _stateService.Model);
-            view.Owner = owenr;
+            view.Owner = owner;
 
             if (view.ShowDialog() == true)
             {

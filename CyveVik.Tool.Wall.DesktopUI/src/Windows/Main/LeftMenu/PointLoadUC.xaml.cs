@@ -79,13 +79,13 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
 
         private void DeleteButton_Click(object sender, RoutedEventArgs e)
         {
-            if (sender is Button button && button.DataContext is PointLoadViewModel pl)
+            if (sender is Button button && button.DataContext is PointLoadViewModel pointLoad)
             {
                 // Commits any pending cell edit before the row is removed, so the edit does not
                 // land on a removed item.
                 DataGridPointLoad.CommitEdit();
                 // Remove the corresponding item from the ItemsSource
-                _loadCombination?.PointLoadViewModels.Remove(pl);
+                _loadCombination?.PointLoadViewModels.Remove(pointLoad);
                 PropertiesChangedEvent?.Invoke(this, EventArgs.Empty);
             }
         }

@@ -82,10 +82,10 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
         /// longer forwarded. Removing a handler that was never added does nothing, so the first
         /// call is harmless.
         /// </summary>
-        internal void SetWallGeometry(Models.V2.Wall wallGeometry)
+        internal void SetWallGeometry(Models.V2.Wall wall)
         {
             WallGeometry.PropertiesChangedEvent -= _PropertiesChangedEvent;
-            WallGeometry = new(wallGeometry);
+            WallGeometry = new(wall);
             WallGeometry.PropertiesChangedEvent += _PropertiesChangedEvent;
             ResetBinding();
         }
