@@ -132,10 +132,10 @@ namespace CyveVik.Tool.Wall.DesktopUI
                 .ToExceptionless()
                 .Submit();
 
-            const string firstPromt = "An unexpected error occurred :(\nCyveVik ShearWall will close, do you want to save your work?";
+            const string firstPrompt = "An unexpected error occurred :(\nCyveVik ShearWall will close, do you want to save your work?";
             const string secondPrompt = "Are you sure?";
 
-            var result = MessageBox.Show(firstPromt, "An unexpected error occurred :(", MessageBoxButton.YesNoCancel, MessageBoxImage.Error);
+            var result = MessageBox.Show(firstPrompt, "An unexpected error occurred :(", MessageBoxButton.YesNoCancel, MessageBoxImage.Error);
 
             // Starts as No, so Cancel on the first prompt also opens the save dialog. Yes saves.
             // No leads to "Are you sure?", where only a No answer saves.
