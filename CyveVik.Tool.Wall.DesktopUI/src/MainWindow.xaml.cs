@@ -52,7 +52,7 @@ namespace CyveVik.Tool.Wall.DesktopUI
             _stateService.Calculate();
             InitializeComponent();
             LeftMenu.SetWall(_stateService.Model);
-            TopMenu.SetStringerCoordinates(_stateService.Model.StringerSettings);
+            TopMenu.SetStringerSettings(_stateService.Model.StringerSettings);
             SetTitle();
             // Unit changes affect only how values are shown, so they redraw without rebuilding the
             // SI model.
@@ -114,7 +114,7 @@ namespace CyveVik.Tool.Wall.DesktopUI
                 LeftMenu.LoadCombinationView.LoadCombinations);
 
             LeftMenu.SetWall(_stateService.Model);
-            TopMenu.SetStringerCoordinates(_stateService.Model.StringerSettings);
+            TopMenu.SetStringerSettings(_stateService.Model.StringerSettings);
 
             ErrorMessage.Text = _stateService.ErrorMessage;
         }
@@ -235,7 +235,7 @@ namespace CyveVik.Tool.Wall.DesktopUI
         {
             _stateService.Undo();
             LeftMenu.SetWall(_stateService.Model);
-            TopMenu.SetStringerCoordinates(_stateService.Model.StringerSettings);
+            TopMenu.SetStringerSettings(_stateService.Model.StringerSettings);
             UpdateCanvas();
         }
 
@@ -243,7 +243,7 @@ namespace CyveVik.Tool.Wall.DesktopUI
         {
             _stateService.Redo();
             LeftMenu.SetWall(_stateService.Model);
-            TopMenu.SetStringerCoordinates(_stateService.Model.StringerSettings);
+            TopMenu.SetStringerSettings(_stateService.Model.StringerSettings);
             UpdateCanvas();
         }
 
@@ -275,7 +275,7 @@ namespace CyveVik.Tool.Wall.DesktopUI
             {
                 _stateService.NewModel();
                 LeftMenu.SetWall(_stateService.Model);
-                TopMenu.SetStringerCoordinates(_stateService.Model.StringerSettings);
+                TopMenu.SetStringerSettings(_stateService.Model.StringerSettings);
             }
             // Runs even after Cancel, refreshing the title and rebuilding the model from the
             // menus.
@@ -335,7 +335,7 @@ namespace CyveVik.Tool.Wall.DesktopUI
             // state service's model afterwards.
             SetTitle();
             LeftMenu.SetWall(_stateService.Model);
-            TopMenu.SetStringerCoordinates(_stateService.Model.StringerSettings);
+            TopMenu.SetStringerSettings(_stateService.Model.StringerSettings);
             RefreshWindow();
         }
 

@@ -31,11 +31,11 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main
             _licenseService.ConfigureUserMenu(UserMenu);
         }
 
-        internal void SetStringerCoordinates(Models.V2.StringerSettings stringerCoordinates)
+        internal void SetStringerSettings(Models.V2.StringerSettings stringerSettings)
         {
             // A null argument is replaced by default settings, so Model is never null when the
             // stringer settings window is opened.
-            Model = stringerCoordinates ?? new Models.V2.StringerSettings();
+            Model = stringerSettings ?? new Models.V2.StringerSettings();
         }
 
         private void UnitSettings_Click(object sender, RoutedEventArgs e)

@@ -20,14 +20,14 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.StringerSettings
     /// </summary>
     public partial class StringerSettingsWindow : Window
     {
-        public StringerSettingsWindow(Models.V2.StringerSettings stringerCoordinates, Models.V2.Wall wall)
+        public StringerSettingsWindow(Models.V2.StringerSettings stringerSettings, Models.V2.Wall wall)
         {
-            XOpening = stringerCoordinates.XOpening;
-            YOpening = stringerCoordinates.YOpening;
-            XDistance = UnitService.AxesConverter.CreateValueWithUnit(stringerCoordinates.XDistance);
-            YDistance = UnitService.AxesConverter.CreateValueWithUnit(stringerCoordinates.YDistance);
+            XOpening = stringerSettings.XOpening;
+            YOpening = stringerSettings.YOpening;
+            XDistance = UnitService.AxesConverter.CreateValueWithUnit(stringerSettings.XDistance);
+            YDistance = UnitService.AxesConverter.CreateValueWithUnit(stringerSettings.YDistance);
             InitializeComponent();
-            StringersCoordinates.SetStringerCoordinates(stringerCoordinates, wall);
+            StringersCoordinates.SetStringerCoordinates(stringerSettings, wall);
         }
 
         #region Properties

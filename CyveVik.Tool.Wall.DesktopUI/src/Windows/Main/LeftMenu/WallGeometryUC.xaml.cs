@@ -146,7 +146,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main.LeftMenu
             };
             if (window.ShowDialog() == true && rootWindow is MainWindow mainWindow)
             {
-                mainWindow.TopMenu.SetStringerCoordinates(window.GetStringerSettings());
+                mainWindow.TopMenu.SetStringerSettings(window.GetStringerSettings());
                 PropertiesChangedEvent?.Invoke(this, EventArgs.Empty);
             }
         }
