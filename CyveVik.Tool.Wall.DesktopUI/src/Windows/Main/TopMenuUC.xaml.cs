@@ -31,11 +31,11 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main
             _licenseService.ConfigureUserMenu(UserMenu);
         }
 
-        internal void SetStringerCoordinates(Models.V2.StringerSettings stringerCoordinates)
+        internal void SetStringerSettings(Models.V2.StringerSettings stringerSettings)
         {
             // A null argument is replaced by default settings, so Model is never null when the
             // stringer settings window is opened.
-            Model = stringerCoordinates ?? new Models.V2.StringerSettings();
+            Model = stringerSettings ?? new Models.V2.StringerSettings();
         }
 
         private void UnitSettings_Click(object sender, RoutedEventArgs e)
@@ -66,13 +66,13 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.Main
 
         private void StringersSettings_Click(object sender, RoutedEventArgs e)
         {
-            var owenr = Window.GetWindow(this);
+            var owner = Window.GetWindow(this);
 
             // The window receives the current Model and the shared state model; Model is replaced
             // only when the dialog returns true, so a cancelled dialog leaves the settings
             // untouched.
             var view = new StringerSettingsWindow(Model, _stateService.Model);
-            view.Owner = owenr;
+            view.Owner = owner;
 
             if (view.ShowDialog() == true)
             {
