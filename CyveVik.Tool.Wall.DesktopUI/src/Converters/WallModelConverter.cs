@@ -111,10 +111,10 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
                 // A WallReactions is matched to this combination by the combination on the first
                 // entry of any of its three lists. An entry with all three lists empty never
                 // matches.
-                var reaction = reactions.Find(item2 =>
-                    (item2.UniformReactions?.Any() == true && item2.UniformReactions.First()?.LoadCombination == loadCombination) ||
-                    (item2.StringerReactions?.Any() == true && item2.StringerReactions.First()?.LoadCombination == loadCombination) ||
-                    (item2.AnchorageForces?.Any() == true && item2.AnchorageForces.First()?.LoadCombination == loadCombination)
+                var reaction = reactions.Find(wallReactions =>
+                    (wallReactions.UniformReactions?.Any() == true && wallReactions.UniformReactions.First()?.LoadCombination == loadCombination) ||
+                    (wallReactions.StringerReactions?.Any() == true && wallReactions.StringerReactions.First()?.LoadCombination == loadCombination) ||
+                    (wallReactions.AnchorageForces?.Any() == true && wallReactions.AnchorageForces.First()?.LoadCombination == loadCombination)
                     );
                 // With CalculateReaction off, the reactions list is empty and every combination is
                 // skipped, so the result holds stringers but no per-combination results.
@@ -125,8 +125,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
 
                 loadCombinationResults.Add(new LoadCombinationResult(item, uniformReactions, stringerReactions, anchorageReactions));
             }
-            var output = new WallResult(loadCombinationResults, stringerResult);
-            return output;
+            return new WallResult(loadCombinationResults, stringerResult);
         }
         #region Convert and Save
         private void SaveAs(CyveVikModel cyveVikModel, string fileName)
@@ -177,7 +176,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
 
             // Anchorage x-positions from every combination are merged and de-duplicated, so the
             // stringer grid is the same for all combinations.
-            var xValues = reactions.SelectMany(item => item.AnchorageForces?.Select(item2 => item2.Coordinate.X) ?? new List<double>()).OfType<double>().Distinct();
+            var xValues = reactions.SelectMany(item => item.AnchorageForces?.Select(anchorageForce => anchorageForce.Coordinate.X) ?? new List<double>()).OfType<double>().Distinct();
             var stringers = wall.GetStringers(wall.GetStringerXValues(xValues), wall.GetStringerYValues(null));
 
             // Only active stringers are returned as result geometry.
@@ -194,7 +193,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
             {
                 foreach (var item in anchorage)
                 {
-                    // The library's ForceFy sign is flipped for the result, and 189 flips it back.
+                    // The library's ForceFy sign is flipped for the result, and the Convert below flips it back.
                     // A Fy of -12 becomes 12 here and returns as -12.
                     output.Add(new Models.Results.AnchorageForceReaktion(item.Coordinate.X, item.Coordinate.Y, -item.ForceFy));
                 }
@@ -263,12 +262,12 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
             // and results are matched by reference to them.
             var loadCombinations = LoadCombinationDictionary.Values.ToList();
 
-            var pointLoads = ConvertToPoinLoad(Wall.LoadCombinations);
+            var pointLoads = ConvertToPointLoad(Wall.LoadCombinations);
             var loadCasesWall = new Library.Models.Wall(wallGeometry, openings, loadCombinations, ConvertToUniformLoad(Wall.LoadCombinations), ConvertToStringers(Wall.LoadCombinations), pointLoads, stringerSettings);
 
             if (result != null)
             {
-                loadCasesWall.PointLoads.AddRange(ConvertToPoinLoad(result.LoadCombinations));
+                loadCasesWall.PointLoads.AddRange(ConvertToPointLoad(result.LoadCombinations));
                 loadCasesWall.UniformLoads.AddRange(ConvertToUniformLoad(result.LoadCombinations));
                 loadCasesWall.StringerLoads.AddRange(ConvertToStringers(result.LoadCombinations));
             }
@@ -277,14 +276,13 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
 
         private WallGeometry ConvertToWallGeometry()
         {
-            var geometry = new WallGeometry(new Coordinate(0, 0), new Coordinate(Wall.Width, Wall.Height))
+            return new WallGeometry(new Coordinate(0, 0), new Coordinate(Wall.Width, Wall.Height))
             {
                 StringerDistanceFromBottom = Wall.StringerDistanceBottom,
                 StringerDistanceFromLeft = Wall.StringerDistanceLeft,
                 StringerDistanceFromRight = Wall.StringerDistanceRight,
                 StringerDistanceFromTop = Wall.StringerDistanceTop
             };
-            return geometry;
         }
         private Opening Convert(Models.V2.Opening opening)
         {
@@ -295,14 +293,13 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
             var minY = Math.Min(opening.Y1, opening.Y2);
             var maxY = Math.Max(opening.Y1, opening.Y2);
 
-            var newOpening = new Opening(new Coordinate(min, minY), new Coordinate(max, maxY))
+            return new Opening(new Coordinate(min, minY), new Coordinate(max, maxY))
             {
                 StringerDistanceFromBottom = opening.StringerDistanceBottom,
                 StringerDistanceFromLeft = opening.StringerDistanceLeft,
                 StringerDistanceFromRight = opening.StringerDistanceRight,
                 StringerDistanceFromTop = opening.StringerDistanceTop
             };
-            return newOpening;
         }
         private List<Opening> ConvertOpenings()
         {
@@ -325,8 +322,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
         }
         private LoadCombination Convert(Models.V2.LoadCombination loadCombination)
         {
-            var output = new LoadCombination(loadCombination.Name);
-            return output;
+            return new LoadCombination(loadCombination.Name);
         }
         private LoadCombination GetLoadCombination(Models.V2.LoadCombination loadCombination)
         {
@@ -340,28 +336,26 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
             var loadCase = GetLoadCombination(loadCombination);
             // A point load without a Y is placed at the top edge (Wall.Height). Fy is negated and
             // Fx kept.
-            var output = new PointLoad(loadCase, new Coordinate(pointLoad.X, pointLoad.Y ?? Wall.Height), pointLoad.ForceFx, -pointLoad.ForceFy);
-            return output;
+            return new PointLoad(loadCase, new Coordinate(pointLoad.X, pointLoad.Y ?? Wall.Height), pointLoad.ForceFx, -pointLoad.ForceFy);
         }
-        private List<PointLoad> ConvertToPoinLoad(IEnumerable<Models.V2.LoadCombination> loadCombinations)
+        private List<PointLoad> ConvertToPointLoad(IEnumerable<Models.V2.LoadCombination> loadCombinations)
         {
             var output = new List<PointLoad>();
             foreach (var item in loadCombinations)
             {
-                item.GetValidPointLoads(Wall).ForEach(item2 => output.Add(Convert(item2, item)));
+                item.GetValidPointLoads(Wall).ForEach(pointLoad => output.Add(Convert(pointLoad, item)));
             }
             return output;
         }
-        private List<PointLoad> ConvertToPoinLoad(IEnumerable<Models.Results.LoadCombinationResult> loadCombinations)
+        private List<PointLoad> ConvertToPointLoad(IEnumerable<Models.Results.LoadCombinationResult> loadCombinations)
         {
             var output = new List<PointLoad>();
             foreach (var item in loadCombinations)
             {
-                foreach (var item2 in item.AnchorageForces)
+                foreach (var anchorageForce in item.AnchorageForces)
                 {
-                    PointLoad? pointLoad = Convert(item.LoadCombination, item2);
-                    // The same null test is written twice.
-                    if (pointLoad != null && pointLoad != null) output.Add(pointLoad);
+                    PointLoad? pointLoad = Convert(item.LoadCombination, anchorageForce);
+                    if (pointLoad != null) output.Add(pointLoad);
                 }
             }
             return output;
@@ -383,28 +377,26 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
 
 
             // A uniform load without a Y also lies on the top edge.
-            var output = new UniformLoad(loadCase, new Coordinate(uniformLoad.X1, uniformLoad.Y ?? Wall.Height), new Coordinate(uniformLoad.X2, uniformLoad.Y ?? Wall.Height), force);
-            return output;
+            return new UniformLoad(loadCase, new Coordinate(uniformLoad.X1, uniformLoad.Y ?? Wall.Height), new Coordinate(uniformLoad.X2, uniformLoad.Y ?? Wall.Height), force);
         }
-        private UniformLoad Convert(Models.Results.Reaction uniformLoad, Models.V2.LoadCombination loadCombination)
+        private UniformLoad Convert(Models.Results.Reaction reaction, Models.V2.LoadCombination loadCombination)
         {
             var loadCase = GetLoadCombination(loadCombination);
-            double force = uniformLoad.Force;
+            double force = reaction.Force;
             // This uses the same sign rule as the V2 uniform load, so a reaction fed back in is
             // flipped again when X1 != X2.
-            if (uniformLoad.X1 != uniformLoad.X2)
+            if (reaction.X1 != reaction.X2)
             {
                 force = -force;
             }
-            var output = new UniformLoad(loadCase, new Coordinate(uniformLoad.X1, uniformLoad.Y), new Coordinate(uniformLoad.X2, uniformLoad.Y), force);
-            return output;
+            return new UniformLoad(loadCase, new Coordinate(reaction.X1, reaction.Y), new Coordinate(reaction.X2, reaction.Y), force);
         }
         private List<UniformLoad> ConvertToUniformLoad(IEnumerable<Models.Results.LoadCombinationResult> loadCombinations)
         {
             var output = new List<UniformLoad>();
             foreach (var item in loadCombinations)
             {
-                item.Reactions.ToList().ForEach(item2 => output.Add(Convert(item2, item.LoadCombination)));
+                item.Reactions.ToList().ForEach(reaction => output.Add(Convert(reaction, item.LoadCombination)));
             }
             return output;
         }
@@ -414,7 +406,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
             var output = new List<UniformLoad>();
             foreach (var item in loadCombinations)
             {
-                item.GetValidUniformLoads(Wall).ForEach(item2 => output.Add(Convert(item2, item)));
+                item.GetValidUniformLoads(Wall).ForEach(uniformLoad => output.Add(Convert(uniformLoad, item)));
             }
             return output;
         }
@@ -423,24 +415,21 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
         private StringerLoad Convert(Models.V2.StringerFxLoad stringerFxLoad, Models.V2.LoadCombination loadCombination)
         {
             var loadCase = GetLoadCombination(loadCombination);
-            var output = new StringerLoad(loadCase, new Coordinate(stringerFxLoad.X1, stringerFxLoad.Y), new Coordinate(stringerFxLoad.X2, stringerFxLoad.Y), stringerFxLoad.Force);
-            return output;
+            return new StringerLoad(loadCase, new Coordinate(stringerFxLoad.X1, stringerFxLoad.Y), new Coordinate(stringerFxLoad.X2, stringerFxLoad.Y), stringerFxLoad.Force);
         }
 
         private StringerLoad Convert(Models.V2.StringerFyLoad stringerFyLoad, Models.V2.LoadCombination loadCombination)
         {
             var loadCase = GetLoadCombination(loadCombination);
-            // The Fy force is negated while the Fx form at 385 is passed through, matching the
+            // The Fy force is negated while the Fx form above is passed through, matching the
             // sign flip on point load Fy.
-            var output = new StringerLoad(loadCase, new Coordinate(stringerFyLoad.X, stringerFyLoad.Y1), new Coordinate(stringerFyLoad.X, stringerFyLoad.Y2), -stringerFyLoad.Force);
-            return output;
+            return new StringerLoad(loadCase, new Coordinate(stringerFyLoad.X, stringerFyLoad.Y1), new Coordinate(stringerFyLoad.X, stringerFyLoad.Y2), -stringerFyLoad.Force);
         }
 
-        private StringerLoad Convert(Models.Results.StringerReaction stringerFxLoad, Models.V2.LoadCombination loadCombination)
+        private StringerLoad Convert(Models.Results.StringerReaction stringerReaction, Models.V2.LoadCombination loadCombination)
         {
             var loadCase = GetLoadCombination(loadCombination);
-            var output = new StringerLoad(loadCase, new Coordinate(stringerFxLoad.X1, stringerFxLoad.Y), new Coordinate(stringerFxLoad.X2, stringerFxLoad.Y), stringerFxLoad.Force);
-            return output;
+            return new StringerLoad(loadCase, new Coordinate(stringerReaction.X1, stringerReaction.Y), new Coordinate(stringerReaction.X2, stringerReaction.Y), stringerReaction.Force);
         }
 
         private List<StringerLoad> ConvertToStringers(IEnumerable<Models.V2.LoadCombination> loadCombinations)
@@ -448,8 +437,8 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
             var output = new List<StringerLoad>();
             foreach (var item in loadCombinations)
             {
-                item.GetValidStringerFxLoads(Wall).ForEach(item2 => output.Add(Convert(item2, item)));
-                item.GetValidStringerFyLoads(Wall).ForEach(item2 => output.Add(Convert(item2, item)));
+                item.GetValidStringerFxLoads(Wall).ForEach(stringerFxLoad => output.Add(Convert(stringerFxLoad, item)));
+                item.GetValidStringerFyLoads(Wall).ForEach(stringerFyLoad => output.Add(Convert(stringerFyLoad, item)));
             }
             return output;
         }
@@ -459,7 +448,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
             var output = new List<StringerLoad>();
             foreach (var item in loadCombinations)
             {
-                item.StringerReactions.ToList().ForEach(item2 => output.Add(Convert(item2, item.LoadCombination)));
+                item.StringerReactions.ToList().ForEach(stringerReaction => output.Add(Convert(stringerReaction, item.LoadCombination)));
             }
             return output;
         }
