@@ -186,16 +186,16 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
             }
             return output;
         }
-        private List<Models.Results.AnchorageForceReaktion> Convert(IEnumerable<PointLoad> anchorage)
+        private List<Models.Results.AnchorageForceReaction> Convert(IEnumerable<PointLoad> anchorage)
         {
-            var output = new List<Models.Results.AnchorageForceReaktion>();
+            var output = new List<Models.Results.AnchorageForceReaction>();
             if (anchorage != null)
             {
                 foreach (var item in anchorage)
                 {
                     // The library's ForceFy sign is flipped for the result, and the Convert below flips it back.
                     // A Fy of -12 becomes 12 here and returns as -12.
-                    output.Add(new Models.Results.AnchorageForceReaktion(item.Coordinate.X, item.Coordinate.Y, -item.ForceFy));
+                    output.Add(new Models.Results.AnchorageForceReaction(item.Coordinate.X, item.Coordinate.Y, -item.ForceFy));
                 }
             }
             return output;
@@ -204,7 +204,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Converters
         /// Returns null when the combination has no entry in the dictionary, so that anchorage is
         /// dropped instead of throwing.
         /// </summary>
-        private PointLoad? Convert(Models.V2.LoadCombination combination, Models.Results.AnchorageForceReaktion anchorage)
+        private PointLoad? Convert(Models.V2.LoadCombination combination, Models.Results.AnchorageForceReaction anchorage)
         {
             LoadCombinationDictionary.TryGetValue(combination, out LoadCombination? load);
             if (anchorage != null && load != null)

@@ -9,7 +9,7 @@ using CyveVik.Tool.Wall.DesktopUI.Properties;
 using CyveVik.Tool.Wall.Documentation.Library.Models;
 using CyveVik.Tool.Wall.Documentation.Library.Services;
 using EvmeLia.Migradoc.Library.Extensions;
-using AnchorageForceReaktion = CyveVik.Tool.Wall.DesktopUI.Models.Results.AnchorageForceReaktion;
+using AnchorageForceReaction = CyveVik.Tool.Wall.DesktopUI.Models.Results.AnchorageForceReaction;
 using DocumentHeader = CyveVik.Tool.Wall.Documentation.Library.Models.DocumentHeader;
 using LoadCombinationResult = CyveVik.Tool.Wall.DesktopUI.Models.Results.LoadCombinationResult;
 using Reaction = CyveVik.Tool.Wall.DesktopUI.Models.Results.Reaction;
@@ -141,7 +141,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
 			return loadCombinationModels;
 		}
 
-		private List<PointLoadTableRowModel> GetPointLoads(IEnumerable<PointLoad> pointLoads, IEnumerable<AnchorageForceReaktion>? anchorageForces)
+		private List<PointLoadTableRowModel> GetPointLoads(IEnumerable<PointLoad> pointLoads, IEnumerable<AnchorageForceReaction>? anchorageForces)
 		{
 			var models=new List<PointLoadTableRowModel>();
 			// Point loads with zero in both components are left out of the table; a load with only

@@ -19,9 +19,9 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
     internal class PointLoadsFactory
     {
         private List<PointLoad> _pointLoadInputs;
-        private readonly List<AnchorageForceReaktion> _anchorageForce;
+        private readonly List<AnchorageForceReaction> _anchorageForce;
 
-        internal PointLoadsFactory(List<PointLoad> pointLoadInputs, List<AnchorageForceReaktion> anchorageForce)
+        internal PointLoadsFactory(List<PointLoad> pointLoadInputs, List<AnchorageForceReaction> anchorageForce)
         {
             _pointLoadInputs = pointLoadInputs;
             _anchorageForce = anchorageForce;
@@ -108,7 +108,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
         /// Reaction arrows are drawn at 180 with the sign reversed and are not raised to the 0.4
         /// minimum, so very small reactions can come out short.
         /// </summary>
-        internal List<PointLoadShape> GetAnchorageForceReaktionShape(AnchorageForceReaktion anchorageForce, TorsaRo.WPF.Library.Models.Coordinate referenceCoordinate, double size)
+        internal List<PointLoadShape> GetAnchorageForceReaktionShape(AnchorageForceReaction anchorageForce, TorsaRo.WPF.Library.Models.Coordinate referenceCoordinate, double size)
         {
             List<PointLoadShape> shapes = new List<PointLoadShape>();
 
@@ -139,7 +139,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
         /// Returns the largest absolute reaction, or 0 when there are no reactions, so the shared
         /// maximum still works when only point loads are present.
         /// </summary>
-        private double GetMaxForceOr0(System.Collections.Generic.IEnumerable<AnchorageForceReaktion> anchorageForces)
+        private double GetMaxForceOr0(System.Collections.Generic.IEnumerable<AnchorageForceReaction> anchorageForces)
         {
             if (anchorageForces == null || anchorageForces.Count() == 0)
                 return 0;

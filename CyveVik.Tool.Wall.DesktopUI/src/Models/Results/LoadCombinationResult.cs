@@ -14,7 +14,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.Results
 {
     internal class LoadCombinationResult
     {
-        internal LoadCombinationResult(LoadCombination loadCombination, IEnumerable<Reaction> reaction, IEnumerable<StringerReaction> stringerReactions, List<AnchorageForceReaktion> anchorageForce)
+        internal LoadCombinationResult(LoadCombination loadCombination, IEnumerable<Reaction> reaction, IEnumerable<StringerReaction> stringerReactions, List<AnchorageForceReaction> anchorageForce)
         {
             LoadCombination = loadCombination;
             Reactions = reaction;
@@ -28,6 +28,6 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.Results
 
         internal IEnumerable<StringerReaction> StringerReactions { get; }
 
-        internal List<AnchorageForceReaktion> AnchorageForces { get; }
+        internal List<AnchorageForceReaction> AnchorageForces { get; }
     }
 }

@@ -3,9 +3,9 @@
  */
 namespace CyveVik.Tool.Wall.DesktopUI.Models.Results;
 
-internal class AnchorageForceReaktion
+internal class AnchorageForceReaction
 {
-    public AnchorageForceReaktion(double x, double y, double force)
+    public AnchorageForceReaction(double x, double y, double force)
     {
         X = x;
         Y = y;
