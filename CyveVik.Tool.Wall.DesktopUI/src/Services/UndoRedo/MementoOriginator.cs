@@ -9,10 +9,10 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services.UndoRedo
     /// <summary>
     /// Needed for creating memento clones
     /// </summary>
-    internal class MementoOriginator<T, T1> where T : IUndoRedoable<T1>
+    internal class MementoOriginator<TOwner, TModel> where TOwner : IUndoRedoable<TModel>
     {
-        private T _container;
-        internal MementoOriginator(T container)
+        private TOwner _container;
+        internal MementoOriginator(TOwner container)
         {
             _container = container;
         }
@@ -21,16 +21,16 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services.UndoRedo
         /// Returns current undo redo model wrapped in a memento
         /// </summary>
         /// <returns></returns>
-        internal Memento<T1> GetMemento()
+        internal Memento<TModel> GetMemento()
         {
-            return new Memento<T1>(Clone(_container.GetUndoRedoModel()));
+            return new Memento<TModel>(Clone(_container.GetUndoRedoModel()));
         }
 
         /// <summary>
         /// Set memento
         /// </summary>
         /// <param name="memento"></param>
-        internal void SetMemento(Memento<T1> memento)
+        internal void SetMemento(Memento<TModel> memento)
         {
             var clone = MementoClone(memento);
             _container.SetUndoRedoModel(clone.ContainerState);
@@ -41,9 +41,9 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services.UndoRedo
         /// </summary>
         /// <param name="memento"></param>
         /// <returns></returns>
-        internal Memento<T1> MementoClone(Memento<T1> memento)
+        internal Memento<TModel> MementoClone(Memento<TModel> memento)
         {
-            return new Memento<T1>(Clone(memento.ContainerState));
+            return new Memento<TModel>(Clone(memento.ContainerState));
         }
         
         /// <summary>
@@ -51,12 +51,12 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services.UndoRedo
         /// </summary>
         /// <param name="element"></param>
         /// <returns></returns>
-        private T1 Clone(T1 element)
+        private TModel Clone(TModel element)
         {
             // The copy is only as complete as this round trip: anything JsonService does not write
             // and read back is not carried into snapshots.
             var json = JsonService.ConvertToJson(element);
-            return JsonService.ConvertToModel<T1>(json);
+            return JsonService.ConvertToModel<TModel>(json);
         }
     }
 }
