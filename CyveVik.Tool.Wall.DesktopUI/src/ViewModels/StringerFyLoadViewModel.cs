@@ -13,12 +13,12 @@ internal class StringerFyLoadViewModel
 {
     public StringerFyLoadViewModel() : this(new StringerFyLoad(), true) { }
 
-    public StringerFyLoadViewModel(StringerFyLoad stringerFxLoad, bool isValid)
+    public StringerFyLoadViewModel(StringerFyLoad stringerFyLoad, bool isValid)
     {
-        X = UnitService.AxesConverter.CreateValueWithUnit(stringerFxLoad.X);
-        Y1 = UnitService.AxesConverter.CreateValueWithUnit(stringerFxLoad.Y1);
-        Y2 = UnitService.AxesConverter.CreateValueWithUnit(stringerFxLoad.Y2);
-        Force = UnitService.ForceConverter.CreateValueWithUnit(stringerFxLoad.Force);
+        X = UnitService.AxesConverter.CreateValueWithUnit(stringerFyLoad.X);
+        Y1 = UnitService.AxesConverter.CreateValueWithUnit(stringerFyLoad.Y1);
+        Y2 = UnitService.AxesConverter.CreateValueWithUnit(stringerFyLoad.Y2);
+        Force = UnitService.ForceConverter.CreateValueWithUnit(stringerFyLoad.Force);
         // Validity is set once at construction; edits below do not change it.
         IsValid = isValid;
 
