@@ -36,8 +36,7 @@ public class BitmapConverter : JsonConverter<Bitmap>
         // The stream is built over the same array, so this write overwrites the bytes with
         // themselves and leaves the position at the end.
         memoryStream.Write(bitmapData, 0, bitmapData.Length);
-        Bitmap bmpReturn = (Bitmap)Image.FromStream(memoryStream, true);
-        return bmpReturn;
+        return (Bitmap)Image.FromStream(memoryStream, true);
     }
 
     public override void Write(Utf8JsonWriter writer, Bitmap value, JsonSerializerOptions options)

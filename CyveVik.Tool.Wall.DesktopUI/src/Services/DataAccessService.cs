@@ -17,8 +17,7 @@ internal static class DataAccessService
         string modelAsString = File.ReadAllText(path);
 
         //convert the string to the model
-        Models.V2.Wall model = ConvertStringToModel(modelAsString);
-        return model;
+        return ConvertStringToModel(modelAsString);
     }
 
     internal static void SaveModelToFile(Models.V2.Wall model, string path)
@@ -37,7 +36,7 @@ internal static class DataAccessService
 
         // Version 0 is parsed as the V1 model and converted; version 2 is parsed directly; any
         // other number, including 1, throws.
-        Models.V2.Wall modelAsV2 = saveableModel.Version switch
+        return saveableModel.Version switch
         {
             0 => JsonService
                 .ConvertToModel<V1.Wall>(modelAsString)
@@ -45,6 +44,5 @@ internal static class DataAccessService
             2 => JsonService.ConvertToModel<Models.V2.Wall>(modelAsString),
             _ => throw new Exception($"Unknown fileversion {saveableModel.Version}"),
         };
-        return modelAsV2;
     }
 }

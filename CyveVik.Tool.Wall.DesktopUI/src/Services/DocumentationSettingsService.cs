@@ -25,7 +25,7 @@ internal static class DocumentationSettingsService
         catch (Exception) { }
 
         // Missing text settings become empty strings, so every header field is non-null.
-        var settingsDocumentation = new DocumentationSettings
+        return new DocumentationSettings
         {
             HeaderImage = headerImage,
             HeaderTopLeft = Settings.Default.PDFHeaderTopLeft ?? "",
@@ -38,6 +38,5 @@ internal static class DocumentationSettingsService
             HeaderTopCenter = Settings.Default.PDFHeaderTopCenter ?? "",
             HeaderTopRight = Settings.Default.PDFHeaderTopRight ?? "",
         };
-        return settingsDocumentation;
     }
 }

@@ -17,8 +17,7 @@ internal static class JsonService
 
     internal static string ConvertToJson<T>(T model)
     {
-        string modelAsJsonString = JsonSerializer.Serialize(model, _jsonSerializerOptions);
-        return modelAsJsonString;
+        return JsonSerializer.Serialize(model, _jsonSerializerOptions);
     }
 
     internal static T ConvertToModel<T>(string json)

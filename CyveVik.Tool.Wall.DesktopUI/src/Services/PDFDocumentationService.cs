@@ -32,7 +32,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
 			var licenseType = GetlicensTypeString();
 			var polyLogo = Resources.CyveVik_ShearWall___Ikon;
 
-			var docInput=new DocumentationInput(fileName, licenseType)
+			return new DocumentationInput(fileName, licenseType)
 			{
 				PolyLogo = polyLogo,
 				Header = new CyveVik.Tool.Wall.Documentation.Library.Models.DocumentHeader(_licenseService.GetUser()?.UserName ?? "Missing UserName")
@@ -63,7 +63,6 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
 				LoadCombinations=GetLoadCombinations(),
 				IsAnchorageRelevant=GetIsAnchorageRelevant()
 			};
-			return docInput;
 		}
 
 		private string GetlicensTypeString()
@@ -81,7 +80,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
 
 		private WallGeometryModel GetWallGeometry()
 		{
-			var wallGeometryModel= new WallGeometryModel()
+			return new WallGeometryModel()
 			{
 				Width = _stateService.Model.Width,
 				Height = _stateService.Model.Height,
@@ -92,7 +91,6 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
 				XDistanceLeftAnchorage = _stateService.Model.XDistanceLeftAnchorage,
 				XDistanceRightAnchorage = _stateService.Model.XDistanceRightAnchorage
 			};
-			return wallGeometryModel;
 		}
 
 		private List<OpeningTableRowModel> GetOpenings()
@@ -133,7 +131,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
 					UniformLoads=GetUniformLoads(loadCombination.UniformLoads, result?.Reactions),
 					StringerFxLoads=GetStringerFxLoads(loadCombination.StringerFxLoads, result?.StringerReactions),
 					StringerFyLoads=GetStringerFyLoads(loadCombination.StringerFyLoads),
-					image=GetLoadcombinationImage(loadCombination)
+					image=GetLoadCombinationImage(loadCombination)
 				};
 				loadCombinationModels.Add(loadCombinationModel);
 			}
@@ -276,14 +274,13 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
 			return false;
 		}
 
-		private Bitmap GetLoadcombinationImage(LoadCombination loadCombination)
+		private Bitmap GetLoadCombinationImage(LoadCombination loadCombination)
 		{
 			// Fixed 960 x 540 pixel size, so every load combination image has the same aspect
 			// ratio in the report.
 			var canvas = GetCanvas(960, 540);
 			canvas.UpdateCanvas(_stateService.Model, loadCombination, _stateService.Result);
-			Bitmap bitmap=canvas.SaveToBitmap();
-			return bitmap;
+			return canvas.SaveToBitmap();
 		}
 
 		/// <summary>

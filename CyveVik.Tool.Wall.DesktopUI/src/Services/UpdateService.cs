@@ -43,9 +43,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
             // Reads the file version of the executing assembly. When the attribute is absent the
             // result is "Unknown", so the User-Agent becomes CyveVikShearWallUpdater/Unknown.
             var attribute = Assembly.GetExecutingAssembly().GetCustomAttribute<AssemblyFileVersionAttribute>();
-            var version = attribute?.Version;
-            version ??= "Unknown";
-            return version;
+            return attribute?.Version ?? "Unknown";
         }
 
         private readonly SparkleUpdater _sparkle;

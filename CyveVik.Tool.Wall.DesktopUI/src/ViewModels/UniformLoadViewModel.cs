@@ -22,8 +22,8 @@ internal class UniformLoadViewModel
         // shown in its place.
         Y = UnitService.AxesConverter.CreateValueWithUnit(
             uniformLoad.Y ?? _stateService.Model.Height
-        )!;
-        Force = UnitService.DistributedForceConverter.CreateValueWithUnit(uniformLoad.Force)!;
+        );
+        Force = UnitService.DistributedForceConverter.CreateValueWithUnit(uniformLoad.Force);
         IsValid = isValid;
 
         // Any edit to one of the four values is re-raised as a change of this load, with this view
@@ -47,14 +47,13 @@ internal class UniformLoadViewModel
     /// </summary>
     internal UniformLoad GetUniformLoad(double maxHeight)
     {
-        UniformLoad uniformLoad = new()
+        return new UniformLoad
         {
             X2 = X2.GetSIValue(),
             X1 = X1.GetSIValue(),
             Y = Y.GetSIValue() == maxHeight ? null : Y.GetSIValue(),
             Force = Force.GetSIValue(),
         };
-        return uniformLoad;
     }
 
     private void _PropertiesChangedEvent(object? sender, EventArgs e)

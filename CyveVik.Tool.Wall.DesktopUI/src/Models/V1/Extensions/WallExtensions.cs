@@ -24,8 +24,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V1.Extensions
         {
             // Whatever a V1 file held, the converted wall always gets the default documentation
             // settings.
-            Models.V2.Wall v2 = new(model.Width, model.Height, model.StringerDistanceLeft, model.StringerDistanceTop, model.StringerDistanceRight, model.StringerDistanceBottom, model.Openings.ToV2(), model.StringerSettings.ToV2(), model.LoadCombinations.ToV2(), model.MaxCompression, model.XDistanceLeftAnchorage, model.XDistanceRightAnchorage, model.CalculateReaction, DocumentationSettingsService.GetDefaultDocumentationSettings());
-            return v2;
+            return new Models.V2.Wall(model.Width, model.Height, model.StringerDistanceLeft, model.StringerDistanceTop, model.StringerDistanceRight, model.StringerDistanceBottom, model.Openings.ToV2(), model.StringerSettings.ToV2(), model.LoadCombinations.ToV2(), model.MaxCompression, model.XDistanceLeftAnchorage, model.XDistanceRightAnchorage, model.CalculateReaction, DocumentationSettingsService.GetDefaultDocumentationSettings());
         }
 
         /// <summary>
