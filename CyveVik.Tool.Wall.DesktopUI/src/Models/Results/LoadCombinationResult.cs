@@ -14,12 +14,12 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.Results
 {
     internal class LoadCombinationResult
     {
-        internal LoadCombinationResult(LoadCombination loadCombination, IEnumerable<Reaction> reaction, IEnumerable<StringerReaction> stringerReactions, List<AnchorageForceReaction> anchorageForce)
+        internal LoadCombinationResult(LoadCombination loadCombination, IEnumerable<Reaction> reactions, IEnumerable<StringerReaction> stringerReactions, List<AnchorageForceReaction> anchorageForces)
         {
             LoadCombination = loadCombination;
-            Reactions = reaction;
+            Reactions = reactions;
             StringerReactions = stringerReactions;
-            AnchorageForces = anchorageForce;
+            AnchorageForces = anchorageForces;
         }
 
         internal LoadCombination LoadCombination { get; }

@@ -148,13 +148,11 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V1
         /// </summary>
         private List<double> GetStringerXValuesForActualGeometry()
         {
-            List<double> xValues = new List<double>
+            return new List<double>
             {
                 X1 - StringerDistanceLeft,
                 X2 + StringerDistanceRight
             };
-
-            return xValues;
         }
 
         internal List<double> GetStringerYValues()
@@ -169,12 +167,11 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V1
         /// </summary>
         private List<double> GetStringerYValuesForActualGeometry()
         {
-            List<double> YValues = new List<double>
+            return new List<double>
             {
                 Y1 - StringerDistanceBottom,
                 Y2 + StringerDistanceTop
             };
-            return YValues;
         }
     }
 }
