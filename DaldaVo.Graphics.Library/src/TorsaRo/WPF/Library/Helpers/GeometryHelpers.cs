@@ -169,7 +169,7 @@ public static class GeometryHelpers
     /// <summary>
     /// House-shaped pentagon of width and height size with its apex at (x, y).
     /// </summary>
-    public static void Addpentagon(StreamGeometryContext context, double x, double y, double size)
+    public static void AddPentagon(StreamGeometryContext context, double x, double y, double size)
     {
         var halfWidth = size / 2;
         AddPolygon(context, new Point(x, y), new Point(x + halfWidth, y + size / 4), new Point(x + halfWidth, y + size),

@@ -16,7 +16,7 @@ public class CenterMomentLoadShape : LoadShape
     static readonly double _MinWeight = 0.2;
 
     public Coordinate CanvasCoordinate { get; }
-    private bool _Inverse { get; }
+    private bool Inverse { get; }
     internal double Weight { get; }
 
     public CenterMomentLoadShape(Coordinate canvasCoordinate, double weight, double size, double rotation = 0) : base(size)
@@ -30,7 +30,7 @@ public class CenterMomentLoadShape : LoadShape
         if (weight < 0)
         {
             weight = -weight;
-            _Inverse = true;
+            Inverse = true;
         }
 
         Weight = weight;
@@ -45,7 +45,7 @@ public class CenterMomentLoadShape : LoadShape
         const double _ArrowRotation = Math.PI / 3;
         // Arrowhead stroke direction at 60 degrees: dx = sin(60°) ≈ 0.866, dy = cos(60°) = 0.5.
         var (dx, dy) = (Math.Sin(_ArrowRotation), Math.Cos(_ArrowRotation));
-        if (_Inverse is false)
+        if (Inverse is false)
         {
             geometryContext.BeginFigure(new Point(CanvasCoordinate.X - GetLineSize(), GetYLine()), false, false);
             // Small-arc, clockwise sweep between the chord ends; the arc endpoints sit at

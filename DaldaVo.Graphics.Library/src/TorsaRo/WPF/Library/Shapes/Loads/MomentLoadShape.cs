@@ -18,16 +18,16 @@ public class MomentLoadShape : LoadShape
     private double RelativeWeight { get; }
     private bool Inverse { get; }
 
-    public MomentLoadShape(Coordinate canvasCoordinate, double Weight, double size, int rotation = 0) : base(size)
+    public MomentLoadShape(Coordinate canvasCoordinate, double weight, double size, int rotation = 0) : base(size)
     {
         CanvasCoordinate = canvasCoordinate;
 
-        if (Weight < 0)
+        if (weight < 0)
         {
-            Weight = -Weight;
+            weight = -weight;
             Inverse = true;
         }
-        RelativeWeight = Weight;
+        RelativeWeight = weight;
         // The sign is normalised before rotating; rotation is in whole degrees here.
         RotateFigure(CanvasCoordinate, rotation);
     }

@@ -17,42 +17,42 @@ public class TextBlockFactory
     }
     private double FontSize { get; init; }
     private SolidColorBrush Brush { get; init; }
-    public PolyCanvasTextBlock DrawRightText(Coordinate FocusCoordinate, string text)
+    public PolyCanvasTextBlock DrawRightText(Coordinate focusCoordinate, string text)
     {
         var textBlock = CreateTextBlock(text);
         // Dividing by 1.7 instead of 2 places the text slightly above the point's vertical centre.
-        Canvas.SetTop(textBlock, FocusCoordinate.Y - textBlock.MeasureString().Height / 1.7);
-        Canvas.SetLeft(textBlock, FocusCoordinate.X + _margin);
-        textBlock.FocusCoordinate = FocusCoordinate;
+        Canvas.SetTop(textBlock, focusCoordinate.Y - textBlock.MeasureString().Height / 1.7);
+        Canvas.SetLeft(textBlock, focusCoordinate.X + _margin);
+        textBlock.FocusCoordinate = focusCoordinate;
         return textBlock;
     }
 
-    public PolyCanvasTextBlock DrawLeftText(Coordinate FocusCoordinate, string text)
+    public PolyCanvasTextBlock DrawLeftText(Coordinate focusCoordinate, string text)
     {
         var textBlock = CreateTextBlock(text);
-        Canvas.SetTop(textBlock, FocusCoordinate.Y - textBlock.MeasureString().Height / 1.7);
+        Canvas.SetTop(textBlock, focusCoordinate.Y - textBlock.MeasureString().Height / 1.7);
         // Right edge of the text stays 4 px left of the point.
-        Canvas.SetLeft(textBlock, FocusCoordinate.X - textBlock.MeasureString().Width - _margin);
-        textBlock.FocusCoordinate = FocusCoordinate;
+        Canvas.SetLeft(textBlock, focusCoordinate.X - textBlock.MeasureString().Width - _margin);
+        textBlock.FocusCoordinate = focusCoordinate;
         return textBlock;
     }
 
-    public PolyCanvasTextBlock DrawOnTopText(Coordinate FocusCoordinate, string text)
+    public PolyCanvasTextBlock DrawOnTopText(Coordinate focusCoordinate, string text)
     {
         var textBlock = CreateTextBlock(text);
-        Canvas.SetTop(textBlock, FocusCoordinate.Y - textBlock.MeasureString().Height - _margin);
-        Canvas.SetLeft(textBlock, FocusCoordinate.X - textBlock.MeasureString().Width / 2);
-        textBlock.FocusCoordinate = FocusCoordinate;
+        Canvas.SetTop(textBlock, focusCoordinate.Y - textBlock.MeasureString().Height - _margin);
+        Canvas.SetLeft(textBlock, focusCoordinate.X - textBlock.MeasureString().Width / 2);
+        textBlock.FocusCoordinate = focusCoordinate;
         textBlock.IsOnTop = true;
         return textBlock;
     }
 
-    public PolyCanvasTextBlock DrawBelowText(Coordinate FocusCoordinate, string text)
+    public PolyCanvasTextBlock DrawBelowText(Coordinate focusCoordinate, string text)
     {
         var textBlock = CreateTextBlock(text);
-        Canvas.SetTop(textBlock, FocusCoordinate.Y + _margin);
-        Canvas.SetLeft(textBlock, FocusCoordinate.X - textBlock.MeasureString().Width / 2);
-        textBlock.FocusCoordinate = FocusCoordinate;
+        Canvas.SetTop(textBlock, focusCoordinate.Y + _margin);
+        Canvas.SetLeft(textBlock, focusCoordinate.X - textBlock.MeasureString().Width / 2);
+        textBlock.FocusCoordinate = focusCoordinate;
         textBlock.IsOnTop = false;
         return textBlock;
     }

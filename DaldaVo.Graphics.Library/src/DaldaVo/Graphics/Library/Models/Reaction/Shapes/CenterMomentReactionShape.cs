@@ -24,12 +24,12 @@ public class CenterMomentReactionShape : LoadShape
     {
         CanvasCoordinate = canvasCoordinate;
         RotateFigure(canvasCoordinate, rotation);
-        // Only the magnitude is stored; the sign survives as _Inverse, so Weight is never negative
+        // Only the magnitude is stored; the sign survives as Inverse, so Weight is never negative
         // afterwards.
         if (weight < 0)
         {
             weight = -weight;
-            _Inverse = true;
+            Inverse = true;
         }
         Weight = weight;
         SetBrushesAsReaction();
@@ -40,7 +40,7 @@ public class CenterMomentReactionShape : LoadShape
 
     public TextBlock TextBlock { get; }
     public Coordinate CanvasCoordinate { get; }
-    private bool _Inverse { get; }
+    private bool Inverse { get; }
 
     internal double Weight { get; }
     protected override Geometry DefiningGeometry => GenerateGeometry();
@@ -55,7 +55,7 @@ public class CenterMomentReactionShape : LoadShape
             var arrowAngle = Math.PI / 3;
             var sinAngle = Math.Sin(arrowAngle);
             var cosAngle = Math.Cos(arrowAngle);
-            if (!_Inverse)
+            if (!Inverse)
             {
                 //arc
                 context.BeginFigure(

@@ -41,7 +41,7 @@ public class PointReactionShape : LoadShape
         {
             // With center true the whole arrow is shifted down by half its length so it straddles
             // the point.
-            var center = CenterReaction ? GetFullLenght() / 2 : 0;
+            var center = CenterReaction ? GetFullLength() / 2 : 0;
             // Positive weight puts the arrow tip at the point with the shaft above; otherwise the
             // shaft lies below the point and the tip at its far end.
             if (Weight > 0)
@@ -80,11 +80,11 @@ public class PointReactionShape : LoadShape
 
     private double GetLineSize()
     {
-        // Shaft length carries the weight's sign; GetFullLenght uses its absolute value.
+        // Shaft length carries the weight's sign; GetFullLength uses its absolute value.
         return Weight * Size;
     }
 
-    private double GetFullLenght()
+    private double GetFullLength()
     {
         // Total length, e.g. size 100, weight -0.5 gives 20 + 50 = 70.
         return GetArrowSize() + Math.Abs(GetLineSize());
@@ -158,6 +158,6 @@ public class PointReactionShape : LoadShape
 
     public override double GetHeight()
     {
-        return GetFullLenght();
+        return GetFullLength();
     }
 }

@@ -9,7 +9,7 @@ namespace DaldaVo.Graphics.Library.Models.SectionalForces.Shapes;
 /// </summary>
 public class SectionalForcesHorizontalLines : SectionalForcesShape
 {
-    private readonly int _numberOfVerticalLines = 19;
+    private readonly int _numberOfLines = 19;
 
     public SectionalForcesHorizontalLines(
         Coordinate canvasCoordinateStart,
@@ -29,13 +29,13 @@ public class SectionalForcesHorizontalLines : SectionalForcesShape
         using (StreamGeometryContext context = geometry.Open())
         {
             // oneItemDifference and startFrom are computed but never read by the drawing.
-            var oneItemDifference = _Forces.Count / (_numberOfVerticalLines + 1);
+            var oneItemDifference = _Forces.Count / (_numberOfLines + 1);
             // Spacing divides the span into 20 parts, so lines sit at 1/20 through 19/20 and none
             // lands on the end points.
-            var height = (CanvasCoordinateEnd.Y - CanvasCoordinateStart.Y) / (_numberOfVerticalLines + 1);
+            var height = (CanvasCoordinateEnd.Y - CanvasCoordinateStart.Y) / (_numberOfLines + 1);
             var startFrom = oneItemDifference;
 
-            for (int i = 1; i < _numberOfVerticalLines + 1; i++)
+            for (int i = 1; i < _numberOfLines + 1; i++)
             {
                 var YRef = CanvasCoordinateStart.Y + (height * i);
                 // Rounding to 8 places lets a sample exactly at YRef count as both neighbours,

@@ -30,7 +30,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
             var geometry = new StreamGeometry();
             using (var geometryContext = geometry.Open())
             {
-                GeometryHelpers.Addpentagon(geometryContext, ReferenceCoordinate.X, ReferenceCoordinate.Y, Size);
+                GeometryHelpers.AddPentagon(geometryContext, ReferenceCoordinate.X, ReferenceCoordinate.Y, Size);
 
 
                 var rightRelativeX = Size * 0.8;

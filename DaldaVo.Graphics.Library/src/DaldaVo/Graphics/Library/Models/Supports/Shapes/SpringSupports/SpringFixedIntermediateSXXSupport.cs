@@ -11,13 +11,13 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
     /// Fixed base carrying a spring under a small square block placed to the right of and above the
     /// reference point; the rotation is left to the base constructor's default.
     /// </summary>
-    public class SpringFixedIntermidiateSXXSupport : SupportShape
+    public class SpringFixedIntermediateSXXSupport : SupportShape
     {
         private const double _bottomLineWidthRatio = 1.5;
         private const int _numberOfLines = 6;
         private const double _lineHeightRatio = 1.0 / 6;
         private const double _SpringRatio = 2.0 / 5;
-        public SpringFixedIntermidiateSXXSupport(Coordinate referenceCoordinate, double size) : base(referenceCoordinate, size)
+        public SpringFixedIntermediateSXXSupport(Coordinate referenceCoordinate, double size) : base(referenceCoordinate, size)
         {
         }
         protected override Geometry DefiningGeometry => GenerateGeometry();
