@@ -31,11 +31,11 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             {
                 // The arm length is twice the spiral width, so with Size 30 the spiral width is 10
                 // and the arm is 20 long.
-                var mainLineHeight = GetWidth() * 2;
+                var armLength = GetWidth() * 2;
                 // The base is centred under the arm's end, not under the reference point, so both
                 // ends are shifted right by the arm length.
-                var x3 = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2 + mainLineHeight;
-                var x4 = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2 + mainLineHeight;
+                var x3 = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2 + armLength;
+                var x4 = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2 + armLength;
                 // Inset from each base end to the roller centre, one sixth of the bottom line half
                 // width.
                 var railHeight = GetBottomLineHalfWidth() / 6;
@@ -43,8 +43,8 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 // The spiral must come first so the following LineTo calls continue from where it
                 // leaves the current point.
                 GeometryHelpers.AddSpiralToRight(context, ReferenceCoordinate.X, ReferenceCoordinate.Y, GetWidth());
-                context.LineTo(new Point(ReferenceCoordinate.X + mainLineHeight, ReferenceCoordinate.Y), true, true);
-                context.LineTo(new Point(ReferenceCoordinate.X + mainLineHeight, mainLineY), true, true);
+                context.LineTo(new Point(ReferenceCoordinate.X + armLength, ReferenceCoordinate.Y), true, true);
+                context.LineTo(new Point(ReferenceCoordinate.X + armLength, mainLineY), true, true);
                 // Roller circles sit just below the main line, centred half a diameter down so
                 // they touch it.
                 GeometryHelpers.AddCircleRound(context, x3 + railHeight, mainLineY + GetDiameter() / 2, GetDiameter());

@@ -26,25 +26,24 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             var streamGeometry = new StreamGeometry();
             using (var context = streamGeometry.Open())
             {
-                // Despite the name this is an X position: the left edge of the block.
-                var mainLineHeight = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
-                var triangleY = ReferenceCoordinate.Y - GetBottomLineHalfWidth() / 2;
+                var blockX = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
+                var blockY = ReferenceCoordinate.Y - GetBottomLineHalfWidth() / 2;
                 // The spring runs down a vertical line one eighth of Size to the right of the
-                // block's left edge.
-                var springX = mainLineHeight + Size / 8;
+                // block's centre.
+                var springX = blockX + Size / 8;
                 var x3 = springX - GetBottomLineHalfWidth() / 2;
                 var x4 = springX + GetBottomLineHalfWidth() / 2;
                 // The spring starts one block height below the block top, at its lower edge.
-                var circleCenterY = triangleY + GetBottomLineHalfWidth();
+                var springTopY = blockY + GetBottomLineHalfWidth();
                 // End of the spring, whose length is two fifths of Size; the hatched base is drawn
                 // from here.
-                var springStartY = circleCenterY + Size * _SpringRatio;
+                var springEndY = springTopY + Size * _SpringRatio;
 
-                GeometryHelpers.AddRectangle(context, mainLineHeight, triangleY, GetBottomLineHalfWidth(), GetBottomLineHalfWidth());
-                GeometryHelpers.AddSpring(context, springX, circleCenterY, Size * _SpringRatio);
+                GeometryHelpers.AddRectangle(context, blockX, blockY, GetBottomLineHalfWidth(), GetBottomLineHalfWidth());
+                GeometryHelpers.AddSpring(context, springX, springTopY, Size * _SpringRatio);
                 // Closes the path to the spring's end so the base line joins the spring.
-                context.LineTo(new Point(springX, springStartY), true, true);
-                GeometryHelpers.AddSupportLine(context, x3, x4, springStartY, Size * _lineHeightRatio, _numberOfLines);
+                context.LineTo(new Point(springX, springEndY), true, true);
+                GeometryHelpers.AddSupportLine(context, x3, x4, springEndY, Size * _lineHeightRatio, _numberOfLines);
             }
 
             return streamGeometry;

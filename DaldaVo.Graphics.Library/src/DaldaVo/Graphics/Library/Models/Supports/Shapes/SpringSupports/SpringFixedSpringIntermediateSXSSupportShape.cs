@@ -28,23 +28,22 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             using (var context = streamGeometry.Open())
             {
                 // Arm length is twice the spiral width, that is two thirds of Size.
-                var mainLineHeight = GetWidth() * 2;
-                // Despite the names, this and x2 are the left and right ends of the hatched base,
-                // centred under the arm's end.
-                var mainLineWidth = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2 + mainLineHeight;
-                var x2 = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2 + mainLineHeight;
+                var armLength = GetWidth() * 2;
+                // Ends of the hatched base, centred under the arm's end.
+                var baseLeftX = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2 + armLength;
+                var baseRightX = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2 + armLength;
                 var springY = ReferenceCoordinate.Y + Size;
                 GeometryHelpers.AddSpiralToRight(context, ReferenceCoordinate.X, ReferenceCoordinate.Y, GetWidth());
-                context.LineTo(new Point(ReferenceCoordinate.X + mainLineHeight, ReferenceCoordinate.Y), true, true);
+                context.LineTo(new Point(ReferenceCoordinate.X + armLength, ReferenceCoordinate.Y), true, true);
                 // Drops from the arm to 1.25 spiral widths below the reference point, where the
                 // spring starts.
-                context.LineTo(new Point(ReferenceCoordinate.X + mainLineHeight, ReferenceCoordinate.Y + GetSpiralBottom()), true, true);
+                context.LineTo(new Point(ReferenceCoordinate.X + armLength, ReferenceCoordinate.Y + GetSpiralBottom()), true, true);
                 // Spring length equals the spiral width; with Size 30 it runs from Y+12.5 to
                 // Y+22.5.
-                GeometryHelpers.AddSpring(context, ReferenceCoordinate.X + mainLineHeight, ReferenceCoordinate.Y + GetSpiralBottom(), GetWidth());
+                GeometryHelpers.AddSpring(context, ReferenceCoordinate.X + armLength, ReferenceCoordinate.Y + GetSpiralBottom(), GetWidth());
                 // Straight segment from the spring's end to the base at Y plus Size.
-                context.LineTo(new Point(ReferenceCoordinate.X + mainLineHeight, springY), true, true);
-                GeometryHelpers.AddSupportLine(context, mainLineWidth, x2, springY, GetLineHeight(), _numberOfLines);
+                context.LineTo(new Point(ReferenceCoordinate.X + armLength, springY), true, true);
+                GeometryHelpers.AddSupportLine(context, baseLeftX, baseRightX, springY, GetLineHeight(), _numberOfLines);
             }
             return streamGeometry;
         }

@@ -25,31 +25,29 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             var streamGeometry = new StreamGeometry();
             using (var context = streamGeometry.Open())
             {
-                // Despite the name this is an X position: the block's left edge, shifted right to
-                // leave room for the arrow.
-                var mainLineHeight = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2 + Size * _lineHeightRatio;
-                // Despite the name this is the block's top, Size/8 above the reference point.
-                var triangleY = ReferenceCoordinate.Y - Size / 8;
-                var springX = mainLineHeight + Size / 8;
+                // Block centre, shifted right to leave room for the arrow.
+                var blockX = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2 + Size * _lineHeightRatio;
+                // Block top, Size/8 above the reference point.
+                var blockY = ReferenceCoordinate.Y - Size / 8;
+                var springX = blockX + Size / 8;
                 var x3 = springX - GetBottomLineHalfWidth() / 2;
                 var x4 = springX + GetBottomLineHalfWidth() / 2;
                 var railHeight = GetBottomLineHalfWidth() / 6;
-                // Despite the name this is the main line under the spring, one Size below the
-                // block top.
-                var springStartY = triangleY + Size;
+                // Main line under the spring, one Size below the block top.
+                var mainLineY = blockY + Size;
 
-                GeometryHelpers.AddRectangleLeftArrow(context, mainLineHeight, triangleY, Size / 4, GetBottomLineHalfWidth(), Size * _lineHeightRatio);
+                GeometryHelpers.AddRectangleLeftArrow(context, blockX, blockY, Size / 4, GetBottomLineHalfWidth(), Size * _lineHeightRatio);
                 // A new open figure starting at the block's lower edge so the leg is not joined to
                 // the arrow outline.
-                context.BeginFigure(new Point(springX, triangleY + Size / 4), true, false);
-                context.LineTo(new Point(springX, triangleY + Size / 3), true, true);
-                GeometryHelpers.AddSpring(context, springX, triangleY + Size / 3, Size * _SpringRatio);
-                context.LineTo(new Point(springX, springStartY), true, true);
-                GeometryHelpers.AddCircleRound(context, x3 + railHeight, springStartY + GetDiameter() / 2, GetDiameter());
-                GeometryHelpers.AddCircleRound(context, x4 - railHeight, springStartY + GetDiameter() / 2, GetDiameter());
-                GeometryHelpers.AddHorizontalLine(context, x3, x4, springStartY);
+                context.BeginFigure(new Point(springX, blockY + Size / 4), true, false);
+                context.LineTo(new Point(springX, blockY + Size / 3), true, true);
+                GeometryHelpers.AddSpring(context, springX, blockY + Size / 3, Size * _SpringRatio);
+                context.LineTo(new Point(springX, mainLineY), true, true);
+                GeometryHelpers.AddCircleRound(context, x3 + railHeight, mainLineY + GetDiameter() / 2, GetDiameter());
+                GeometryHelpers.AddCircleRound(context, x4 - railHeight, mainLineY + GetDiameter() / 2, GetDiameter());
+                GeometryHelpers.AddHorizontalLine(context, x3, x4, mainLineY);
                 // The hatching is pushed down one diameter so it sits below the rollers.
-                GeometryHelpers.AddSupportLine(context, x3, x4, springStartY + GetDiameter(), Size * _lineHeightRatio, _numberOfLines);
+                GeometryHelpers.AddSupportLine(context, x3, x4, mainLineY + GetDiameter(), Size * _lineHeightRatio, _numberOfLines);
 
             }
             return streamGeometry;

@@ -39,11 +39,10 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 // The spring column sits two spiral widths right of the reference point; with Size
                 // 30 the width is 10, so the offset is 20.
                 double spiralOffset = GetWidth() * 2;
-                // Despite the names, this is the left end of the ground line and groundLeftPoint
-                // is the right end; both ends are shifted by spiralOffset so the ground stays
+                // Both ends of the ground line are shifted by spiralOffset so the ground stays
                 // centred under the spring.
-                double groundRightPoint = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2 + spiralOffset;
-                double groundLeftPoint = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2 + spiralOffset;
+                double groundLeftPoint = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2 + spiralOffset;
+                double groundRightPoint = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2 + spiralOffset;
                 // Inset that pulls each roller circle in from the ends of the ground line, one
                 // sixth of the half width.
                 double radius = GetBottomLineHalfWidth() / 6;
@@ -62,23 +61,23 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    groundRightPoint + radius,
+                    groundLeftPoint + radius,
                     groundYAxis + GetDiameter() / 2,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    groundLeftPoint - radius,
+                    groundRightPoint - radius,
                     groundYAxis + GetDiameter() / 2,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddHorizontalLine(
                     gc,
-                    groundRightPoint,
                     groundLeftPoint,
+                    groundRightPoint,
                     groundYAxis);
 
-                Helpers.GeometryHelpers.AddSupportLine(gc, groundRightPoint, groundLeftPoint, groundYAxis + GetDiameter(), GetLineHeight(), _numberOfLines);
+                Helpers.GeometryHelpers.AddSupportLine(gc, groundLeftPoint, groundRightPoint, groundYAxis + GetDiameter(), GetLineHeight(), _numberOfLines);
             }
 
             return geometry;

@@ -46,10 +46,9 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             StreamGeometry geometry = new StreamGeometry();
             using (StreamGeometryContext gc = geometry.Open())
             {
-                // Despite the names, this is the left end and groundLeftPoint is the right end;
-                // the ground is centred on the reference X.
-                double groundRightPoint = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2;
-                double groundLeftPoint = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
+                // The ground is centred on the reference X.
+                double groundLeftPoint = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2;
+                double groundRightPoint = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
                 double radius = GetBottomLineHalfWidth() / 6;
                 double groundYAxis = ReferenceCoordinate.Y + Size;
 
@@ -65,26 +64,26 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    groundRightPoint + radius,
+                    groundLeftPoint + radius,
                     groundYAxis + GetDiameter() / 2,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    groundLeftPoint - radius,
+                    groundRightPoint - radius,
                     groundYAxis + GetDiameter() / 2,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddHorizontalLine(
                     gc,
-                    groundRightPoint,
                     groundLeftPoint,
+                    groundRightPoint,
                     groundYAxis);
 
                 Helpers.GeometryHelpers.AddSupportLine(
                     gc,
-                    groundRightPoint,
                     groundLeftPoint,
+                    groundRightPoint,
                     groundYAxis + GetDiameter(),
                     GetLineHeight(),
                     _numberOfLines);

@@ -35,8 +35,8 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 // The vertical spring stands one Size to the right of the reference point, on the
                 // same X as the vertical wall drawn later.
                 double attachmentX = ReferenceCoordinate.X + Size;
-                double xRight = attachmentX - GetBottomLineHalfWidth() / 2;
-                double xLeft = attachmentX + GetBottomLineHalfWidth() / 2;
+                double xLeft = attachmentX - GetBottomLineHalfWidth() / 2;
+                double xRight = attachmentX + GetBottomLineHalfWidth() / 2;
                 double radius = GetBottomLineHalfWidth() / 6;
                 // The vertical spring starts half the bottom line half width below the reference
                 // point; for Size 30 that is about 13.
@@ -49,30 +49,29 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    xRight + radius,
+                    xLeft + radius,
                     yAxis + GetDiameter() / 2,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    xLeft - radius,
+                    xRight - radius,
                     yAxis + GetDiameter() / 2,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddHorizontalLine(
                     gc,
-                    xRight,
                     xLeft,
+                    xRight,
                     yAxis);
 
                 // The hatching hangs one roller diameter below the ground line so it sits under
                 // the circles.
-                Helpers.GeometryHelpers.AddSupportLine(gc, xRight, xLeft, yAxis + GetDiameter(), GetLineHeight(), _numberOfLines);
+                Helpers.GeometryHelpers.AddSupportLine(gc, xLeft, xRight, yAxis + GetDiameter(), GetLineHeight(), _numberOfLines);
 
-                // These are the ends of the vertical wall, centred on the reference Y; despite the
-                // names, attachmentY is the top end and yRight the bottom end.
-                double attachmentY = ReferenceCoordinate.Y - GetBottomLineHalfWidth() / 2;
-                double yRight = ReferenceCoordinate.Y + (GetBottomLineHalfWidth() / 2);
+                // These are the ends of the vertical wall, centred on the reference Y.
+                double topLine = ReferenceCoordinate.Y - GetBottomLineHalfWidth() / 2;
+                double bottomLine = ReferenceCoordinate.Y + (GetBottomLineHalfWidth() / 2);
                 double xAxis = ReferenceCoordinate.X + Size;
 
                 // Block at the far end of the horizontal spring, starting an eighth of Size to the
@@ -93,28 +92,28 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
                     xAxis + GetDiameter() / 2,
-                    attachmentY + radius,
+                    topLine + radius,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
                     xAxis + GetDiameter() / 2,
-                    yRight - radius,
+                    bottomLine - radius,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddVerticalLine(
                     gc,
                     xAxis,
-                    attachmentY,
-                    yRight);
+                    topLine,
+                    bottomLine);
 
                 // The hatching is offset one diameter outside the rollers and faces away from the
                 // symbol.
                 Helpers.GeometryHelpers.AddSupportLineVertical(
                     gc,
                     xAxis + GetDiameter(),
-                    attachmentY,
-                    yRight,
+                    topLine,
+                    bottomLine,
                     GetLineHeight(),
                     _numberOfLines);
             }

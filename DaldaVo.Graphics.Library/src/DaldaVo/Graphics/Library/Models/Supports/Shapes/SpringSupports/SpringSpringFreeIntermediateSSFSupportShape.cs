@@ -38,8 +38,8 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 // The vertical spring and the wall line share this X, one Size right of the
                 // reference point.
                 double attachmentX = ReferenceCoordinate.X + Size;
-                double xRight = attachmentX - GetBottomLineHalfWidth() / 2;
-                double xLeft = attachmentX + GetBottomLineHalfWidth() / 2;
+                double xLeft = attachmentX - GetBottomLineHalfWidth() / 2;
+                double xRight = attachmentX + GetBottomLineHalfWidth() / 2;
                 double radius = GetBottomLineHalfWidth() / 6;
                 // The spring starts half the bottom line half width below the reference point; for
                 // Size 30 that is about 13 units.
@@ -53,28 +53,28 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    xRight + radius,
+                    xLeft + radius,
                     yAxis + GetDiameter() / 2,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    xLeft - radius,
+                    xRight - radius,
                     yAxis + GetDiameter() / 2,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddHorizontalLine(
                     gc,
-                    xRight,
                     xLeft,
+                    xRight,
                     yAxis);
 
-                Helpers.GeometryHelpers.AddSupportLine(gc, xRight, xLeft, yAxis + GetDiameter(), GetLineHeight(), _numberOfLines);
+                Helpers.GeometryHelpers.AddSupportLine(gc, xLeft, xRight, yAxis + GetDiameter(), GetLineHeight(), _numberOfLines);
 
                 //Free side
 
-                double attachmentY = ReferenceCoordinate.Y - GetBottomLineHalfWidth() / 2;
-                double yRight = ReferenceCoordinate.Y + GetBottomLineHalfWidth() / 2;
+                double topLine = ReferenceCoordinate.Y - GetBottomLineHalfWidth() / 2;
+                double bottomLine = ReferenceCoordinate.Y + GetBottomLineHalfWidth() / 2;
                 double xAxis = ReferenceCoordinate.X + Size;
 
                 // Starts a new open figure so this line begins at the reference point and is not
@@ -92,26 +92,26 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
                     xAxis + GetDiameter() / 2,
-                    attachmentY + radius,
+                    topLine + radius,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
                     xAxis + GetDiameter() / 2,
-                    yRight - radius,
+                    bottomLine - radius,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddVerticalLine(
                     gc,
                     xAxis,
-                    attachmentY,
-                    yRight);
+                    topLine,
+                    bottomLine);
 
                 Helpers.GeometryHelpers.AddSupportLineVertical(
                     gc,
                     xAxis + GetDiameter(),
-                    attachmentY,
-                    yRight,
+                    topLine,
+                    bottomLine,
                     GetLineHeight(),
                     _numberOfLines);
             }
