@@ -56,7 +56,7 @@ public class DistributedNormalLoadShape : LoadShape
         for (double i = 1; i < additionalArrowsNumber - 0.5; i++)
         {
             weightCounter += weightStep;
-            GeometryHelpers.AddDistributedNormalArrow(geometryContext, CanvasCoordinate1.X, CanvasCoordinate1.Y + arrowOffset * (i + 0), CanvasCoordinate1.Y + arrowOffset * (i + arrowLineOffset), GetArrowSize() * weightCounter);
+            GeometryHelpers.AddDistributedNormalArrow(geometryContext, CanvasCoordinate1.X, CanvasCoordinate1.Y + arrowOffset * i, CanvasCoordinate1.Y + arrowOffset * (i + arrowLineOffset), GetArrowSize() * weightCounter);
         }
 
         return streamGeometry;

@@ -74,8 +74,7 @@ public class PointReactionShape : LoadShape
 
     private double GetArrowSize()
     {
-        var size = _ArrowSize * Size;
-        return size;
+        return _ArrowSize * Size;
     }
 
     private double GetLineSize()

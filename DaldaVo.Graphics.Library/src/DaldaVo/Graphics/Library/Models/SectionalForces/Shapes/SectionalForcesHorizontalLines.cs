@@ -28,12 +28,9 @@ public class SectionalForcesHorizontalLines : SectionalForcesShape
         StreamGeometry geometry = new StreamGeometry();
         using (StreamGeometryContext context = geometry.Open())
         {
-            // oneItemDifference and startFrom are computed but never read by the drawing.
-            var oneItemDifference = _Forces.Count / (_numberOfLines + 1);
             // Spacing divides the span into 20 parts, so lines sit at 1/20 through 19/20 and none
             // lands on the end points.
             var height = (CanvasCoordinateEnd.Y - CanvasCoordinateStart.Y) / (_numberOfLines + 1);
-            var startFrom = oneItemDifference;
 
             for (int i = 1; i < _numberOfLines + 1; i++)
             {
@@ -55,7 +52,6 @@ public class SectionalForcesHorizontalLines : SectionalForcesShape
                 if (val == 0) X = GetXCenter();
                 context.BeginFigure(new Point(GetXCenter(), YRef), false, false);
                 context.LineTo(new Point(X, YRef), isStroked: true, isSmoothJoin: true);
-                startFrom += oneItemDifference;
             }
         }
         return geometry;

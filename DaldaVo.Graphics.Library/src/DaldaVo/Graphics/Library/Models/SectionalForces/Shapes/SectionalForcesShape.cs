@@ -24,12 +24,10 @@ public class SectionalForcesShape : Shape
         CanvasCoordinateStart = canvasCoordinateStart;
         CanvasCoordinateEnd = canvasCoordinateEnd;
         _Forces = new List<(double, double)>();
-        foreach (var (item1, item2) in forces)
+        foreach (var (y, value) in forces)
         {
-            var value1 = item1;
-            var value2 = item2;
             // Values are rounded to 10 places so tiny floating-point residue plots as zero.
-            _Forces.Add(new(value1, Math.Round(value2, 10)));
+            _Forces.Add(new(y, Math.Round(value, 10)));
         }
 
         Default();
@@ -52,25 +50,24 @@ public class SectionalForcesShape : Shape
         using (StreamGeometryContext context = geometry.Open())
         {
             var first = true;
-            foreach (var (Height, value) in _Forces)
+            foreach (var (y, value) in _Forces)
             {
                 var valueToUse = value;
                 if (_IsPositiveRightWards) valueToUse = -valueToUse;
                 // Offset is value / max × member length × 0.1, e.g. value 5, max 10, length 200
                 // gives 10 px from the axis.
-                var X = valueToUse / GetAbsMaxValue() * GetFigureHeight() * _Size + GetXCenter();
-                var Y = Height;
+                var x = valueToUse / GetAbsMaxValue() * GetFigureHeight() * _Size + GetXCenter();
                 // Zero values sit exactly on the axis, even when the max is zero and the division
                 // gives NaN.
-                if (valueToUse == 0) X = GetXCenter();
+                if (valueToUse == 0) x = GetXCenter();
 
                 if (first)
                 {
-                    context.BeginFigure(new Point(X, Y), false, false);
+                    context.BeginFigure(new Point(x, y), false, false);
                     first = false;
                     continue;
                 }
-                context.LineTo(new Point(X, Y), isStroked: true, isSmoothJoin: true);
+                context.LineTo(new Point(x, y), isStroked: true, isSmoothJoin: true);
             }
         }
         return geometry;

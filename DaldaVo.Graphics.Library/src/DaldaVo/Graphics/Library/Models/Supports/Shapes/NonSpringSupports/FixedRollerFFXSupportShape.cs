@@ -64,9 +64,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
                 GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X + rightRelativeX - (GetCircleDiameter() / 2), ReferenceCoordinate.Y + rightRelativeX, GetCircleDiameter());
 
                 GeometryHelpers.AddHorizontalLine(geometryContext, ReferenceCoordinate.X - Size * 0.5, ReferenceCoordinate.X + Size * 0.5, ReferenceCoordinate.Y + Size + GetCircleDiameter());
-                // The count 6 is written here as a literal, separate from _numberOfLines. Changing
-                // the constant does not affect this hatching.
-                GeometryHelpers.AddSupportLine(geometryContext, ReferenceCoordinate.X - Size * 0.5, ReferenceCoordinate.X + Size * 0.5, ReferenceCoordinate.Y + Size + GetCircleDiameter(), GetLineHeight(), 6);
+                GeometryHelpers.AddSupportLine(geometryContext, ReferenceCoordinate.X - Size * 0.5, ReferenceCoordinate.X + Size * 0.5, ReferenceCoordinate.Y + Size + GetCircleDiameter(), GetLineHeight(), _numberOfLines);
 
                 // The base rollers sit at ±Size / 3.3 and fill the gap of one diameter between the
                 // square and the base line.
@@ -85,7 +83,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         /// </summary>
         public override Coordinate GetReactionPoint()
         {
-            var lineOffset = 5;
+            var lineOffset = PXMarginToReaction;
             var reactionYpos = ReferenceCoordinate.Y + Size + GetCircleDiameter() + GetLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;
 

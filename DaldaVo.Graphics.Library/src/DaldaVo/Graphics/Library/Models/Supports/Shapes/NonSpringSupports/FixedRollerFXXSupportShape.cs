@@ -61,7 +61,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         /// </summary>
         public override Coordinate GetReactionPoint()
         {
-            var lineOffset = 5;
+            var lineOffset = PXMarginToReaction;
             var reactionYpos = ReferenceCoordinate.Y + Size + GetCircleDiameter() + GetLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;
 

@@ -64,7 +64,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         /// </summary>
         public override Coordinate GetReactionPoint()
         {
-            var lineOffset = 5;
+            var lineOffset = PXMarginToReaction;
             var reactionYpos = ReferenceCoordinate.Y + GetsupportLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;
 

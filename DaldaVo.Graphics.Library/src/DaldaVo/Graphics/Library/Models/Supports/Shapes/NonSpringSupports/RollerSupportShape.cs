@@ -16,8 +16,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
     {
         const double _bottomLineWidthRatio = 1.5;
         /// <summary>
-        /// The original note says the count should be odd. A likely reading is that this puts a
-        /// stroke at the centre, but this depends on AddSupportLine.
+        /// An odd count puts a stroke at the middle of the ground line (see AddSupportLine).
         /// </summary>
         const int _numberOfLines = 11;
         //_numberOfLines need to be odd
@@ -69,7 +68,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         /// </summary>
         public override Coordinate GetReactionPoint()
         {
-            var lineOffset = 5;
+            var lineOffset = PXMarginToReaction;
             var figureHeight = Size;
             var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetCircleDiameter() + GetsupportLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;

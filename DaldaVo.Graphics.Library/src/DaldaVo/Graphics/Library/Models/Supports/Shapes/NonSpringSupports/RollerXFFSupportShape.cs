@@ -73,7 +73,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         /// </summary>
         public override Coordinate GetReactionPoint()
         {
-            var lineOffset = 5;
+            var lineOffset = PXMarginToReaction;
             var figureHeight = Size;
             var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetLineDown() + GetsupportLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;

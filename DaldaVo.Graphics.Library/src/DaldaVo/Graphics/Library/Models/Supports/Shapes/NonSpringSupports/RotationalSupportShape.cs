@@ -45,15 +45,14 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
                 var height = ReferenceCoordinate.Y + GetDiameter();
 
                 GeometryHelpers.AddHorizontalLine(geometryContext, leftPoint, rightPoint, ReferenceCoordinate.Y);
-                // At -90 or 270 degrees the hatching flips side. The negative branch uses a
-                // literal 10, equal to _numberOfLines.
+                // At -90 or 270 degrees the hatching flips side.
                 if (Rotation == -90 || Rotation == 270)
                 {
                     GeometryHelpers.AddSupportLine(geometryContext, leftPoint, rightPoint, height, GetLineHeight(), _numberOfLines);
                 }
                 else
                 {
-                    GeometryHelpers.AddSupportLineNegative(geometryContext, leftPoint, rightPoint, height, GetLineHeight(), 10);
+                    GeometryHelpers.AddSupportLineNegative(geometryContext, leftPoint, rightPoint, height, GetLineHeight(), _numberOfLines);
                 }
             }
             return geometry;
@@ -72,7 +71,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         /// </summary>
         public override TorsaRo.WPF.Library.Models.Coordinate GetReactionPoint()
         {
-            var lineOffset = 5;
+            var lineOffset = PXMarginToReaction;
             var reactionYpos = ReferenceCoordinate.Y + GetDiameter() + GetLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;
 

@@ -65,7 +65,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         /// </summary>
         public override TorsaRo.WPF.Library.Models.Coordinate GetReactionPoint()
         {
-            var lineOffset = 5;
+            var lineOffset = PXMarginToReaction;
             var figureHeight = Size;
             var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetsupportLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;

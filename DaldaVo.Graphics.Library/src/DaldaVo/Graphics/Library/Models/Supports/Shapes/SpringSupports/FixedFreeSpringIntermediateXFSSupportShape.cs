@@ -74,7 +74,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             var y = ReferenceCoordinate.Y;
             // The label goes to the right of the figure, clear of the rollers by one diameter plus
             // a 5 unit gap, then turns with the shape.
-            var x = ReferenceCoordinate.X + Size + GetDiameter() + 5;
+            var x = ReferenceCoordinate.X + Size + GetDiameter() + PXMarginToReaction;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }
     }
@@ -130,7 +130,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         {
             // Below the hatching: Size plus roller diameter plus hatch height plus a 5 unit gap;
             // with Size 30 that is 30 + 10 + 5 + 5 = 50 below the reference point.
-            var y = ReferenceCoordinate.Y + Size + GetDiameter() + GetLineHeight() + 5;
+            var y = ReferenceCoordinate.Y + Size + GetDiameter() + GetLineHeight() + PXMarginToReaction;
             var x = ReferenceCoordinate.X;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }

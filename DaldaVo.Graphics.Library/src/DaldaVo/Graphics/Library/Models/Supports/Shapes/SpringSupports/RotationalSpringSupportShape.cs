@@ -33,7 +33,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         {
             // The spiral is taken to reach 1.25 times its width below the reference point; the
             // label is placed a further 5 units below that, then turned with the shape.
-            var y = ReferenceCoordinate.Y + GetWidth() * 1.25 + 5;
+            var y = ReferenceCoordinate.Y + GetWidth() * 1.25 + PXMarginToReaction;
             var x = ReferenceCoordinate.X;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }

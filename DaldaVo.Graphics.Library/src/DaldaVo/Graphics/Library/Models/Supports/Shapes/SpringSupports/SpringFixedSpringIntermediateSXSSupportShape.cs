@@ -58,7 +58,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         public override Coordinate GetReactionPoint()
         {
             var y = ReferenceCoordinate.Y;
-            var x = ReferenceCoordinate.X + Size + 5;
+            var x = ReferenceCoordinate.X + Size + PXMarginToReaction;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }
     }

@@ -62,7 +62,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         public override Coordinate GetReactionPoint()
         {
             // Below the hatching by 5 units: Size + diameter + hatch height; Size 30 gives 50.
-            var y = ReferenceCoordinate.Y + Size + GetDiameter() + GetLineHeight() + 5;
+            var y = ReferenceCoordinate.Y + Size + GetDiameter() + GetLineHeight() + PXMarginToReaction;
             var x = ReferenceCoordinate.X;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }

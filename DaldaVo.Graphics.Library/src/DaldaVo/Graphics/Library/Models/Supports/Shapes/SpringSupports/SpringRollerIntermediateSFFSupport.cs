@@ -59,7 +59,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         {
             var y = ReferenceCoordinate.Y;
             // The label sits 5 units beyond Size to the right, level with the reference point.
-            var x = ReferenceCoordinate.X + Size + 5;
+            var x = ReferenceCoordinate.X + Size + PXMarginToReaction;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }
     }

@@ -62,7 +62,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         {
             // Clears the whole figure: Size + diameter + hatch height + 5; with Size 30 that is 50
             // below the reference point, then turned with the shape.
-            var y = ReferenceCoordinate.Y + Size + GetDiameter() + GetLineHeight() + 5;
+            var y = ReferenceCoordinate.Y + Size + GetDiameter() + GetLineHeight() + PXMarginToReaction;
             var x = ReferenceCoordinate.X;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }

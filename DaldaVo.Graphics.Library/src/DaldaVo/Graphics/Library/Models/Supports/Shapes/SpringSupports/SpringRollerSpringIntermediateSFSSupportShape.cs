@@ -120,7 +120,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             double y = ReferenceCoordinate.Y;
             // The label goes to the right of the offset symbol, 5 units past the rollers, and is
             // rotated with the shape.
-            double x = ReferenceCoordinate.X + Size + GetDiameter() + 5;
+            double x = ReferenceCoordinate.X + Size + GetDiameter() + PXMarginToReaction;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }
     }

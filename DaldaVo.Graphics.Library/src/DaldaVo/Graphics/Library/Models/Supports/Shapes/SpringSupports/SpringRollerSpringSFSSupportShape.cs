@@ -128,7 +128,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         {
             // The label sits below the rollers and hatching, 5 units clear, and is rotated with
             // the shape.
-            double y = ReferenceCoordinate.Y + Size + GetDiameter() + GetLineHeight() + 5;
+            double y = ReferenceCoordinate.Y + Size + GetDiameter() + GetLineHeight() + PXMarginToReaction;
             double x = ReferenceCoordinate.X;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }

@@ -150,7 +150,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         {
             double y = ReferenceCoordinate.Y;
             // The label goes beyond the wall's hatching on the right, 5 units clear.
-            double x = ReferenceCoordinate.X + Size + GetDiameter() + GetLineHeight() + 5;
+            double x = ReferenceCoordinate.X + Size + GetDiameter() + GetLineHeight() + PXMarginToReaction;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }
     }

@@ -251,11 +251,11 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             double x;
             if (Rotation == 180)
             {
-                x = ReferenceCoordinate.X - Size - GetDiameter() - GetLineHeight() - 5;
+                x = ReferenceCoordinate.X - Size - GetDiameter() - GetLineHeight() - PXMarginToReaction;
             }
             else
             {
-                x = ReferenceCoordinate.X + Size + GetDiameter() + GetLineHeight() + 5;
+                x = ReferenceCoordinate.X + Size + GetDiameter() + GetLineHeight() + PXMarginToReaction;
             }
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }

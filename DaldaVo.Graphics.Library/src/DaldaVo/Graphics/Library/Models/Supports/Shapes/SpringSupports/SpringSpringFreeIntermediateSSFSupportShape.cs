@@ -149,7 +149,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             double y = ReferenceCoordinate.Y;
             // The label goes beyond the wall's hatching to the right, 5 units clear, and is
             // rotated with the shape.
-            double x = ReferenceCoordinate.X + Size + GetDiameter() + GetLineHeight() + 5;
+            double x = ReferenceCoordinate.X + Size + GetDiameter() + GetLineHeight() + PXMarginToReaction;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }
     }

@@ -103,7 +103,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             double y = ReferenceCoordinate.Y;
             // Same offset as the wall variants: Size + diameter + hatch height + 5 to the right,
             // before rotation.
-            double x = ReferenceCoordinate.X + Size + GetDiameter() + GetLineHeight() + 5;
+            double x = ReferenceCoordinate.X + Size + GetDiameter() + GetLineHeight() + PXMarginToReaction;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }
     }

@@ -78,7 +78,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         {
             // The label goes below the ground: Size + one hatch height + 5. With Size 60 that is Y
             // + 75, before rotation.
-            double y = ReferenceCoordinate.Y + Size + GetLineHeight() + 5;
+            double y = ReferenceCoordinate.Y + Size + GetLineHeight() + PXMarginToReaction;
             double x = ReferenceCoordinate.X;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }

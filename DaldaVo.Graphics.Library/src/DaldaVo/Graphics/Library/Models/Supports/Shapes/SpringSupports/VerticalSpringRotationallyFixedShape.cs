@@ -72,7 +72,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         {
             // Same label placement as the other ground-hatched shapes: Y + Size + hatch height +
             // 5.
-            double y = ReferenceCoordinate.Y + Size + GetLineHeight() + 5;
+            double y = ReferenceCoordinate.Y + Size + GetLineHeight() + PXMarginToReaction;
             double x = ReferenceCoordinate.X;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }

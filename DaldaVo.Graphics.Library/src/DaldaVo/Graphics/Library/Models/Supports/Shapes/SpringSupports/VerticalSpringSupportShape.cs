@@ -72,7 +72,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         /// </summary>
         public override TorsaRo.WPF.Library.Models.Coordinate GetReactionPoint()
         {
-            var lineOffset = 5;
+            var lineOffset = PXMarginToReaction;
             var reactionYpos = ReferenceCoordinate.Y + Size + GetLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;
 

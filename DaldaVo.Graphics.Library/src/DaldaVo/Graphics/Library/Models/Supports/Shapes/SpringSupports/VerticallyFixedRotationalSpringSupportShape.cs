@@ -67,7 +67,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         public override Coordinate GetReactionPoint()
         {
             // With Size 60 the label sits at Y + 60 + 10 + 5 = Y + 75, then rotated.
-            double y = ReferenceCoordinate.Y + Size + GetLineHeight() + 5;
+            double y = ReferenceCoordinate.Y + Size + GetLineHeight() + PXMarginToReaction;
             double x = ReferenceCoordinate.X;
             return RotateAboutReferenceCoordinate(new Coordinate(x, y));
         }
