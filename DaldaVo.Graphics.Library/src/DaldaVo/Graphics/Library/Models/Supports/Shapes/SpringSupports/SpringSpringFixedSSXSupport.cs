@@ -55,8 +55,8 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
         private void GenerateNormalGeometry(StreamGeometryContext gc)
         {
-            double xRight = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2;
-            double xLeft = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
+            double xLeft = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2;
+            double xRight = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
             double radius = GetBottomLineHalfWidth() / 6;
             double yGround2 = ReferenceCoordinate.Y + Size;
 
@@ -74,29 +74,29 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
-                xRight + radius,
+                xLeft + radius,
                 yGround2 + GetDiameter() / 2,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
-                xLeft - radius,
+                xRight - radius,
                 yGround2 + GetDiameter() / 2,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddHorizontalLine(
                 gc,
-                xRight,
                 xLeft,
+                xRight,
                 yGround2);
 
-            Helpers.GeometryHelpers.AddSupportLine(gc, xRight, xLeft, yGround2 + GetDiameter(), GetLineHeight(), _numberOfLines);
+            Helpers.GeometryHelpers.AddSupportLine(gc, xLeft, xRight, yGround2 + GetDiameter(), GetLineHeight(), _numberOfLines);
 
             // The sideways spring runs an eighth of the bottom half width below the reference
             // point; the wall spans half that width above and below it.
             double yGround = ReferenceCoordinate.Y + GetBottomLineHalfWidth() / 8;
-            double yRight = yGround - GetBottomLineHalfWidth() / 2;
-            double yLeft = yGround + GetBottomLineHalfWidth() / 2;
+            double topLine = yGround - GetBottomLineHalfWidth() / 2;
+            double bottomLine = yGround + GetBottomLineHalfWidth() / 2;
             double xGround = ReferenceCoordinate.X + Size;
 
             // The sideways line starts at the block's edge, half the bottom half width to the
@@ -111,26 +111,26 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
                 xGround + GetDiameter() / 2,
-                yRight + radius,
+                topLine + radius,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
                 xGround + GetDiameter() / 2,
-                yLeft - radius,
+                bottomLine - radius,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddVerticalLine(
                 gc,
                 xGround,
-                yRight,
-                yLeft);
+                topLine,
+                bottomLine);
 
             Helpers.GeometryHelpers.AddSupportLineVertical(
                 gc,
                 xGround + GetDiameter(),
-                yRight,
-                yLeft,
+                topLine,
+                bottomLine,
                 GetLineHeight(),
                 _numberOfLines);
         }
@@ -140,8 +140,8 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         /// </summary>
         private void GenerateReverseGeometry(StreamGeometryContext gc)
         {
-            double xRight = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2;
-            double xLeft = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
+            double xLeft = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2;
+            double xRight = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
             double radius = GetBottomLineHalfWidth() / 6;
             double yGround2 = ReferenceCoordinate.Y + Size;
 
@@ -156,27 +156,27 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
-                xRight + radius,
+                xLeft + radius,
                 yGround2 + GetDiameter() / 2,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
-                xLeft - radius,
+                xRight - radius,
                 yGround2 + GetDiameter() / 2,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddHorizontalLine(
                 gc,
-                xRight,
                 xLeft,
+                xRight,
                 yGround2);
 
-            Helpers.GeometryHelpers.AddSupportLine(gc, xRight, xLeft, yGround2 + GetDiameter(), GetLineHeight(), _numberOfLines);
+            Helpers.GeometryHelpers.AddSupportLine(gc, xLeft, xRight, yGround2 + GetDiameter(), GetLineHeight(), _numberOfLines);
 
             double yGround = ReferenceCoordinate.Y + GetBottomLineHalfWidth() / 8;
-            double yRight = yGround - GetBottomLineHalfWidth() / 2;
-            double yLeft = yGround + GetBottomLineHalfWidth() / 2;
+            double topLine = yGround - GetBottomLineHalfWidth() / 2;
+            double bottomLine = yGround + GetBottomLineHalfWidth() / 2;
             // The wall is one Size left of the reference point instead of one Size to the right.
             double xGround = ReferenceCoordinate.X - Size;
 
@@ -190,28 +190,28 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
                 xGround - GetDiameter() / 2,
-                yRight + radius,
+                topLine + radius,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
                 xGround - GetDiameter() / 2,
-                yLeft - radius,
+                bottomLine - radius,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddVerticalLine(
                 gc,
                 xGround,
-                yRight,
-                yLeft);
+                topLine,
+                bottomLine);
 
             // The hatching is drawn with a negative line height so its strokes face left, away
             // from the mirrored wall.
             Helpers.GeometryHelpers.AddSupportLineVertical(
                 gc,
                 xGround - GetDiameter(),
-                yRight,
-                yLeft,
+                topLine,
+                bottomLine,
                 -GetLineHeight(),
                 _numberOfLines);
         }
