@@ -35,16 +35,16 @@ public abstract class SupportShape : Shape
     /// Rotates a point about ReferenceCoordinate by Rotation in degrees, matching the
     /// RenderTransform, for callers that need rotated coordinates without the transform.
     /// </summary>
-    private protected Coordinate RotateAboutReferenceCoordinate(Coordinate bottomCoordinate)
+    private protected Coordinate RotateAboutReferenceCoordinate(Coordinate coordinate)
     {
         var sinAngle = Math.Sin(Rotation * (Math.PI / 180));
         var cosAngle = Math.Cos(Rotation * (Math.PI / 180));
-        var newY = ReferenceCoordinate.Y;
-        var newX = ReferenceCoordinate.X;
-        var deltaY = bottomCoordinate.Y - newY;
-        var deltaX = bottomCoordinate.X - newX;
-        var outY = deltaY * cosAngle + deltaX * sinAngle + newY;
-        var outX = deltaX * cosAngle - deltaY * sinAngle + newX;
+        var centerY = ReferenceCoordinate.Y;
+        var centerX = ReferenceCoordinate.X;
+        var deltaY = coordinate.Y - centerY;
+        var deltaX = coordinate.X - centerX;
+        var outY = deltaY * cosAngle + deltaX * sinAngle + centerY;
+        var outX = deltaX * cosAngle - deltaY * sinAngle + centerX;
         return new Coordinate(outX, outY);
     }
 

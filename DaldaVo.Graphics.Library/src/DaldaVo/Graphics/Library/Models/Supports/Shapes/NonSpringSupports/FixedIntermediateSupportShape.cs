@@ -36,7 +36,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
                 var rightPoint = ReferenceCoordinate.X + GetBottomLineHalfWidth();
                 var height = ReferenceCoordinate.Y + Size;
                 // The hatching here uses 11 strokes, against 6 in the spring symbol.
-                GeometryHelpers.AddSupportLine(geometryContext, leftPoint, rightPoint, height, GetsupportLineHeight(), _numberOfLines);
+                GeometryHelpers.AddSupportLine(geometryContext, leftPoint, rightPoint, height, GetSupportLineHeight(), _numberOfLines);
             }
             return geometry;
         }
@@ -45,7 +45,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
 
         private double GetBottomLineHalfWidth() => GetFigureHalfWidth() * _bottomLineWidthRatio;
 
-        private double GetsupportLineHeight() => Size * _lineHeightRatio;
+        private double GetSupportLineHeight() => Size * _lineHeightRatio;
 
         /// <summary>
         /// Y offset is Size + hatch height + 5. With Size 30 that is 30 + 5 + 5 = 40 below the
@@ -55,7 +55,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         {
             var lineOffset = PXMarginToReaction;
             var figureHeight = Size;
-            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetsupportLineHeight() + lineOffset;
+            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetSupportLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;
 
             return RotateAboutReferenceCoordinate(new Coordinate(reactionXpos, reactionYpos));

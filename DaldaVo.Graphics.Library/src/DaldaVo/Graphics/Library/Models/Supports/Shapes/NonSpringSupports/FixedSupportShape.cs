@@ -43,11 +43,11 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
                 // exact values switch it; other equal angles such as 90 - 360 do not.
                 if (Rotation == -90 || Rotation == 270)
                 {
-                    GeometryHelpers.AddSupportLine(geometryContext, bottomLineLeftPoint, bottomLineRightPoint, bottomLineHeight, GetsupportLineHeight(), _numberOfLines);
+                    GeometryHelpers.AddSupportLine(geometryContext, bottomLineLeftPoint, bottomLineRightPoint, bottomLineHeight, GetSupportLineHeight(), _numberOfLines);
                 }
                 else
                 {
-                    GeometryHelpers.AddSupportLineNegative(geometryContext, bottomLineLeftPoint, bottomLineRightPoint, bottomLineHeight, GetsupportLineHeight(), _numberOfLines);
+                    GeometryHelpers.AddSupportLineNegative(geometryContext, bottomLineLeftPoint, bottomLineRightPoint, bottomLineHeight, GetSupportLineHeight(), _numberOfLines);
                 }
             }
             return geometry;
@@ -57,7 +57,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
 
         private double GetBottomLineHalfWidth() => GetFigureHalfWidth() * _bottomLineWidthRatio;
 
-        private double GetsupportLineHeight() => Size * _lineHeightRatio;
+        private double GetSupportLineHeight() => Size * _lineHeightRatio;
 
         /// <summary>
         /// Unlike the symbols with a body, the offset is only hatch height + 5.
@@ -65,7 +65,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         public override Coordinate GetReactionPoint()
         {
             var lineOffset = PXMarginToReaction;
-            var reactionYpos = ReferenceCoordinate.Y + GetsupportLineHeight() + lineOffset;
+            var reactionYpos = ReferenceCoordinate.Y + GetSupportLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;
 
             return RotateAboutReferenceCoordinate(new Coordinate(reactionXpos, reactionYpos));

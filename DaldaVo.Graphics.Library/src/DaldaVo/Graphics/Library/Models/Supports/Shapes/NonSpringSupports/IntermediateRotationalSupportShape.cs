@@ -43,7 +43,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
                 GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + ydownOffest, ReferenceCoordinate.Y + Size + ydownOffest);
                 GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X - rightRelativeX, ReferenceCoordinate.Y + ydownOffest, ReferenceCoordinate.Y + Size + ydownOffest);
                 var supportLineSpace = Size / 5;
-                var lineLength = GetsupportLineHeight();
+                var lineLength = GetSupportLineHeight();
                 for (int i = 0; i < 6; i++)
                 {
                     geometryContext.BeginFigure(new Point(ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + ydownOffest + (supportLineSpace * i)), false, true);
@@ -70,7 +70,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
 
         private double GetLineDown() => Size * 0.2;
 
-        private double GetsupportLineHeight() => Size * _lineHeightRatio;
+        private double GetSupportLineHeight() => Size * _lineHeightRatio;
 
         /// <summary>
         /// The offset adds the 0.2 * Size wall shift even though nothing is drawn below the square.
@@ -79,7 +79,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         {
             var lineOffset = PXMarginToReaction;
             var figureHeight = Size;
-            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetLineDown() + GetsupportLineHeight() + lineOffset;
+            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetLineDown() + GetSupportLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;
 
             return RotateAboutReferenceCoordinate(new TorsaRo.WPF.Library.Models.Coordinate(reactionXpos, reactionYpos));

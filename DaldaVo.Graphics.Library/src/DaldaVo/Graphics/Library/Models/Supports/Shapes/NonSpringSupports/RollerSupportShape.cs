@@ -50,7 +50,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
                 GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X + bottomLineHalfWidth / 3, height + GetCircleDiameter() / 2, GetCircleDiameter());
 
                 GeometryHelpers.AddHorizontalLine(geometryContext, leftPoint, rightPoint, height + GetCircleDiameter());
-                GeometryHelpers.AddSupportLine(geometryContext, leftPoint, rightPoint, height + GetCircleDiameter(), GetsupportLineHeight(), _numberOfLines);
+                GeometryHelpers.AddSupportLine(geometryContext, leftPoint, rightPoint, height + GetCircleDiameter(), GetSupportLineHeight(), _numberOfLines);
             }
             return geometry;
         }
@@ -61,7 +61,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
 
         private double GetCircleDiameter() => Size * 0.3;
 
-        private double GetsupportLineHeight() => Size * _lineHeightRatio;
+        private double GetSupportLineHeight() => Size * _lineHeightRatio;
 
         /// <summary>
         /// With Size 30 the Y offset is 30 + 9 + 5 + 5 = 49, the same as the square roller.
@@ -70,7 +70,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         {
             var lineOffset = PXMarginToReaction;
             var figureHeight = Size;
-            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetCircleDiameter() + GetsupportLineHeight() + lineOffset;
+            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetCircleDiameter() + GetSupportLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;
 
             return RotateAboutReferenceCoordinate(new Coordinate(reactionXpos, reactionYpos));

@@ -65,7 +65,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
 
         private double GetLineDown() => Size * 0.2;
 
-        private double GetsupportLineHeight() => Size * _lineHeightRatio;
+        private double GetSupportLineHeight() => Size * _lineHeightRatio;
 
         /// <summary>
         /// The reaction point is placed below the wall bottom at Size + 0.2 * Size, plus hatch
@@ -75,7 +75,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         {
             var lineOffset = PXMarginToReaction;
             var figureHeight = Size;
-            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetLineDown() + GetsupportLineHeight() + lineOffset;
+            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetLineDown() + GetSupportLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;
 
             return RotateAboutReferenceCoordinate(new Coordinate(reactionXpos, reactionYpos));

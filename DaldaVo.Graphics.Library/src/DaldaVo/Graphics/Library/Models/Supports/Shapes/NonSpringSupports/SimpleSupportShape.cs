@@ -48,7 +48,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
                 var leftPoint = ReferenceCoordinate.X - bottomLineHalfWidth;
                 var rightPoint = ReferenceCoordinate.X + bottomLineHalfWidth;
                 var height = ReferenceCoordinate.Y + Size;
-                GeometryHelpers.AddSupportLine(geometryContext, leftPoint, rightPoint, height, GetsupportLineHeight(), _numberOfLines);
+                GeometryHelpers.AddSupportLine(geometryContext, leftPoint, rightPoint, height, GetSupportLineHeight(), _numberOfLines);
             }
             return geometry;
         }
@@ -57,7 +57,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
 
         private double GetBottomLineHalfWidth() => GetFigureHalfWidth() * _bottomLineWidthRatio;
 
-        private double GetsupportLineHeight() => Size * _lineHeightRatio;
+        private double GetSupportLineHeight() => Size * _lineHeightRatio;
 
         /// <summary>
         /// With Size 30 the Y offset is 30 + 5 + 5 = 40. The point is then rotated about the apex
@@ -67,7 +67,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         {
             var lineOffset = PXMarginToReaction;
             var figureHeight = Size;
-            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetsupportLineHeight() + lineOffset;
+            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetSupportLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;
 
             return RotateAboutReferenceCoordinate(new TorsaRo.WPF.Library.Models.Coordinate(reactionXpos, reactionYpos));
