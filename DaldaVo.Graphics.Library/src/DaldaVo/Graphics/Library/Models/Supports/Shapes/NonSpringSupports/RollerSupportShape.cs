@@ -16,8 +16,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
     {
         const double _bottomLineWidthRatio = 1.5;
         /// <summary>
-        /// The original note says the count should be odd. A likely reading is that this puts a
-        /// stroke at the centre, but this depends on AddSupportLine.
+        /// An odd count puts a stroke at the middle of the ground line (see AddSupportLine).
         /// </summary>
         const int _numberOfLines = 11;
         //_numberOfLines need to be odd
@@ -51,7 +50,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
                 GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X + bottomLineHalfWidth / 3, height + GetCircleDiameter() / 2, GetCircleDiameter());
 
                 GeometryHelpers.AddHorizontalLine(geometryContext, leftPoint, rightPoint, height + GetCircleDiameter());
-                GeometryHelpers.AddSupportLine(geometryContext, leftPoint, rightPoint, height + GetCircleDiameter(), GetsupportLineHeight(), _numberOfLines);
+                GeometryHelpers.AddSupportLine(geometryContext, leftPoint, rightPoint, height + GetCircleDiameter(), GetSupportLineHeight(), _numberOfLines);
             }
             return geometry;
         }
@@ -62,16 +61,16 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
 
         private double GetCircleDiameter() => Size * 0.3;
 
-        private double GetsupportLineHeight() => Size * _lineHeightRatio;
+        private double GetSupportLineHeight() => Size * _lineHeightRatio;
 
         /// <summary>
         /// With Size 30 the Y offset is 30 + 9 + 5 + 5 = 49, the same as the square roller.
         /// </summary>
         public override Coordinate GetReactionPoint()
         {
-            var lineOffset = 5;
+            var lineOffset = PXMarginToReaction;
             var figureHeight = Size;
-            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetCircleDiameter() + GetsupportLineHeight() + lineOffset;
+            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetCircleDiameter() + GetSupportLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;
 
             return RotateAboutReferenceCoordinate(new Coordinate(reactionXpos, reactionYpos));

@@ -30,7 +30,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
             var geometry = new StreamGeometry();
             using (var geometryContext = geometry.Open())
             {
-                GeometryHelpers.Addpentagon(geometryContext, ReferenceCoordinate.X, ReferenceCoordinate.Y, Size);
+                GeometryHelpers.AddPentagon(geometryContext, ReferenceCoordinate.X, ReferenceCoordinate.Y, Size);
 
 
                 var rightRelativeX = Size * 0.8;
@@ -65,7 +65,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
 
         private double GetLineDown() => Size * 0.2;
 
-        private double GetsupportLineHeight() => Size * _lineHeightRatio;
+        private double GetSupportLineHeight() => Size * _lineHeightRatio;
 
         /// <summary>
         /// The reaction point is placed below the wall bottom at Size + 0.2 * Size, plus hatch
@@ -73,9 +73,9 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
         /// </summary>
         public override Coordinate GetReactionPoint()
         {
-            var lineOffset = 5;
+            var lineOffset = PXMarginToReaction;
             var figureHeight = Size;
-            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetLineDown() + GetsupportLineHeight() + lineOffset;
+            var reactionYpos = ReferenceCoordinate.Y + figureHeight + GetLineDown() + GetSupportLineHeight() + lineOffset;
             var reactionXpos = ReferenceCoordinate.X;
 
             return RotateAboutReferenceCoordinate(new Coordinate(reactionXpos, reactionYpos));
