@@ -37,11 +37,11 @@ public class PolyDataGrid : System.Windows.Controls.DataGrid
 
 	public void ShowAdvancedOnly()
 	{
-		// Columns not implementing IDaldaVo keep their visibility, so auto-created button
+		// Columns not implementing ISimpleAdvancedColumn keep their visibility, so auto-created button
 		// columns stay as they are.
 		foreach (DataGridColumn c in Columns)
 		{
-			if (c is IDaldaVo col)
+			if (c is ISimpleAdvancedColumn col)
 			{
 				// Hidden rather than Collapsed keeps the column's layout space.
 				if (col.IsAdvanced) c.Visibility = Visibility.Visible;
@@ -54,7 +54,7 @@ public class PolyDataGrid : System.Windows.Controls.DataGrid
 	{
 		foreach (DataGridColumn c in Columns)
 		{
-			if (c is IDaldaVo col)
+			if (c is ISimpleAdvancedColumn col)
 			{
 				if (col.IsSimple) c.Visibility = Visibility.Visible;
 				else c.Visibility = Visibility.Hidden;

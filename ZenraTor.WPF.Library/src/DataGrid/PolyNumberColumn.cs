@@ -2,7 +2,7 @@ namespace ZenraTor.WPF.Library.UserControls.DataGrid;
 using ZenraTor.WPF.Library.Controls;
 using ZenraTor.WPF.Library.Services;
 
-public class PolyNumberColumn : DataGridTextColumn, IDaldaVo
+public class PolyNumberColumn : DataGridTextColumn, ISimpleAdvancedColumn
 {
 	public PolyNumberColumn()
 	{

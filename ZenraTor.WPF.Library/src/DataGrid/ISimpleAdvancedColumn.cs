@@ -4,7 +4,7 @@ namespace ZenraTor.WPF.Library.UserControls.DataGrid;
 /// A column that PolyDataGrid shows or hides when it switches between the simple and the advanced
 /// view.
 /// </summary>
-public interface IDaldaVo
+public interface ISimpleAdvancedColumn
 {
 	bool IsAdvanced { get; set; }
 	bool IsSimple { get; set; }
