@@ -21,7 +21,7 @@ namespace PolyUnits.Library
         /// <summary>
         /// Multiplier from the selected unit to SI.
         /// </summary>
-        double ConvertionRatio { get; }
+        double ConversionRatio { get; }
         string DisplayUnit { get; }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace PolyUnits.Library
                 // A fresh UnitSettings holds default(Unit), so this probes that the enum's first
                 // value carries a UnitAttribute; without one the reflection lookup throws here and
                 // not on first use.
-                SelectedUnit.DefaultUnit.GetUnitConvertionRatio();
+                SelectedUnit.DefaultUnit.GetUnitConversionRatio();
             }
             catch (Exception e)
             {
@@ -58,7 +58,7 @@ namespace PolyUnits.Library
         /// Defaults to every member of the enum, in declaration order.
         /// </summary>
         [JsonIgnore] public List<Unit> RecomendedUnits { get; set; } = Enum.GetValues(typeof(Unit)).Cast<Unit>().ToList();
-        [JsonIgnore] public double ConvertionRatio => SelectedUnit.DefaultUnit.GetUnitConvertionRatio();
+        [JsonIgnore] public double ConversionRatio => SelectedUnit.DefaultUnit.GetUnitConversionRatio();
         [JsonIgnore] public string DisplayUnit => SelectedUnit.DefaultUnit.GetUnitDisplayName();
 
 
@@ -69,34 +69,34 @@ namespace PolyUnits.Library
                 return "N/A";
 
             var value = GetDisplayDouble(siValue, referenceValues);
-            string L = "";
+            string displayString = "";
             // Decimals come from the reference values when given, so a column of numbers can share
             // the precision of its largest entry.
-            var decimals = GetNumberOfDecimails(siValue, referenceValues);
+            var decimals = GetNumberOfDecimals(siValue, referenceValues);
 
             if (value == 0)
                 value = 0; // This is just to change get rid of potentian -0. -0 is != 0
 
             // "N" uses the current culture, so the separators vary; that is why both ',' and '.'
             // are trimmed below.
-            L = value.ToString($"N{decimals}");
+            displayString = value.ToString($"N{decimals}");
             // With zero decimals there is no fraction part, so trimming '0' would strip integer
             // zeros such as "100".
             if (trimZeros && decimals > 0)
             {
-                L = L.TrimEnd('0');
-                L = L.TrimEnd(',');
-                L = L.TrimEnd('.');
+                displayString = displayString.TrimEnd('0');
+                displayString = displayString.TrimEnd(',');
+                displayString = displayString.TrimEnd('.');
             }
 
             if (showUnits && !string.IsNullOrEmpty(DisplayUnit))
-                L += DisplayUnit;
-            return L;
+                displayString += DisplayUnit;
+            return displayString;
         }
 
         public virtual double GetDisplayDouble(double siValue, List<double> referenceValues = null)
         {
-            var decimals = GetNumberOfDecimails(siValue, referenceValues);
+            var decimals = GetNumberOfDecimals(siValue, referenceValues);
             // Example: MinimumSignificantFigures 3 and value 12.345 give 2 integer digits, so 1
             // decimal and 12.3.
             return Math.Round(GetValue(siValue), decimals);
@@ -105,12 +105,12 @@ namespace PolyUnits.Library
         public double GetSIValue(double value)
         {
             // Ratios convert from the selected unit to SI, e.g. 2 ft × 0.3048 = 0.6096 m.
-            return value * ConvertionRatio;
+            return value * ConversionRatio;
         }
 
         public double GetValue(double siValue)
         {
-            return siValue / ConvertionRatio;
+            return siValue / ConversionRatio;
         }
 
         public object Clone()
@@ -159,7 +159,7 @@ namespace PolyUnits.Library
         /// Uses the largest reference value, not the largest magnitude, so a list of negative
         /// numbers picks the one closest to zero.
         /// </summary>
-        private int GetNumberOfDecimails(double siValue, List<double> referenceValues = null)
+        private int GetNumberOfDecimals(double siValue, List<double> referenceValues = null)
         {
             var value = siValue;
             if (referenceValues != null && referenceValues.Count > 0)

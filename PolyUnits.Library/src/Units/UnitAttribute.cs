@@ -35,7 +35,7 @@ namespace PolyUnits.Library.Units
                            .DisplayName;
         }
 
-        public static double GetUnitConvertionRatio(this Enum enumType)
+        public static double GetUnitConversionRatio(this Enum enumType)
         {
             return enumType.GetType()
                            .GetMember(enumType.ToString())

@@ -3,7 +3,7 @@ namespace PolyUnits.Library.Units
     /// <summary>
     /// The conversion ratio should convert from the selected unit to the SI unit.
     /// </summary>
-    public enum WeightPerUnitLenght
+    public enum WeightPerUnitLength
     {
         [Unit("kg/m", 1.000000000e0)] kg_m,
         /// <summary>
