@@ -16,7 +16,7 @@ namespace PolyUnits.Library
         UnitSettings<Unit> DefaultUnit { get; set; }
         UnitSettings<Unit> DefaultMetricUnit { get; }
         UnitSettings<Unit> DefaultImperialUnit { get; }
-        List<Unit> RecomendedUnits { get; }
+        List<Unit> RecommendedUnits { get; }
 
         /// <summary>
         /// Multiplier from the selected unit to SI.

@@ -57,7 +57,7 @@ namespace PolyUnits.Library
         /// <summary>
         /// Defaults to every member of the enum, in declaration order.
         /// </summary>
-        [JsonIgnore] public List<Unit> RecomendedUnits { get; set; } = Enum.GetValues(typeof(Unit)).Cast<Unit>().ToList();
+        [JsonIgnore] public List<Unit> RecommendedUnits { get; set; } = Enum.GetValues(typeof(Unit)).Cast<Unit>().ToList();
         [JsonIgnore] public double ConversionRatio => SelectedUnit.DefaultUnit.GetUnitConversionRatio();
         [JsonIgnore] public string DisplayUnit => SelectedUnit.DefaultUnit.GetUnitDisplayName();
 
@@ -130,7 +130,7 @@ namespace PolyUnits.Library
                 DefaultUnit = DefaultUnit,
                 DefaultMetricUnit = DefaultMetricUnit,
                 DefaultImperialUnit = DefaultImperialUnit,
-                RecomendedUnits = RecomendedUnits
+                RecommendedUnits = RecommendedUnits
             };
         }
 

@@ -30,7 +30,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
             DefaultImperialUnit = new() { DefaultUnit = Lenght.feet, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             DefaultMetricUnit = new() { DefaultUnit = Lenght.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             DefaultUnit = new() { DefaultUnit = Lenght.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            RecomendedUnits = new()
+            RecommendedUnits = new()
             {
                 Lenght.mm,
                 Lenght.cm,
@@ -50,7 +50,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
             DefaultImperialUnit = new() { DefaultUnit = Lenght.inch, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             DefaultMetricUnit = new() { DefaultUnit = Lenght.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             DefaultUnit = new() { DefaultUnit = Lenght.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            RecomendedUnits = new()
+            RecommendedUnits = new()
             {
                 Lenght.mm,
                 Lenght.cm,
@@ -70,7 +70,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
             DefaultImperialUnit = new() { DefaultUnit = Force.kip, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             DefaultMetricUnit = new() { DefaultUnit = Force.kN, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             DefaultUnit = new() { DefaultUnit = Force.kN, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            RecomendedUnits = new()
+            RecommendedUnits = new()
             {
                 Force.N, 
                 Force.kN,
@@ -90,7 +90,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
             DefaultImperialUnit = new() { DefaultUnit = ForcePerUnitLength.kip_ft, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             DefaultMetricUnit = new() { DefaultUnit = ForcePerUnitLength.kN_m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             DefaultUnit = new() { DefaultUnit = ForcePerUnitLength.kN_m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            RecomendedUnits = new()
+            RecommendedUnits = new()
             {
                 ForcePerUnitLength.lbf_in,
                 ForcePerUnitLength.lbf_ft,

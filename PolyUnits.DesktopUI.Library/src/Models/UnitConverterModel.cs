@@ -21,8 +21,8 @@ namespace PolyUnits.DesktopUI.Library.Models
             {
                 List<string> returnValue = new();
 
-                // The list keeps the order of the converter's RecomendedUnits.
-                foreach (Enum unit in _converter.RecomendedUnits)
+                // The list keeps the order of the converter's RecommendedUnits.
+                foreach (Enum unit in _converter.RecommendedUnits)
                 {
                     returnValue.Add(unit.GetUnitDisplayName());
                 }
@@ -58,7 +58,7 @@ namespace PolyUnits.DesktopUI.Library.Models
             {
 
                 List<Enum> values = new();
-                foreach (Enum item in _converter.RecomendedUnits)
+                foreach (Enum item in _converter.RecommendedUnits)
                 {
                     Enum currentObject = item;
                     values.Add(currentObject);
