@@ -27,7 +27,7 @@ namespace PolyUnits.DesktopUI.Library
             this.UndoRedo = new UndoRedo(this);
 
             InitializeComponent();
-            Loading();
+            RefreshUnitList();
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace PolyUnits.DesktopUI.Library
             this.UndoRedo.SetStateForUndoRedo();
         }
 
-        private void Loading()
+        private void RefreshUnitList()
         {
             // The list instance is the same and raises no change notifications. Clearing the
             // source first forces the items to be rebuilt with the current units.
@@ -81,7 +81,7 @@ namespace PolyUnits.DesktopUI.Library
                 converter.PropertyChangedEvent += ConverterModel_PropertyChangedEvent;
             }
 
-            Loading();
+            RefreshUnitList();
 
             // One snapshot covers the whole bulk change, so a single Undo reverts every converter
             // at once.
@@ -97,7 +97,7 @@ namespace PolyUnits.DesktopUI.Library
                 converter.PropertyChangedEvent += ConverterModel_PropertyChangedEvent;
             }
 
-            Loading();
+            RefreshUnitList();
 
             this.UndoRedo.SetStateForUndoRedo();
         }
@@ -111,7 +111,7 @@ namespace PolyUnits.DesktopUI.Library
                 converter.PropertyChangedEvent += ConverterModel_PropertyChangedEvent;
             }
 
-            Loading();
+            RefreshUnitList();
 
             this.UndoRedo.SetStateForUndoRedo();
         }
@@ -168,7 +168,7 @@ namespace PolyUnits.DesktopUI.Library
                 converter.PropertyChangedEvent += ConverterModel_PropertyChangedEvent;
             }
 
-            Loading();
+            RefreshUnitList();
         }
 
         private void CommandBinding_Redo(object sender, ExecutedRoutedEventArgs e)
@@ -181,7 +181,7 @@ namespace PolyUnits.DesktopUI.Library
                 converter.PropertyChangedEvent += ConverterModel_PropertyChangedEvent;
             }
 
-            Loading();
+            RefreshUnitList();
         }
     }
 }

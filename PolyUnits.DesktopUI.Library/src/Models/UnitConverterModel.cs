@@ -15,7 +15,7 @@ namespace PolyUnits.DesktopUI.Library.Models
         internal UnitConverterModel() { }
 
         public string Name => _converter.Name;
-        public List<string> RecomendedText
+        public List<string> RecommendedText
         {
             get
             {
@@ -60,8 +60,7 @@ namespace PolyUnits.DesktopUI.Library.Models
                 List<Enum> values = new();
                 foreach (Enum item in _converter.RecommendedUnits)
                 {
-                    Enum currentObject = item;
-                    values.Add(currentObject);
+                    values.Add(item);
                 }
                 // Selection is matched by display name against the recommended units only; a name
                 // with no match leaves the selection null.
@@ -75,7 +74,7 @@ namespace PolyUnits.DesktopUI.Library.Models
         {
             _converter = converter;
             SetUnits(converter.SelectedUnit);
-            _defaultUnitSetting = (UnitSettings<Unit>)_converter.DefaultUnit;
+            _defaultUnitSetting = _converter.DefaultUnit;
         }
         internal void SetUnitToDefault()
         {
