@@ -23,40 +23,40 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
         /// <summary>
         /// Global unit converter for lenght
         /// </summary>
-        public static UnitConverter<Lenght> AxesConverter { get; private set; } = new()
+        public static UnitConverter<Length> AxesConverter { get; private set; } = new()
         {
             Name = "Axes",
-            SelectedUnit = new() { DefaultUnit = Lenght.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultImperialUnit = new() { DefaultUnit = Lenght.feet, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultMetricUnit = new() { DefaultUnit = Lenght.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultUnit = new() { DefaultUnit = Lenght.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            SelectedUnit = new() { DefaultUnit = Length.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultImperialUnit = new() { DefaultUnit = Length.feet, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultMetricUnit = new() { DefaultUnit = Length.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultUnit = new() { DefaultUnit = Length.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             RecommendedUnits = new()
             {
-                Lenght.mm,
-                Lenght.cm,
-                Lenght.m,
-                Lenght.inch,
-                Lenght.feet,
+                Length.mm,
+                Length.cm,
+                Length.m,
+                Length.inch,
+                Length.feet,
             }
         };
 
         /// <summary>
         /// Global unit converter for lenght
         /// </summary>
-        public static UnitConverter<Lenght> StringersOffsetConverter { get; private set; } = new()
+        public static UnitConverter<Length> StringersOffsetConverter { get; private set; } = new()
         {
             Name = "Stringer offset",
-            SelectedUnit = new() { DefaultUnit = Lenght.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultImperialUnit = new() { DefaultUnit = Lenght.inch, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultMetricUnit = new() { DefaultUnit = Lenght.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultUnit = new() { DefaultUnit = Lenght.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            SelectedUnit = new() { DefaultUnit = Length.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultImperialUnit = new() { DefaultUnit = Length.inch, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultMetricUnit = new() { DefaultUnit = Length.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultUnit = new() { DefaultUnit = Length.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             RecommendedUnits = new()
             {
-                Lenght.mm,
-                Lenght.cm,
-                Lenght.m,
-                Lenght.inch,
-                Lenght.feet,
+                Length.mm,
+                Length.cm,
+                Length.m,
+                Length.inch,
+                Length.feet,
             }
         };
 

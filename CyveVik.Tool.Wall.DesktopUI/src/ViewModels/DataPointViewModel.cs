@@ -23,7 +23,7 @@ public class DataPointViewModel : INotifyPropertyChanged
         DataPoint = AxesConverter.CreateValueWithUnit(0);
     }
     public event PropertyChangedEventHandler PropertyChanged;
-    public ValueWithUnit<Lenght> DataPoint { get; }
+    public ValueWithUnit<Length> DataPoint { get; }
     public bool IsValid
     {
         get => _isValid;

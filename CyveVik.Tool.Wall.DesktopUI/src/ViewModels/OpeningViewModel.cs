@@ -44,14 +44,14 @@ internal class OpeningViewModel
 
     public event EventHandler<EventArgs>? PropertiesChangedEvent;
 
-    public ValueWithUnit<Lenght> X1 { get; }
+    public ValueWithUnit<Length> X1 { get; }
 
-    public ValueWithUnit<Lenght> X2 { get; }
+    public ValueWithUnit<Length> X2 { get; }
 
 
-    public ValueWithUnit<Lenght> Y1 { get; }
+    public ValueWithUnit<Length> Y1 { get; }
 
-    public ValueWithUnit<Lenght> Y2 { get; }
+    public ValueWithUnit<Length> Y2 { get; }
 
     /// <summary>
     /// Shows one value only when all four offsets are equal in base units, otherwise the text
@@ -85,13 +85,13 @@ internal class OpeningViewModel
         }
     }
 
-    public ValueWithUnit<Lenght> StringerDistanceLeft { get; }
+    public ValueWithUnit<Length> StringerDistanceLeft { get; }
 
-    public ValueWithUnit<Lenght> StringerDistanceTop { get; }
+    public ValueWithUnit<Length> StringerDistanceTop { get; }
 
-    public ValueWithUnit<Lenght> StringerDistanceRight { get; }
+    public ValueWithUnit<Length> StringerDistanceRight { get; }
 
-    public ValueWithUnit<Lenght> StringerDistanceBottom { get; }
+    public ValueWithUnit<Length> StringerDistanceBottom { get; }
 
     public bool IsValid { get; }
 

@@ -33,9 +33,9 @@ internal class PointLoadViewModel
 
     public event EventHandler<EventArgs>? PropertiesChangedEvent;
 
-    public ValueWithUnit<Lenght> X { get; }
+    public ValueWithUnit<Length> X { get; }
 
-    public ValueWithUnit<Lenght> Y { get; }
+    public ValueWithUnit<Length> Y { get; }
 
     public ValueWithUnit<Force> ForceFx { get; }
 

@@ -31,11 +31,11 @@ internal class StringerFxLoadViewModel
 
     public event EventHandler<EventArgs>? PropertiesChangedEvent;
 
-    public ValueWithUnit<Lenght> X1 { get; }
+    public ValueWithUnit<Length> X1 { get; }
 
-    public ValueWithUnit<Lenght> X2 { get; }
+    public ValueWithUnit<Length> X2 { get; }
 
-    public ValueWithUnit<Lenght> Y { get; }
+    public ValueWithUnit<Length> Y { get; }
 
     public ValueWithUnit<Force> Force { get; }
 

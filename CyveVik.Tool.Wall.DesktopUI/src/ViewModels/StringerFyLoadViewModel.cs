@@ -31,11 +31,11 @@ internal class StringerFyLoadViewModel
 
     public event EventHandler<EventArgs>? PropertiesChangedEvent;
 
-    public ValueWithUnit<Lenght> X { get; }
+    public ValueWithUnit<Length> X { get; }
 
-    public ValueWithUnit<Lenght> Y1 { get; }
+    public ValueWithUnit<Length> Y1 { get; }
 
-    public ValueWithUnit<Lenght> Y2 { get; }
+    public ValueWithUnit<Length> Y2 { get; }
 
     public ValueWithUnit<Force> Force { get; }
 

@@ -34,9 +34,9 @@ internal class UniformLoadViewModel
         Force.PropertiesChangedEvent += _PropertiesChangedEvent;
     }
 
-    public ValueWithUnit<Lenght> X1 { get; }
-    public ValueWithUnit<Lenght> X2 { get; }
-    public ValueWithUnit<Lenght> Y { get; }
+    public ValueWithUnit<Length> X1 { get; }
+    public ValueWithUnit<Length> X2 { get; }
+    public ValueWithUnit<Length> Y { get; }
     public ValueWithUnit<ForcePerUnitLength> Force { get; }
     public bool IsValid { get; }
 

@@ -49,8 +49,8 @@ public class WallGeometryViewModel
         XDistanceRightAnchorage.PropertiesChangedEvent += _PropertiesChangedEvent;
     }
 
-    public ValueWithUnit<Lenght> Width { get; }
-    public ValueWithUnit<Lenght> Height { get; }
+    public ValueWithUnit<Length> Width { get; }
+    public ValueWithUnit<Length> Height { get; }
 
     public string? CombinedStringerDistance
     {
@@ -96,10 +96,10 @@ public class WallGeometryViewModel
         }
     }
 
-    public ValueWithUnit<Lenght> StringerDistanceLeft { get; }
-    public ValueWithUnit<Lenght> StringerDistanceTop { get; }
-    public ValueWithUnit<Lenght> StringerDistanceRight { get; }
-    public ValueWithUnit<Lenght> StringerDistanceBottom { get; }
+    public ValueWithUnit<Length> StringerDistanceLeft { get; }
+    public ValueWithUnit<Length> StringerDistanceTop { get; }
+    public ValueWithUnit<Length> StringerDistanceRight { get; }
+    public ValueWithUnit<Length> StringerDistanceBottom { get; }
 
     /// <summary>
     /// Setting this raises a change even when the value is the same.
@@ -116,8 +116,8 @@ public class WallGeometryViewModel
 
     public ValueWithUnit<ForcePerUnitLength> MaxCompression { get; }
 
-    public ValueWithUnit<Lenght> XDistanceLeftAnchorage { get; }
-    public ValueWithUnit<Lenght> XDistanceRightAnchorage { get; }
+    public ValueWithUnit<Length> XDistanceLeftAnchorage { get; }
+    public ValueWithUnit<Length> XDistanceRightAnchorage { get; }
 
     private bool _calculateReaction;
 

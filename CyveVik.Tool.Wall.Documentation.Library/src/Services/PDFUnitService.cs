@@ -9,8 +9,8 @@ namespace CyveVik.Tool.Wall.Documentation.Library.Services
     /// </summary>
     public class PDFUnitService
     {
-        public UnitConverter<Lenght> AxesConverter { get; set; } = null!;
-        public UnitConverter<Lenght> StringersOffsetConverter { get; set; } = null!;
+        public UnitConverter<Length> AxesConverter { get; set; } = null!;
+        public UnitConverter<Length> StringersOffsetConverter { get; set; } = null!;
         public UnitConverter<Force> ForceConverter { get; set; } = null!;
         public UnitConverter<ForcePerUnitLength> DistributedForceConverter { get; set; } = null!;
     }

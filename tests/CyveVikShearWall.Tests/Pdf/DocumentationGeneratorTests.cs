@@ -74,8 +74,8 @@ namespace CyveVikShearWall.Tests.Pdf
                 ProgramNameVersionText = "Program 1.0",
                 PDFUnitService = new PDFUnitService
                 {
-                    AxesConverter = Converter(Lenght.m),
-                    StringersOffsetConverter = Converter(Lenght.mm),
+                    AxesConverter = Converter(Length.m),
+                    StringersOffsetConverter = Converter(Length.mm),
                     ForceConverter = Converter(Force.kN),
                     DistributedForceConverter = Converter(ForcePerUnitLength.kN_m)
                 },

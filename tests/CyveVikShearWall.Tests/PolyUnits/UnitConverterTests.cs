@@ -10,14 +10,14 @@ namespace CyveVikShearWall.Tests.PolyUnits
         [Fact]
         public void ValueWithUnit_ShowsAndTakesValuesInTheSelectedUnit()
         {
-            var converter = new UnitConverter<Lenght>();
-            converter.SelectedUnit.DefaultUnit = Lenght.mm;
+            var converter = new UnitConverter<Length>();
+            converter.SelectedUnit.DefaultUnit = Length.mm;
             var value = converter.CreateValueWithUnit(1.25);
 
             Assert.Equal("1250", value.Value);
             Assert.Equal("1,250mm", value.GetDisplayString(true));
 
-            converter.SelectedUnit.DefaultUnit = Lenght.feet;
+            converter.SelectedUnit.DefaultUnit = Length.feet;
             Assert.Equal(1.25 / 0.3048, converter.GetValue(1.25), 10);
 
             value.Value = "2";
@@ -27,7 +27,7 @@ namespace CyveVikShearWall.Tests.PolyUnits
         [Fact]
         public void ValueWithUnit_RefusesValuesItCannotTake()
         {
-            var converter = new UnitConverter<Lenght>();
+            var converter = new UnitConverter<Length>();
             Assert.Throws<ArgumentException>(() => converter.CreateValueWithUnit(double.NaN));
 
             var value = converter.CreateValueWithUnit(3);
@@ -39,8 +39,8 @@ namespace CyveVikShearWall.Tests.PolyUnits
         [Fact]
         public void TypedText_KeepsOnlyItsFirstDecimalPoint()
         {
-            var converter = new UnitConverter<Lenght>();
-            converter.SelectedUnit.DefaultUnit = Lenght.m;
+            var converter = new UnitConverter<Length>();
+            converter.SelectedUnit.DefaultUnit = Length.m;
             var value = converter.CreateValueWithUnit(0);
             var nullable = converter.CreateNullableValueWithUnit(null);
 
@@ -58,8 +58,8 @@ namespace CyveVikShearWall.Tests.PolyUnits
             CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             try
             {
-                var converter = new UnitConverter<Lenght>();
-                converter.SelectedUnit.DefaultUnit = Lenght.m;
+                var converter = new UnitConverter<Length>();
+                converter.SelectedUnit.DefaultUnit = Length.m;
                 var value = converter.CreateValueWithUnit(0);
                 var nullable = converter.CreateNullableValueWithUnit(2.5);
 

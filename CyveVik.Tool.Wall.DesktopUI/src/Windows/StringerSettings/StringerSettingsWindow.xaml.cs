@@ -33,8 +33,8 @@ namespace CyveVik.Tool.Wall.DesktopUI.Windows.StringerSettings
         #region Properties
         public bool XOpening { get; set; }
         public bool YOpening { get; set; }
-        public ValueWithUnit<Lenght> XDistance { get; set; }
-        public ValueWithUnit<Lenght> YDistance { get; set; }
+        public ValueWithUnit<Length> XDistance { get; set; }
+        public ValueWithUnit<Length> YDistance { get; set; }
         #endregion
 
         public string AxesUnit

@@ -3,7 +3,7 @@ namespace PolyUnits.Library.Units
     /// <summary>
     /// The conversion ratio should convert from the selected unit to the SI unit.
     /// </summary>
-    public enum Lenght
+    public enum Length
     {
         [Unit("mm", 1.000000e-3)] mm,
         [Unit("cm", 1.000000e-2)] cm,
