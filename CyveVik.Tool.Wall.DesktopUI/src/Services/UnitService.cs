@@ -23,40 +23,40 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
         /// <summary>
         /// Global unit converter for lenght
         /// </summary>
-        public static UnitConverter<Lenght> AxesConverter { get; private set; } = new()
+        public static UnitConverter<Length> AxesConverter { get; private set; } = new()
         {
             Name = "Axes",
-            SelectedUnit = new() { DefaultUnit = Lenght.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultImperialUnit = new() { DefaultUnit = Lenght.feet, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultMetricUnit = new() { DefaultUnit = Lenght.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultUnit = new() { DefaultUnit = Lenght.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            RecomendedUnits = new()
+            SelectedUnit = new() { DefaultUnit = Length.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultImperialUnit = new() { DefaultUnit = Length.feet, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultMetricUnit = new() { DefaultUnit = Length.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultUnit = new() { DefaultUnit = Length.m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            RecommendedUnits = new()
             {
-                Lenght.mm,
-                Lenght.cm,
-                Lenght.m,
-                Lenght.inch,
-                Lenght.feet,
+                Length.mm,
+                Length.cm,
+                Length.m,
+                Length.inch,
+                Length.feet,
             }
         };
 
         /// <summary>
         /// Global unit converter for lenght
         /// </summary>
-        public static UnitConverter<Lenght> StringersOffsetConverter { get; private set; } = new()
+        public static UnitConverter<Length> StringersOffsetConverter { get; private set; } = new()
         {
             Name = "Stringer offset",
-            SelectedUnit = new() { DefaultUnit = Lenght.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultImperialUnit = new() { DefaultUnit = Lenght.inch, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultMetricUnit = new() { DefaultUnit = Lenght.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            DefaultUnit = new() { DefaultUnit = Lenght.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            RecomendedUnits = new()
+            SelectedUnit = new() { DefaultUnit = Length.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultImperialUnit = new() { DefaultUnit = Length.inch, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultMetricUnit = new() { DefaultUnit = Length.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            DefaultUnit = new() { DefaultUnit = Length.mm, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
+            RecommendedUnits = new()
             {
-                Lenght.mm,
-                Lenght.cm,
-                Lenght.m,
-                Lenght.inch,
-                Lenght.feet,
+                Length.mm,
+                Length.cm,
+                Length.m,
+                Length.inch,
+                Length.feet,
             }
         };
 
@@ -70,7 +70,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
             DefaultImperialUnit = new() { DefaultUnit = Force.kip, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             DefaultMetricUnit = new() { DefaultUnit = Force.kN, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             DefaultUnit = new() { DefaultUnit = Force.kN, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            RecomendedUnits = new()
+            RecommendedUnits = new()
             {
                 Force.N, 
                 Force.kN,
@@ -90,7 +90,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
             DefaultImperialUnit = new() { DefaultUnit = ForcePerUnitLength.kip_ft, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             DefaultMetricUnit = new() { DefaultUnit = ForcePerUnitLength.kN_m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
             DefaultUnit = new() { DefaultUnit = ForcePerUnitLength.kN_m, MaximumNumbersOfDecimals = 2, MinimumSignificantFigures = 3 },
-            RecomendedUnits = new()
+            RecommendedUnits = new()
             {
                 ForcePerUnitLength.lbf_in,
                 ForcePerUnitLength.lbf_ft,
