@@ -21,7 +21,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
     public static class UnitService
     {
         /// <summary>
-        /// Global unit converter for lenght
+        /// Global unit converter for length
         /// </summary>
         public static UnitConverter<Length> AxesConverter { get; private set; } = new()
         {
@@ -41,7 +41,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Services
         };
 
         /// <summary>
-        /// Global unit converter for lenght
+        /// Global unit converter for length
         /// </summary>
         public static UnitConverter<Length> StringersOffsetConverter { get; private set; } = new()
         {

@@ -39,12 +39,12 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
             {
                 // The maximum is computed only after confirming this list has entries and the
                 // force is nonzero, so it is not zero and the division is defined.
-                double max = _stringerFxLoads.Select(item => item.GetForcePerLenght())
-                    .Concat(_stringerFyLoads.Select(item => item.GetForcePerLenght()))
-                    .Concat(_stringerReactions.Select(item => item.GetForcePerLenght()))
+                double max = _stringerFxLoads.Select(item => item.GetForcePerLength())
+                    .Concat(_stringerFyLoads.Select(item => item.GetForcePerLength()))
+                    .Concat(_stringerReactions.Select(item => item.GetForcePerLength()))
                     .Max(item => Math.Abs(item));
 
-                var distributedForce = stringerFxLoad.GetForcePerLenght() / max;
+                var distributedForce = stringerFxLoad.GetForcePerLength() / max;
                 // Scaled loads below 0.4 in size are raised to plus or minus 0.4 so they stay
                 // visible; reactions below skip this step.
                 distributedForce = Math.Abs(distributedForce) < 0.4 ? (distributedForce < 0 ? -0.4 : 0.4) : distributedForce;
@@ -69,12 +69,12 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
             if (_stringerFyLoads.Any() && stringerFyLoad.Force != 0)
 
             {
-                double max = _stringerFxLoads.Select(item => item.GetForcePerLenght())
-                    .Concat(_stringerFyLoads.Select(item => item.GetForcePerLenght()))
-                    .Concat(_stringerReactions.Select(item => item.GetForcePerLenght()))
+                double max = _stringerFxLoads.Select(item => item.GetForcePerLength())
+                    .Concat(_stringerFyLoads.Select(item => item.GetForcePerLength()))
+                    .Concat(_stringerReactions.Select(item => item.GetForcePerLength()))
                     .Max(item => Math.Abs(item));
 
-                var distributedForce = stringerFyLoad.GetForcePerLenght() / max;
+                var distributedForce = stringerFyLoad.GetForcePerLength() / max;
                 distributedForce = Math.Abs(distributedForce) < 0.4 ? (distributedForce < 0 ? -0.4 : 0.4) : distributedForce;
                 // Fy loads are drawn straight between start and end with no rotation; start and
                 // end forces are the same, giving an even load.
@@ -92,12 +92,12 @@ namespace CyveVik.Tool.Wall.DesktopUI.Drawing.Factory
             if (_stringerReactions.Any() && reaction.Force != 0)
 
             {
-                double max = _stringerFxLoads.Select(item => item.GetForcePerLenght())
-                    .Concat(_stringerFyLoads.Select(item => item.GetForcePerLenght()))
-                    .Concat(_stringerReactions.Select(item => item.GetForcePerLenght()))
+                double max = _stringerFxLoads.Select(item => item.GetForcePerLength())
+                    .Concat(_stringerFyLoads.Select(item => item.GetForcePerLength()))
+                    .Concat(_stringerReactions.Select(item => item.GetForcePerLength()))
                     .Max(item => Math.Abs(item));
 
-                var distributedForce = reaction.GetForcePerLenght() / max;
+                var distributedForce = reaction.GetForcePerLength() / max;
                 // Uses the same vertical layout and -90 rotation as the Fx loads, so reactions act
                 // along the stringer.
                 TorsaRo.WPF.Library.Models.Coordinate coordinate2 = new TorsaRo.WPF.Library.Models.Coordinate(referenceCoordinateEnd.X, referenceCoordinateStart.Y + referenceCoordinateStart.X - referenceCoordinateEnd.X);

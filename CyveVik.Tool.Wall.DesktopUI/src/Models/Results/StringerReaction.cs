@@ -79,7 +79,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.Results
         /// Worked example: Force 10 with X1 = 2 and X2 = 6 gives 10 / 4 = 2.5. If X1 equals X2, the
         /// double division gives infinity, or NaN for zero force, instead of throwing.
         /// </summary>
-        public double GetForcePerLenght()
+        public double GetForcePerLength()
         {
             return Force / (X2 - X1);
         }

@@ -75,7 +75,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V1
         /// Divides Force by Y2 - Y1: a Force of -9 from Y1 = 1 to Y2 = 4 gives -3. Loads that pass
         /// Wall.IsStringerFyLoadValid have Y1 != Y2, so the divisor is nonzero for them.
         /// </summary>
-        public double GetForcePerLenght()
+        public double GetForcePerLength()
         {
             return Force / (Y2 - Y1);
         }

@@ -130,7 +130,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V1
         }
         /// <summary>
         /// StringerFxLoad.Y is not nullable, so a plain &lt;= is used. The X1 != X2 test also keeps
-        /// GetForcePerLenght from dividing by zero on loads that pass.
+        /// GetForcePerLength from dividing by zero on loads that pass.
         /// </summary>
         internal bool IsStringerFxLoadValid(StringerFxLoad load)
         {

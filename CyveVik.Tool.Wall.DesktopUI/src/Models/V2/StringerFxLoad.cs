@@ -76,7 +76,7 @@ namespace CyveVik.Tool.Wall.DesktopUI.Models.V2
         /// LoadCombination.GetValidStringerFxLoads have X1 != X2, so the divisor is not zero for
         /// them.
         /// </summary>
-        public double GetForcePerLenght()
+        public double GetForcePerLength()
         {
             return Force / (X2 - X1);
         }
