@@ -36,9 +36,9 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
                 // The walls sit 0.8 * Size from the centre and are shifted down 0.2 * Size. With
                 // Size 30 that is ±24, running from Y + 6 to Y + 36.
                 var rightRelativeX = Size * 0.8;
-                var ydownOffest = Size * 0.2;
-                GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + ydownOffest, ReferenceCoordinate.Y + Size + ydownOffest);
-                GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X - rightRelativeX, ReferenceCoordinate.Y + ydownOffest, ReferenceCoordinate.Y + Size + ydownOffest);
+                var yDownOffset = Size * 0.2;
+                GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + yDownOffset, ReferenceCoordinate.Y + Size + yDownOffset);
+                GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X - rightRelativeX, ReferenceCoordinate.Y + yDownOffset, ReferenceCoordinate.Y + Size + yDownOffset);
                 // Dividing by (count - 1) puts the first and last strokes at the two ends of the
                 // wall. The count must be at least 2, or this divides by zero.
                 var supportLineSpace = Size / (_numberOfLines - 1);
@@ -48,19 +48,19 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
 
                     // Each stroke slants 45° outward and down, with equal X and Y length, away
                     // from the square.
-                    geometryContext.BeginFigure(new Point(ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + ydownOffest + (supportLineSpace * i)), false, true);
-                    geometryContext.LineTo(new Point(ReferenceCoordinate.X + rightRelativeX + lineLength, ReferenceCoordinate.Y + ydownOffest + (supportLineSpace * i) + lineLength), true, true);
+                    geometryContext.BeginFigure(new Point(ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + yDownOffset + (supportLineSpace * i)), false, true);
+                    geometryContext.LineTo(new Point(ReferenceCoordinate.X + rightRelativeX + lineLength, ReferenceCoordinate.Y + yDownOffset + (supportLineSpace * i) + lineLength), true, true);
 
-                    geometryContext.BeginFigure(new Point(ReferenceCoordinate.X - rightRelativeX, ReferenceCoordinate.Y + ydownOffest + (supportLineSpace * i)), false, true);
-                    geometryContext.LineTo(new Point(ReferenceCoordinate.X - rightRelativeX - lineLength, ReferenceCoordinate.Y + ydownOffest + (supportLineSpace * i) + lineLength), true, true);
+                    geometryContext.BeginFigure(new Point(ReferenceCoordinate.X - rightRelativeX, ReferenceCoordinate.Y + yDownOffset + (supportLineSpace * i)), false, true);
+                    geometryContext.LineTo(new Point(ReferenceCoordinate.X - rightRelativeX - lineLength, ReferenceCoordinate.Y + yDownOffset + (supportLineSpace * i) + lineLength), true, true);
                 }
 
-                GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X - rightRelativeX + (GetCircleDiameter() / 2), ReferenceCoordinate.Y + (GetCircleDiameter() / 2) + ydownOffest, GetCircleDiameter());
+                GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X - rightRelativeX + (GetCircleDiameter() / 2), ReferenceCoordinate.Y + (GetCircleDiameter() / 2) + yDownOffset, GetCircleDiameter());
                 // The second roller on each wall is centred at Y + 0.8 * Size. This reuses the
                 // wall offset as a Y value.
                 GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X - rightRelativeX + (GetCircleDiameter() / 2), ReferenceCoordinate.Y + rightRelativeX, GetCircleDiameter());
 
-                GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X + rightRelativeX - (GetCircleDiameter() / 2), ReferenceCoordinate.Y + (GetCircleDiameter() / 2) + ydownOffest, GetCircleDiameter());
+                GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X + rightRelativeX - (GetCircleDiameter() / 2), ReferenceCoordinate.Y + (GetCircleDiameter() / 2) + yDownOffset, GetCircleDiameter());
                 GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X + rightRelativeX - (GetCircleDiameter() / 2), ReferenceCoordinate.Y + rightRelativeX, GetCircleDiameter());
 
                 GeometryHelpers.AddHorizontalLine(geometryContext, ReferenceCoordinate.X - Size * 0.5, ReferenceCoordinate.X + Size * 0.5, ReferenceCoordinate.Y + Size + GetCircleDiameter());

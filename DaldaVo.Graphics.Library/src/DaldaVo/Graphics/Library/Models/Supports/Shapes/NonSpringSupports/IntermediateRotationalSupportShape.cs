@@ -39,29 +39,29 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
                 GeometryHelpers.AddSquare(geometryContext, ReferenceCoordinate.X, ReferenceCoordinate.Y, Size);
 
                 var rightRelativeX = Size * 0.8;
-                var ydownOffest = GetLineDown();
-                GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + ydownOffest, ReferenceCoordinate.Y + Size + ydownOffest);
-                GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X - rightRelativeX, ReferenceCoordinate.Y + ydownOffest, ReferenceCoordinate.Y + Size + ydownOffest);
+                var yDownOffset = GetLineDown();
+                GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + yDownOffset, ReferenceCoordinate.Y + Size + yDownOffset);
+                GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X - rightRelativeX, ReferenceCoordinate.Y + yDownOffset, ReferenceCoordinate.Y + Size + yDownOffset);
                 var supportLineSpace = Size / 5;
                 var lineLength = GetSupportLineHeight();
                 for (int i = 0; i < 6; i++)
                 {
-                    geometryContext.BeginFigure(new Point(ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + ydownOffest + (supportLineSpace * i)), false, true);
-                    geometryContext.LineTo(new Point(ReferenceCoordinate.X + rightRelativeX + lineLength, ReferenceCoordinate.Y + ydownOffest + (supportLineSpace * i) + lineLength), true, true);
+                    geometryContext.BeginFigure(new Point(ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + yDownOffset + (supportLineSpace * i)), false, true);
+                    geometryContext.LineTo(new Point(ReferenceCoordinate.X + rightRelativeX + lineLength, ReferenceCoordinate.Y + yDownOffset + (supportLineSpace * i) + lineLength), true, true);
 
-                    geometryContext.BeginFigure(new Point(ReferenceCoordinate.X - rightRelativeX, ReferenceCoordinate.Y + ydownOffest + (supportLineSpace * i)), false, true);
-                    geometryContext.LineTo(new Point(ReferenceCoordinate.X - rightRelativeX - lineLength, ReferenceCoordinate.Y + ydownOffest + (supportLineSpace * i) + lineLength), true, true);
+                    geometryContext.BeginFigure(new Point(ReferenceCoordinate.X - rightRelativeX, ReferenceCoordinate.Y + yDownOffset + (supportLineSpace * i)), false, true);
+                    geometryContext.LineTo(new Point(ReferenceCoordinate.X - rightRelativeX - lineLength, ReferenceCoordinate.Y + yDownOffset + (supportLineSpace * i) + lineLength), true, true);
                 }
 
                 // Diameter is 0.8 * Size - 0.5 * Size = 0.3 * Size, which fills the gap between
                 // the square side and the wall.
                 var diameter = rightRelativeX - (Size / 2);
-                GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X - rightRelativeX + (diameter / 2), ReferenceCoordinate.Y + (diameter / 2) + ydownOffest, diameter);
+                GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X - rightRelativeX + (diameter / 2), ReferenceCoordinate.Y + (diameter / 2) + yDownOffset, diameter);
                 // The lower roller is centred at Y + 0.8 * Size, the wall offset reused as a Y
                 // value.
                 GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X - rightRelativeX + (diameter / 2), ReferenceCoordinate.Y + rightRelativeX, diameter);
 
-                GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X + rightRelativeX - (diameter / 2), ReferenceCoordinate.Y + (diameter / 2) + ydownOffest, diameter);
+                GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X + rightRelativeX - (diameter / 2), ReferenceCoordinate.Y + (diameter / 2) + yDownOffset, diameter);
                 GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X + rightRelativeX - (diameter / 2), ReferenceCoordinate.Y + rightRelativeX, diameter);
             }
             return geometry;

@@ -34,29 +34,29 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.NonSpringSupports
 
 
                 var rightRelativeX = Size * 0.8;
-                var ydownOffest = GetLineDown();
-                GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + ydownOffest, ReferenceCoordinate.Y + Size + ydownOffest);
-                GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X - rightRelativeX, ReferenceCoordinate.Y + ydownOffest, ReferenceCoordinate.Y + Size + ydownOffest);
+                var yDownOffset = GetLineDown();
+                GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + yDownOffset, ReferenceCoordinate.Y + Size + yDownOffset);
+                GeometryHelpers.AddVerticalLine(geometryContext, ReferenceCoordinate.X - rightRelativeX, ReferenceCoordinate.Y + yDownOffset, ReferenceCoordinate.Y + Size + yDownOffset);
                 // Six strokes spaced Size / 5 apart cover the full wall length, Size.
                 var supportLineSpace = Size / (_numberOfLines - 1);
                 var lineLength = _lineHeightRatio * Size;
                 for (int i = 0; i < _numberOfLines; i++)
                 {
 
-                    geometryContext.BeginFigure(new Point(ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + ydownOffest + (supportLineSpace * i)), false, true);
-                    geometryContext.LineTo(new Point(ReferenceCoordinate.X + rightRelativeX + lineLength, ReferenceCoordinate.Y + ydownOffest + (supportLineSpace * i) + lineLength), true, true);
+                    geometryContext.BeginFigure(new Point(ReferenceCoordinate.X + rightRelativeX, ReferenceCoordinate.Y + yDownOffset + (supportLineSpace * i)), false, true);
+                    geometryContext.LineTo(new Point(ReferenceCoordinate.X + rightRelativeX + lineLength, ReferenceCoordinate.Y + yDownOffset + (supportLineSpace * i) + lineLength), true, true);
 
-                    geometryContext.BeginFigure(new Point(ReferenceCoordinate.X - rightRelativeX, ReferenceCoordinate.Y + ydownOffest + (supportLineSpace * i)), false, true);
-                    geometryContext.LineTo(new Point(ReferenceCoordinate.X - rightRelativeX - lineLength, ReferenceCoordinate.Y + ydownOffest + (supportLineSpace * i) + lineLength), true, true);
+                    geometryContext.BeginFigure(new Point(ReferenceCoordinate.X - rightRelativeX, ReferenceCoordinate.Y + yDownOffset + (supportLineSpace * i)), false, true);
+                    geometryContext.LineTo(new Point(ReferenceCoordinate.X - rightRelativeX - lineLength, ReferenceCoordinate.Y + yDownOffset + (supportLineSpace * i) + lineLength), true, true);
                 }
 
                 // The roller diameter is 0.3 * Size, the gap between the body edge at Size / 2 and
                 // the wall.
                 var diameter = rightRelativeX - (Size / 2);
-                GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X - rightRelativeX + (diameter / 2), ReferenceCoordinate.Y + (diameter / 2) + ydownOffest, diameter);
+                GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X - rightRelativeX + (diameter / 2), ReferenceCoordinate.Y + (diameter / 2) + yDownOffset, diameter);
                 GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X - rightRelativeX + (diameter / 2), ReferenceCoordinate.Y + rightRelativeX, diameter);
 
-                GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X + rightRelativeX - (diameter / 2), ReferenceCoordinate.Y + (diameter / 2) + ydownOffest, diameter);
+                GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X + rightRelativeX - (diameter / 2), ReferenceCoordinate.Y + (diameter / 2) + yDownOffset, diameter);
                 GeometryHelpers.AddCircleRound(geometryContext, ReferenceCoordinate.X + rightRelativeX - (diameter / 2), ReferenceCoordinate.Y + rightRelativeX, diameter);
             }
             return geometry;
