@@ -164,42 +164,42 @@ public class CenterMomentReactionShape : LoadShape
     private TextBlock DrawText(string text = "Error, Text is Missing", double angle = 0)
     {
         var textBlock = CreateTextBlock(text);
-        var tempShift2 = textBlock.MeasureString().Height / 1.9;
+        var verticalTextShift = textBlock.MeasureString().Height / 1.9;
         // At 0° the text is lifted by its full height; other angles use about half height.
         if (angle == 0)
         {
-            tempShift2 = textBlock.MeasureString().Height;
+            verticalTextShift = textBlock.MeasureString().Height;
         }
         else if (angle == 180 || angle == -180 || angle == 0)
         {
-            tempShift2 = 0;
+            verticalTextShift = 0;
         }
 
         // Label is offset along the rotated direction of the shape's extent so it clears the
         // arrow.
-        Canvas.SetTop(textBlock, CanvasCoordinate.Y - GetYRotation(GetLineSize() + GetArrowSize(), angle) - tempShift2);
+        Canvas.SetTop(textBlock, CanvasCoordinate.Y - GetYRotation(GetLineSize() + GetArrowSize(), angle) - verticalTextShift);
 
-        var tempShift = 0.0;
+        var horizontalTextShift = 0.0;
         // Text is centred horizontally for vertical orientations, right-aligned for negative or
         // over-180 angles.
         if (angle == 180 || angle == 0 || angle == -180)
         {
-            tempShift = -textBlock.MeasureString().Width / 2;
+            horizontalTextShift = -textBlock.MeasureString().Width / 2;
         }
         else if (angle > 180 || angle < 0)
         {
-            tempShift = -textBlock.MeasureString().Width;
+            horizontalTextShift = -textBlock.MeasureString().Width;
         }
 
         // Weight was made non-negative in the constructor, so the else branch is reached only for
         // a zero weight.
         if (Weight > 0)
         {
-            Canvas.SetLeft(textBlock, CanvasCoordinate.X + GetXRotation(GetLineSize() + GetArrowSize(), angle) + tempShift);
+            Canvas.SetLeft(textBlock, CanvasCoordinate.X + GetXRotation(GetLineSize() + GetArrowSize(), angle) + horizontalTextShift);
         }
         else
         {
-            Canvas.SetLeft(textBlock, CanvasCoordinate.X + GetXRotation(GetLineSize() - GetArrowSize(), angle) + tempShift);
+            Canvas.SetLeft(textBlock, CanvasCoordinate.X + GetXRotation(GetLineSize() - GetArrowSize(), angle) + horizontalTextShift);
         }
 
         return textBlock;

@@ -92,39 +92,39 @@ public class PointReactionShape : LoadShape
     private TextBlock DrawText(string text = "Error, Text is Missing", double angle = 0)
     {
         var textBlock = CreateTextBlock(text);
-        var tempShift2 = textBlock.MeasureString().Height / 1.9;
+        var verticalTextShift = textBlock.MeasureString().Height / 1.9;
         if (angle == 0)
         {
-            tempShift2 = textBlock.MeasureString().Height;
+            verticalTextShift = textBlock.MeasureString().Height;
         }
         else if (angle == 180 || angle == -180 || angle == 0)
         {
-            tempShift2 = 0;
+            verticalTextShift = 0;
         }
 
         // Vertical offset uses the absolute extent, so for negative weights it is |line + arrow|,
         // not the full length.
-        Canvas.SetTop(textBlock, ReferenceCoordinate.Y - GetYRotation(GetLineSize() + GetArrowSize(), angle) - tempShift2);
+        Canvas.SetTop(textBlock, ReferenceCoordinate.Y - GetYRotation(GetLineSize() + GetArrowSize(), angle) - verticalTextShift);
 
-        var tempShift = 0.0;
+        var horizontalTextShift = 0.0;
         if (angle == 180 || angle == 0 || angle == -180)
         {
-            tempShift = -textBlock.MeasureString().Width / 2;
+            horizontalTextShift = -textBlock.MeasureString().Width / 2;
         }
         else if (angle > 180 || angle < 0)
         {
-            tempShift = -textBlock.MeasureString().Width;
+            horizontalTextShift = -textBlock.MeasureString().Width;
         }
 
         // For a negative weight the horizontal offset uses line minus arrow, so the label follows
         // the tail.
         if (Weight > 0)
         {
-            Canvas.SetLeft(textBlock, ReferenceCoordinate.X + GetXRotation(GetLineSize() + GetArrowSize(), angle) + tempShift);
+            Canvas.SetLeft(textBlock, ReferenceCoordinate.X + GetXRotation(GetLineSize() + GetArrowSize(), angle) + horizontalTextShift);
         }
         else
         {
-            Canvas.SetLeft(textBlock, ReferenceCoordinate.X + GetXRotation(GetLineSize() - GetArrowSize(), angle) + tempShift);
+            Canvas.SetLeft(textBlock, ReferenceCoordinate.X + GetXRotation(GetLineSize() - GetArrowSize(), angle) + horizontalTextShift);
         }
 
         return textBlock;
