@@ -45,7 +45,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 double groundRightPoint = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2 + spiralOffset;
                 // Inset that pulls each roller circle in from the ends of the ground line, one
                 // sixth of the half width.
-                double radius = GetBottomLineHalfWidth() / 6;
+                double railHeight = GetBottomLineHalfWidth() / 6;
                 double groundYAxis = ReferenceCoordinate.Y + Size;
 
                 // The spiral leaves the context's current point at its end, and the LineTo calls
@@ -61,13 +61,13 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    groundLeftPoint + radius,
+                    groundLeftPoint + railHeight,
                     groundYAxis + GetDiameter() / 2,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    groundRightPoint - radius,
+                    groundRightPoint - railHeight,
                     groundYAxis + GetDiameter() / 2,
                     GetDiameter());
 

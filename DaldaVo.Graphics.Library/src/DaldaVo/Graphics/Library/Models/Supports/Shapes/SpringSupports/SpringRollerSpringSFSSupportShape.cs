@@ -49,7 +49,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 // The ground is centred on the reference X.
                 double groundLeftPoint = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2;
                 double groundRightPoint = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
-                double radius = GetBottomLineHalfWidth() / 6;
+                double railHeight = GetBottomLineHalfWidth() / 6;
                 double groundYAxis = ReferenceCoordinate.Y + Size;
 
                 Helpers.GeometryHelpers.AddSpiral(gc, ReferenceCoordinate.X, ReferenceCoordinate.Y, GetWidth());
@@ -64,13 +64,13 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    groundLeftPoint + radius,
+                    groundLeftPoint + railHeight,
                     groundYAxis + GetDiameter() / 2,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    groundRightPoint - radius,
+                    groundRightPoint - railHeight,
                     groundYAxis + GetDiameter() / 2,
                     GetDiameter());
 

@@ -37,7 +37,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 double attachmentX = ReferenceCoordinate.X + Size;
                 double xLeft = attachmentX - GetBottomLineHalfWidth() / 2;
                 double xRight = attachmentX + GetBottomLineHalfWidth() / 2;
-                double radius = GetBottomLineHalfWidth() / 6;
+                double railHeight = GetBottomLineHalfWidth() / 6;
                 // The vertical spring starts half the bottom line half width below the reference
                 // point; for Size 30 that is about 13.
                 double yBottom = ReferenceCoordinate.Y + (GetBottomLineHalfWidth() / 2);
@@ -49,13 +49,13 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    xLeft + radius,
+                    xLeft + railHeight,
                     yAxis + GetDiameter() / 2,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    xRight - radius,
+                    xRight - railHeight,
                     yAxis + GetDiameter() / 2,
                     GetDiameter());
 
@@ -88,17 +88,17 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 gc.LineTo(new Point(xAxis, ReferenceCoordinate.Y), true, true);
 
                 // The rollers sit to the right of the wall line, their centres half a diameter out
-                // and inset from each end by radius.
+                // and inset from each end by railHeight.
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
                     xAxis + GetDiameter() / 2,
-                    topLine + radius,
+                    topLine + railHeight,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
                     xAxis + GetDiameter() / 2,
-                    bottomLine - radius,
+                    bottomLine - railHeight,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddVerticalLine(

@@ -57,7 +57,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         {
             double xLeft = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2;
             double xRight = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
-            double radius = GetBottomLineHalfWidth() / 6;
+            double railHeight = GetBottomLineHalfWidth() / 6;
             double yGround2 = ReferenceCoordinate.Y + Size;
 
             // Block at the reference point that both springs leave from.
@@ -74,13 +74,13 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
-                xLeft + radius,
+                xLeft + railHeight,
                 yGround2 + GetDiameter() / 2,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
-                xRight - radius,
+                xRight - railHeight,
                 yGround2 + GetDiameter() / 2,
                 GetDiameter());
 
@@ -111,13 +111,13 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
                 xGround + GetDiameter() / 2,
-                topLine + radius,
+                topLine + railHeight,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
                 xGround + GetDiameter() / 2,
-                bottomLine - radius,
+                bottomLine - railHeight,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddVerticalLine(
@@ -142,7 +142,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         {
             double xLeft = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2;
             double xRight = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
-            double radius = GetBottomLineHalfWidth() / 6;
+            double railHeight = GetBottomLineHalfWidth() / 6;
             double yGround2 = ReferenceCoordinate.Y + Size;
 
             Helpers.GeometryHelpers.AddRectangle(gc, ReferenceCoordinate.X, ReferenceCoordinate.Y, Size / 4, GetBottomLineHalfWidth());
@@ -156,13 +156,13 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
-                xLeft + radius,
+                xLeft + railHeight,
                 yGround2 + GetDiameter() / 2,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
-                xRight - radius,
+                xRight - railHeight,
                 yGround2 + GetDiameter() / 2,
                 GetDiameter());
 
@@ -190,13 +190,13 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
                 xGround - GetDiameter() / 2,
-                topLine + radius,
+                topLine + railHeight,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddCircleRound(
                 gc,
                 xGround - GetDiameter() / 2,
-                bottomLine - radius,
+                bottomLine - railHeight,
                 GetDiameter());
 
             Helpers.GeometryHelpers.AddVerticalLine(

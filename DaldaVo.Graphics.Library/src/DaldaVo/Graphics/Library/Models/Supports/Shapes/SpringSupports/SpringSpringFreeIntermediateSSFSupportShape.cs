@@ -40,7 +40,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 double attachmentX = ReferenceCoordinate.X + Size;
                 double xLeft = attachmentX - GetBottomLineHalfWidth() / 2;
                 double xRight = attachmentX + GetBottomLineHalfWidth() / 2;
-                double radius = GetBottomLineHalfWidth() / 6;
+                double railHeight = GetBottomLineHalfWidth() / 6;
                 // The spring starts half the bottom line half width below the reference point; for
                 // Size 30 that is about 13 units.
                 double yBottom = ReferenceCoordinate.Y + GetBottomLineHalfWidth() / 2;
@@ -53,13 +53,13 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    xLeft + radius,
+                    xLeft + railHeight,
                     yAxis + GetDiameter() / 2,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
-                    xRight - radius,
+                    xRight - railHeight,
                     yAxis + GetDiameter() / 2,
                     GetDiameter());
 
@@ -88,17 +88,17 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
 
                 gc.LineTo(new Point(xAxis, ReferenceCoordinate.Y), true, true);
 
-                // The rollers sit to the right of the wall and are inset by radius from its ends.
+                // The rollers sit to the right of the wall and are inset by railHeight from its ends.
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
                     xAxis + GetDiameter() / 2,
-                    topLine + radius,
+                    topLine + railHeight,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddCircleRound(
                     gc,
                     xAxis + GetDiameter() / 2,
-                    bottomLine - radius,
+                    bottomLine - railHeight,
                     GetDiameter());
 
                 Helpers.GeometryHelpers.AddVerticalLine(

@@ -65,7 +65,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             double rightLine = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
             // This inset positions the rollers in from the line ends. It is a different length
             // from GetDiameter(), which sizes the rollers.
-            double diameter = GetBottomLineHalfWidth() / 6;
+            double railHeight = GetBottomLineHalfWidth() / 6;
             double bottom = ReferenceCoordinate.Y + Size;
             
             // Starts a new open figure so the vertical leg does not join anything drawn before it.
@@ -77,8 +77,8 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             gc.LineTo(new Point(ReferenceCoordinate.X, bottom), true, true);
             // Roller centres sit half a diameter below the base line, so the hatching is offset by
             // a full diameter to clear them.
-            GeometryHelpers.AddCircleRound(gc, leftLine + diameter, bottom + GetDiameter() / 2, GetDiameter());
-            GeometryHelpers.AddCircleRound(gc, rightLine - diameter, bottom + GetDiameter() / 2, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, leftLine + railHeight, bottom + GetDiameter() / 2, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, rightLine - railHeight, bottom + GetDiameter() / 2, GetDiameter());
             GeometryHelpers.AddHorizontalLine(gc, leftLine, rightLine, bottom);
             GeometryHelpers.AddSupportLine(gc, leftLine, rightLine, bottom + GetDiameter(), GetLineHeight(), _numberOfLines);
 
@@ -94,8 +94,8 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             gc.LineTo(new Point(ReferenceCoordinate.X + Size / 3, ReferenceCoordinate.Y), true, true);
             GeometryHelpers.AddSpringToRight(gc, ReferenceCoordinate.X + Size / 3, ReferenceCoordinate.Y, GetSpringSize());
             gc.LineTo(new Point(right, ReferenceCoordinate.Y), true, true);
-            GeometryHelpers.AddCircleRound(gc, right + GetDiameter() / 2, topLine + diameter, GetDiameter());
-            GeometryHelpers.AddCircleRound(gc, right + GetDiameter() / 2, bottomLine - diameter, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, right + GetDiameter() / 2, topLine + railHeight, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, right + GetDiameter() / 2, bottomLine - railHeight, GetDiameter());
             GeometryHelpers.AddVerticalLine(gc, right, topLine, bottomLine);
             GeometryHelpers.AddSupportLineVertical(gc, right + GetDiameter(), topLine, bottomLine, GetLineHeight(), _numberOfLines);
 
@@ -110,15 +110,15 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
         {
             double leftLine = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2;
             double rightLine = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
-            double diameter = GetBottomLineHalfWidth() / 6;
+            double railHeight = GetBottomLineHalfWidth() / 6;
             double bottom = ReferenceCoordinate.Y + Size;
             
             gc.BeginFigure(new Point(ReferenceCoordinate.X, ReferenceCoordinate.Y), true, false);
             gc.LineTo(new Point(ReferenceCoordinate.X, ReferenceCoordinate.Y + Size / 3), true, true);
             GeometryHelpers.AddSpring(gc, ReferenceCoordinate.X, ReferenceCoordinate.Y + Size / 3, GetSpringSize());
             gc.LineTo(new Point(ReferenceCoordinate.X, bottom), true, true);
-            GeometryHelpers.AddCircleRound(gc, leftLine + diameter, bottom + GetDiameter() / 2, GetDiameter());
-            GeometryHelpers.AddCircleRound(gc, rightLine - diameter, bottom + GetDiameter() / 2, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, leftLine + railHeight, bottom + GetDiameter() / 2, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, rightLine - railHeight, bottom + GetDiameter() / 2, GetDiameter());
             GeometryHelpers.AddHorizontalLine(gc, leftLine, rightLine, bottom);
             GeometryHelpers.AddSupportLine(gc, leftLine, rightLine, bottom + GetDiameter(), GetLineHeight(), _numberOfLines);
 
@@ -130,8 +130,8 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             gc.LineTo(new Point(ReferenceCoordinate.X - Size / 3, ReferenceCoordinate.Y), true, true);
             GeometryHelpers.AddSpringToLeft(gc, ReferenceCoordinate.X - Size / 3, ReferenceCoordinate.Y, GetSpringSize());
             gc.LineTo(new Point(left, ReferenceCoordinate.Y), true, true);
-            GeometryHelpers.AddCircleRound(gc, left - GetDiameter() / 2, topLine + diameter, GetDiameter());
-            GeometryHelpers.AddCircleRound(gc, left - GetDiameter() / 2, bottomLine - diameter, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, left - GetDiameter() / 2, topLine + railHeight, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, left - GetDiameter() / 2, bottomLine - railHeight, GetDiameter());
             GeometryHelpers.AddVerticalLine(gc, left, topLine, bottomLine);
             // The line height is negated so the hatching on the left wall points away from the
             // member.

@@ -36,7 +36,7 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 double right = ReferenceCoordinate.X + Size;
                 double leftLine = right - GetBottomLineHalfWidth() / 2;
                 double rightLine = right + GetBottomLineHalfWidth() / 2;
-                double diameter = GetBottomLineHalfWidth() / 6;
+                double railHeight = GetBottomLineHalfWidth() / 6;
                 // The vertical part begins at the lower edge of the wall, so the two supports do
                 // not overlap.
                 double top = ReferenceCoordinate.Y + GetBottomLineHalfWidth() / 2;
@@ -46,8 +46,8 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 // context already has open.
                 GeometryHelpers.AddSpring(gc, right, top, GetSpringSize());
                 gc.LineTo(new Point(right, bottom), true, true);
-                GeometryHelpers.AddCircleRound(gc, leftLine + diameter, bottom + GetDiameter() / 2, GetDiameter());
-                GeometryHelpers.AddCircleRound(gc, rightLine - diameter, bottom + GetDiameter() / 2, GetDiameter());
+                GeometryHelpers.AddCircleRound(gc, leftLine + railHeight, bottom + GetDiameter() / 2, GetDiameter());
+                GeometryHelpers.AddCircleRound(gc, rightLine - railHeight, bottom + GetDiameter() / 2, GetDiameter());
                 GeometryHelpers.AddHorizontalLine(gc, leftLine, rightLine, bottom);
                 GeometryHelpers.AddSupportLine(gc, leftLine, rightLine, bottom + GetDiameter(), GetLineHeight(), _numberOfLines);
 
@@ -59,8 +59,8 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
                 GeometryHelpers.AddSpiralToRight(gc, ReferenceCoordinate.X, ReferenceCoordinate.Y, GetSpiralWidth());
                 GeometryHelpers.AddSpringToRight(gc, ReferenceCoordinate.X + Size / 3, ReferenceCoordinate.Y, GetSpringSize());
                 gc.LineTo(new Point(right, ReferenceCoordinate.Y), true, true);
-                GeometryHelpers.AddCircleRound(gc, right + GetDiameter() / 2, topLine + diameter, GetDiameter());
-                GeometryHelpers.AddCircleRound(gc, right + GetDiameter() / 2, bottomLine - diameter, GetDiameter());
+                GeometryHelpers.AddCircleRound(gc, right + GetDiameter() / 2, topLine + railHeight, GetDiameter());
+                GeometryHelpers.AddCircleRound(gc, right + GetDiameter() / 2, bottomLine - railHeight, GetDiameter());
                 GeometryHelpers.AddVerticalLine(gc, right, topLine, bottomLine);
                 GeometryHelpers.AddSupportLineVertical(gc, right + GetDiameter(), topLine, bottomLine, GetLineHeight(), _numberOfLines);
 

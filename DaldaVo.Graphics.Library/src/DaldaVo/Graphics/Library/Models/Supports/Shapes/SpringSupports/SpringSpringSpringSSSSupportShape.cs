@@ -63,15 +63,15 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             // 51.96.
             double leftLine = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2;
             double rightLine = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
-            double diameter = GetBottomLineHalfWidth() / 6;
+            double railHeight = GetBottomLineHalfWidth() / 6;
             double bottom = ReferenceCoordinate.Y + Size;
 
             // The spring begins a third of Size down. The gap from the spiral is left for the
             // spiral to fill.
             GeometryHelpers.AddSpring(gc, ReferenceCoordinate.X, ReferenceCoordinate.Y + Size / 3, GetSpringSize());
             gc.LineTo(new Point(ReferenceCoordinate.X, bottom), true, true);
-            GeometryHelpers.AddCircleRound(gc, leftLine + diameter, bottom + GetDiameter() / 2, GetDiameter());
-            GeometryHelpers.AddCircleRound(gc, rightLine - diameter, bottom + GetDiameter() / 2, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, leftLine + railHeight, bottom + GetDiameter() / 2, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, rightLine - railHeight, bottom + GetDiameter() / 2, GetDiameter());
             GeometryHelpers.AddHorizontalLine(gc, leftLine, rightLine, bottom);
             GeometryHelpers.AddSupportLine(gc, leftLine, rightLine, bottom + GetDiameter(), GetLineHeight(), _numberOfLines);
 
@@ -86,8 +86,8 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             gc.LineTo(new Point(ReferenceCoordinate.X + Size / 3, ReferenceCoordinate.Y), true, true);
             GeometryHelpers.AddSpringToRight(gc, ReferenceCoordinate.X + Size / 3, ReferenceCoordinate.Y, GetSpringSize());
             gc.LineTo(new Point(right, ReferenceCoordinate.Y), true, true);
-            GeometryHelpers.AddCircleRound(gc, right + GetDiameter() / 2, topLine + diameter, GetDiameter());
-            GeometryHelpers.AddCircleRound(gc, right + GetDiameter() / 2, bottomLine - diameter, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, right + GetDiameter() / 2, topLine + railHeight, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, right + GetDiameter() / 2, bottomLine - railHeight, GetDiameter());
             GeometryHelpers.AddVerticalLine(gc, right, topLine, bottomLine);
             GeometryHelpers.AddSupportLineVertical(gc, right + GetDiameter(), topLine, bottomLine, GetLineHeight(), _numberOfLines);
 
@@ -102,13 +102,13 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             GeometryHelpers.AddSpiral(gc, ReferenceCoordinate.X, ReferenceCoordinate.Y, GetSpiralWidth());
             double leftLine = ReferenceCoordinate.X - GetBottomLineHalfWidth() / 2;
             double rightLine = ReferenceCoordinate.X + GetBottomLineHalfWidth() / 2;
-            double diameter = GetBottomLineHalfWidth() / 6;
+            double railHeight = GetBottomLineHalfWidth() / 6;
             double bottom = ReferenceCoordinate.Y + Size;
 
             GeometryHelpers.AddSpring(gc, ReferenceCoordinate.X, ReferenceCoordinate.Y + Size / 3, GetSpringSize());
             gc.LineTo(new Point(ReferenceCoordinate.X, bottom), true, true);
-            GeometryHelpers.AddCircleRound(gc, leftLine + diameter, bottom + GetDiameter() / 2, GetDiameter());
-            GeometryHelpers.AddCircleRound(gc, rightLine - diameter, bottom + GetDiameter() / 2, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, leftLine + railHeight, bottom + GetDiameter() / 2, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, rightLine - railHeight, bottom + GetDiameter() / 2, GetDiameter());
             GeometryHelpers.AddHorizontalLine(gc, leftLine, rightLine, bottom);
             GeometryHelpers.AddSupportLine(gc, leftLine, rightLine, bottom + GetDiameter(), GetLineHeight(), _numberOfLines);
 
@@ -120,8 +120,8 @@ namespace DaldaVo.Graphics.Library.Models.Supports.Shapes.SpringSupports
             gc.LineTo(new Point(ReferenceCoordinate.X - Size / 3, ReferenceCoordinate.Y), true, true);
             GeometryHelpers.AddSpringToLeft(gc, ReferenceCoordinate.X - Size / 3, ReferenceCoordinate.Y, GetSpringSize());
             gc.LineTo(new Point(left, ReferenceCoordinate.Y), true, true);
-            GeometryHelpers.AddCircleRound(gc, left - GetDiameter() / 2, topLine + diameter, GetDiameter());
-            GeometryHelpers.AddCircleRound(gc, left - GetDiameter() / 2, bottomLine - diameter, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, left - GetDiameter() / 2, topLine + railHeight, GetDiameter());
+            GeometryHelpers.AddCircleRound(gc, left - GetDiameter() / 2, bottomLine - railHeight, GetDiameter());
             GeometryHelpers.AddVerticalLine(gc, left, topLine, bottomLine);
             // The hatch height is negative so the hatches face outward on the left wall.
             GeometryHelpers.AddSupportLineVertical(gc, left - GetDiameter(), topLine, bottomLine, -GetLineHeight(), _numberOfLines);
